@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum AIResult{
+	SUCCESS,
+	FAILURE,
+	INPROGRESS
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+public enum CARDINALDIRECTIONS {NORTH, WEST, SOUTH, EAST, CENTER}
+public enum QUADRANT {UP, RIGHT, DOWN, LEFT}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class BossGate : InteractiveObject {
+
+	public AIController Target;
+
+	public AudioClip OpenSound;
+
+	public string OpenAnimation = "Open";
+	public string CloseAnimation = "Close";
+
+
+	public override void Start()
+	{
+		base.Start ();
+
+				if (GetPersistantOjbect () == 0) {
+						gameObject.GetComponent<Collider> ().enabled = false;
+						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
+				}
+		}
+
+	// Update is called once per frame
+	public override void Update () {
+		base.Update ();
+
+				if (Target == null || !Target.gameObject.activeInHierarchy || Target.State == AISTATES.DEAD) {
+				
+						gameObject.GetComponent<Collider> ().enabled = false;
+						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
+			
+			GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
+				} else if(Target.State != AISTATES.DEAD) {
+			
+						gameObject.GetComponent<Collider> ().enabled = true;
+						gameObject.GetComponentInChildren<Animator> ().Play (CloseAnimation);
+			GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			gameObject.GetComponentInChildren<Animator> ().Play (CloseAnimation);
+		}
+	}
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public enum ControlType{
+	FREEMOVEMENT,
+	STRAFE,
+	LOCKON,
+	LADDER
+}

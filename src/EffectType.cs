@@ -1,0 +1,12 @@
+using UnityEngine;
+public enum EffectType 
+{
+	SPEED_MULT,
+	DAMAGE_MULT,
+	HALLUCINATION,
+	POISON,
+	IMPROVED_FALL,
+	DASH_MULT,
+	TEMPORARY_HEALTH,
+	ENERGY_DRAIN
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum ElevatorState
+{
+	CLOSED,
+	CALLING,
+	OPENING,
+	OPEN,
+	CLOSING
+}

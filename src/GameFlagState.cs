@@ -1,0 +1,3 @@
+using UnityEngine;
+public enum GameFlags {TESTFLAG, COUNT}
+public enum FLAGSTATE {TRUE, FALSE, DEFAULT}

@@ -1,0 +1,17 @@
+using UnityEngine;
+public enum  ItemPropertyType
+{
+	HEALTH,
+	ENERGY,
+	DAMAGE_MULT,
+	SPEED,
+	HALLUCINATIONS,
+	IMPROVED_FALL,
+	DASH_MULT,
+	ENERGY_DRAIN,
+	UNIQUE,
+	SCARCE,
+	MAX_HEALTH,
+	PERISHABLE
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ItemType{
+	CONSUMABLE,
+	AMMO,
+	KEY,
+	WEAPON
+}

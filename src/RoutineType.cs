@@ -1,0 +1,3 @@
+using UnityEngine;
+
+	public enum RoutineType {SEQUENCE, SELECTOR, PRIORITY, ITERATOR, PARALELL};

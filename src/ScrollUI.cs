@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Scrolls the texture offset of an Image's material per second.
+/// </summary>
+public class ScrollUI : MonoBehaviour
+{
+    public Vector2 Scroll;
+    Image r;
+
+    // Use this for initialization
+    void Start()
+    {
+        r = GetComponent<Image>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        r.material.mainTextureOffset += Scroll * Time.deltaTime;
+    }
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+
+public class SurvivalModeInterface : NavigationMenu {
+	public UnityEngine.UI.Button NoSaveNewButton;
+	public UnityEngine.UI.Button SaveNewButton;
+	public UnityEngine.UI.Button LoadButton;
+
+	string StartLevel = "StoryScreen";
+	int SaveSlot = 4;
+	GameData gd;
+	public bool SlotEmpty;
+	// Use this for initialization
+	void Start () {
+		// Check if save exists
+
+		if(File.Exists( GameManager.GetSaveFileName(SaveSlot) ))
+		{
+			// load save data
+			BinaryFormatter bf = new BinaryFormatter();
+			FileStream file = File.Open( GameManager.GetSaveFileName(SaveSlot), FileMode.Open);
+			gd = (GameData)bf.Deserialize(file);
+			SlotEmpty = gd.Empty;
+			file.Close();
+		}
+		else
+		{
+			SlotEmpty = true;
+		}
+		UpdateUI ();
+	} 
+	public void UpdateUI()
+	{
+		if (SlotEmpty) {
+			NoSaveNewButton.gameObject.SetActive (true);
+			SaveNewButton.gameObject.SetActive (false);
+			LoadButton.gameObject.SetActive (false);
+		} else {
+			NoSaveNewButton.gameObject.SetActive (false);
+			SaveNewButton.gameObject.SetActive (true);
+			LoadButton.gameObject.SetActive (true);
+		}
+	}
+	public override void StartNew()
+	{
+		GameManager.SaveSlot = SaveSlot;
+		if(!File.Exists( GameManager.GetSaveFileName(SaveSlot) ))
+		{
+			FileStream f = File.Create( GameManager.GetSaveFileName(SaveSlot));
+			f.Close();
+		}
+		GameManager.SurvivalMode = true;
+		GameManager.ResetGame();
+		GameManager.GoToLevel(StartLevel);
+	}
+	public void Load()
+	{
+		GameManager.SaveSlot = SaveSlot;
+		GameManager.Load();
+		GameManager.GoToLevel(GameManager.CurrentLevel);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum TriggerState{
+	UNTRIGGERED,
+	TRIGGERING,
+	TRIGGERED,
+	UNTRIGGERING
+}
