@@ -111,7 +111,7 @@ public class Cutscene : MonoBehaviour
 	
 	private int DialogueIndex = 0;
 	
-	public Player p;
+	public Rewired.Player p;
 	public DialogueHandler DialogueHolder;
 	public Transform DialoguePanel;
 	public Text DialogueBox;

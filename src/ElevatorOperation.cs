@@ -103,12 +103,3 @@ public class ElevatorOperation : InteractiveObject {
         timer = CallTime;
     }
 }
-
-public enum ElevatorState
-{
-    CLOSED,
-    CALLING,
-    OPENING,
-    OPEN,
-    CLOSING
-}

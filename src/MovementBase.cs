@@ -12,7 +12,7 @@ public enum CameraMode {Shooter,Locked}
 /// </summary>
 public class MovementBase : MonoBehaviour {
 	public CameraMode cameraMode; 
-	protected Player p;
+	protected Rewired.Player p;
 
 	public Character controller;
 	public Transform cam;
@@ -148,10 +148,10 @@ public class MovementBase : MonoBehaviour {
 		//wall jumping	
 		if(!jumpHandled && p.GetButtonDown(JumpButton) && controller.againstWall){
 			//translate our movement relative to our current point of view
-			Vector3 moveDirection = controller.wallNormal.normalized * controller.wallJumpForwardForce;
+			Vector3 wallJumpDirection = controller.wallNormal.normalized * controller.wallJumpForwardForce;
 			
 			//push us off the wall
-			controller.SetMovement(moveDirection);	
+			controller.SetMovement(wallJumpDirection);	
 			controller.LookTowardsMovement();
 			controller.SetVerticalSpeed(-controller.JumpForce * Time.deltaTime);
 			//makes us jump higher, more "momentum"

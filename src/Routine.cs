@@ -41,7 +41,7 @@ public class Routine : AIComponent
     /// <returns>Returns itself.</returns>
     /// <param name="component">Component to be added.</param>
     /// <param name="conditions">Conditions for the behavior.</param>
-    public AIComponent Add(AIComponent component, Condition[] conditions)
+    public AIComponent Add(AIComponent component, params Condition[] conditions)
     {
         component.parent = this;
         component.controller = this.controller;

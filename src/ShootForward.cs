@@ -15,7 +15,7 @@ public class ShootForward : MonoBehaviour {
 	public Character source;
 
 	//Rewired stuff
-	private Player p;
+	private Rewired.Player p;
 	public bool WaitForNewPress;
 
 	void Awake(){

@@ -9,7 +9,7 @@ public class SwitchWeapons : MonoBehaviour {
 	public string WeaponSwitchAxis;
 	WeaponSwitcher WS;
 
-	private Player p;
+	private Rewired.Player p;
 
 	void Awake(){
         p = ReInput.players.GetPlayer(0);

@@ -1,0 +1,225 @@
+// Stand-in for the Unity engine's UI, events, event system, scene manager and navigation agent, written
+// for this project: nothing is drawn; each keeps the state the game sets, and a host "clicks" a button
+// by invoking its onClick.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; }
+	public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
+	public class Font : Object { }
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction ();
+	public delegate void UnityAction<T0> (T0 arg0);
+
+	[Serializable]
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction> ();
+		public void AddListener (UnityAction call) { listeners.Add (call); }
+		public void RemoveListener (UnityAction call) { listeners.Remove (call); }
+		public void RemoveAllListeners () { listeners.Clear (); }
+		public void Invoke () { foreach (UnityAction a in listeners.ToArray ()) a (); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>> ();
+		public void AddListener (UnityAction<T0> call) { listeners.Add (call); }
+		public void RemoveListener (UnityAction<T0> call) { listeners.Remove (call); }
+		public void RemoveAllListeners () { listeners.Clear (); }
+		public void Invoke (T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray ()) a (arg0); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData { }
+	public interface IEventSystemHandler { }
+	public interface ICancelHandler : IEventSystemHandler { void OnCancel (BaseEventData eventData); }
+
+	public class UIBehaviour : MonoBehaviour { }
+
+	/// <summary>Keeps the selected UI object; the one enabled last is current.</summary>
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; set; }
+		public GameObject firstSelectedGameObject;
+		public GameObject currentSelectedGameObject { get; private set; }
+		public void SetSelectedGameObject (GameObject selected) { currentSelectedGameObject = selected; }
+		void OnEnable ()
+		{
+			current = this;
+			if (currentSelectedGameObject == null) currentSelectedGameObject = firstSelectedGameObject;
+		}
+		void OnDisable () { if (current == this) current = null; }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public Material material;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
+	}
+	public class MaskableGraphic : Graphic { }
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public Font font;
+		public int fontSize = 14;
+		public TextAnchor alignment;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite;
+		public float fillAmount = 1f;
+		public Type type;
+		public bool preserveAspect;
+	}
+	public class RawImage : MaskableGraphic { public Texture texture; public Rect uvRect = new Rect (0f, 0f, 1f, 1f); }
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+		public virtual void Select () { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject (gameObject); }
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent ();
+	}
+
+	public class Toggle : Selectable
+	{
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent ();
+		[SerializeField] bool m_IsOn;
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke (value); }
+		}
+	}
+
+	public class Dropdown : Selectable
+	{
+		[Serializable] public class DropdownEvent : UnityEvent<int> { }
+		[Serializable]
+		public class OptionData
+		{
+			public string text;
+			public Sprite image;
+			public OptionData () { }
+			public OptionData (string text) { this.text = text; }
+		}
+		public List<OptionData> options = new List<OptionData> ();
+		public DropdownEvent onValueChanged = new DropdownEvent ();
+		[SerializeField] int m_Value;
+		public int value
+		{
+			get { return m_Value; }
+			set { if (m_Value == value) return; m_Value = value; onValueChanged.Invoke (value); }
+		}
+		public void ClearOptions () { options.Clear (); m_Value = 0; }
+		public void AddOptions (List<string> texts) { foreach (string t in texts) options.Add (new OptionData (t)); }
+		public void RefreshShownValue () { }
+	}
+
+	public class ScrollRect : UIBehaviour
+	{
+		public RectTransform content;
+		public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
+	}
+
+	[Serializable]
+	public class RectOffset
+	{
+		public int left, right, top, bottom;
+		public int horizontal { get { return left + right; } }
+		public int vertical { get { return top + bottom; } }
+	}
+	public class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset (); }
+	public class GridLayoutGroup : LayoutGroup
+	{
+		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+		public Vector2 cellSize = new Vector2 (100f, 100f), spacing;
+		public Constraint constraint;
+		public int constraintCount = 2;
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		internal int index;
+		public int buildIndex { get { return index; } }
+		public string name { get { return Engine.SceneName (index); } }
+		public bool IsValid () { return index >= 0; }
+	}
+
+	public enum LoadSceneMode { Single, Additive }
+
+	/// <summary>Loads the host's registered scenes by name or build index at the end of the frame.</summary>
+	public static class SceneManager
+	{
+		public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
+		public static Scene GetActiveScene () { return new Scene { index = Engine.ActiveScene }; }
+		public static void LoadScene (int sceneBuildIndex) { Engine.RequestScene (sceneBuildIndex, null); }
+		public static void LoadScene (string sceneName) { Engine.RequestScene (Engine.SceneIndex (sceneName), null); }
+		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex)
+		{
+			AsyncOperation op = new AsyncOperation ();
+			Engine.RequestScene (sceneBuildIndex, op);
+			return op;
+		}
+		public static AsyncOperation LoadSceneAsync (string sceneName) { return LoadSceneAsync (Engine.SceneIndex (sceneName)); }
+	}
+}
+
+namespace UnityEngine.AI
+{
+	/// <summary>Walks straight to its destination at its speed, as if the navigation mesh were open ground.</summary>
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, baseOffset;
+		public bool isStopped, updatePosition = true, updateRotation = true;
+		public Vector3 destination { get; set; }
+		public Vector3 velocity { get; set; }
+		public bool hasPath { get; private set; }
+		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, destination) : 0f; } }
+		public bool SetDestination (Vector3 target) { destination = target; hasPath = true; return true; }
+		public void ResetPath () { hasPath = false; velocity = Vector3.zero; }
+		public void Warp (Vector3 position) { transform.position = position; hasPath = false; }
+		void Update ()
+		{
+			if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
+			Vector3 to = destination - transform.position;
+			if (to.magnitude <= Mathf.Max (stoppingDistance, 1e-3f)) { velocity = Vector3.zero; hasPath = false; return; }
+			Vector3 step = Vector3.ClampMagnitude (to, speed * Time.deltaTime);
+			velocity = Time.deltaTime > 0f ? step / Time.deltaTime : Vector3.zero;
+			if (updatePosition) transform.position += step;
+			if (updateRotation && new Vector3 (to.x, 0f, to.z).sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation (new Vector3 (to.x, 0f, to.z));
+		}
+	}
+}
