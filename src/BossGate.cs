@@ -24,14 +24,14 @@ public class BossGate : InteractiveObject {
 	public override void Update () {
 		base.Update ();
 
-				if (Target == null || !Target.gameObject.activeInHierarchy || Target.State == AISTATES.DEAD) {
+				if (Target == null || !Target.gameObject.activeInHierarchy || Target.State == TriggerState.DEAD) {
 				
 						gameObject.GetComponent<Collider> ().enabled = false;
 						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
 			
 			GetComponent<AudioSource>().PlayOneShot(OpenSound);
 			gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
-				} else if(Target.State != AISTATES.DEAD) {
+				} else if(Target.State != TriggerState.DEAD) {
 			
 						gameObject.GetComponent<Collider> ().enabled = true;
 						gameObject.GetComponentInChildren<Animator> ().Play (CloseAnimation);

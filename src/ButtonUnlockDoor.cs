@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum GlobalFlag{Boss1Activation,Boss1Defeated,Boss2Activation,Boss2Defeated,Boss3Activation,Boss3Defeated,BossHallway}
+public enum GlobalFlag{Boss1Activation,Boss1Defeated,Boss2Activation,Boss2Defeated,Boss3Activation,Boss3Defeated,BossHallway,NONE}
 
 public class ButtonUnlockDoor : InteractiveObject {
 	

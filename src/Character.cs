@@ -1355,6 +1355,7 @@ public class Character : ObjectBase
 
                 //immediately halt all AIs (the ai controllers so stuff like character animation works)
                 GetComponent<AIController>().enabled = false; //this is called only during boss characters at the moment
+                GetComponent<AIController>().State = TriggerState.DEAD;
                 GetComponent<FeedbackEffects>().Death = true;
 
                 ScreenFlash.Flash();

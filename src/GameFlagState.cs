@@ -1,3 +1,3 @@
 using UnityEngine;
 public enum GameFlags {TESTFLAG, COUNT}
-public enum FLAGSTATE {TRUE, FALSE, DEFAULT}
+public enum FLAGSTATE {TRUE, FALSE, DEFAULT, ON = TRUE}

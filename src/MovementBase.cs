@@ -4,7 +4,7 @@ using Rewired;
 /// <summary>
 /// Sent to the main camera as SetMode whenever a controller is enabled.
 /// </summary>
-public enum CameraMode {Shooter,Locked}
+public enum CameraMode {Shooter,Locked,FOLLOW,SHOULDER,LOCKON,FIRSTPERSON,DIORAMA}
 
 /// <summary>
 /// Shared input, jump, interact and dash logic for all movement controllers; subclasses call

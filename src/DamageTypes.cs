@@ -1,0 +1,5 @@
+public enum DamageTypes
+{
+	NORMAL_DAMAGE,
+	PSYCHIC_DAMAGE
+}

@@ -1,0 +1,9 @@
+public enum POWERUPTYPE
+{
+	HEALTH,
+	AMMO,
+	KEY,
+	MAX_HEALTH,
+	SUBWEAPON,
+	ENERGY
+}
