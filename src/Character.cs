@@ -195,7 +195,7 @@ public class Character : ObjectBase
         OldAngle = transform.rotation;
         Time.timeScale = 1.0f;
         if(triggered && FightMusic != null)
-            MusicManager.instance.ChangeMusic(FightMusic); 
+            Camera.main.GetComponent<CameraBase>().ChangeMusic(FightMusic, 1); 
     }
 
     /// <summary>
@@ -297,7 +297,7 @@ public class Character : ObjectBase
             if(HallucinationManager.InMysteriousPlace && Hallucinations == 0)
             {
                 transform.position = MysteriousPlaceResetLocation;
-                MusicManager.instance.RevertMusic();
+                Camera.main.GetComponent<CameraBase>().RevertMusic();
                 HallucinationManager.InMysteriousPlace = false;
             }
         }
@@ -1337,7 +1337,7 @@ public class Character : ObjectBase
     public override void Destruction()
     {
         if (FightMusic != null)
-            MusicManager.instance.RevertMusic();
+            Camera.main.GetComponent<CameraBase>().RevertMusic();
         if (hasAchievement) GameManager.GiveAchievement(AchievementTag);
 
         if (isBoss) //BOSS DESTRUCTION: die/cutscene and kickback
@@ -1651,7 +1651,7 @@ public class Character : ObjectBase
     {
         triggered = true;
         if(FightMusic != null)
-        MusicManager.instance.ChangeMusic(FightMusic);
+        Camera.main.GetComponent<CameraBase>().ChangeMusic(FightMusic, 1);
     }
 
     public bool IsHolding()

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class DamageReciever : MonoBehaviour {
 	public GameObject Owner;
+	public bool Invulnerable;
 
 
 	// Use this for initialization
@@ -24,7 +25,7 @@ public class DamageReciever : MonoBehaviour {
 	{
         Debug.Log("Damage reciever taking damage");
         // Forwarded by message, so whatever the owner has named TakeDamage handles the hit.
-        Owner.SendMessage("TakeDamage", source);
+        if (!Invulnerable) Owner.SendMessage("TakeDamage", source);
 	}
 
 	public void TakeDamage(float dmg)

@@ -8,8 +8,7 @@ public class EnemySoldier : AIController
         base.BuildBehaviorTree(root);
         Routine routine = new Routine(RoutineType.SEQUENCE);
         // Line of sight gates every step of this sequence.
-        routine.conditions.Add(new CheckLineOfSight());
-        root.Add(routine);
+        root.Add(routine, new CheckLineOfSight());
         Routine routine2 = new Routine(RoutineType.SELECTOR);
         routine.Add(routine2);
         // Chase beyond ComeCloserDistance, back up within BackUpDistance, otherwise strafe.

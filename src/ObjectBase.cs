@@ -37,6 +37,7 @@ using UnityEngine;
 
 		protected float damaged;
 		public float DamagedInvinceTime = 0.2f;
+		public bool Invulnerable;
 		public DamageReaction[] DamageReactions;
 
 		[HideInInspector]
@@ -117,7 +118,7 @@ using UnityEngine;
 
 		public virtual void TakeDamage(Damager source)
 		{
-			if (damaged <= 0)
+			if (damaged <= 0 && !Invulnerable)
 			{
 				DamageReaction reaction = new DamageReaction();
 				// An empty DamageReactions array keeps a default-constructed reaction instead of

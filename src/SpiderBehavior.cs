@@ -9,12 +9,12 @@ public class SpiderBehavior : AIController
     {
         base.BuildBehaviorTree(root);
         Routine routine = new Routine(RoutineType.SEQUENCE);
-        Routine routine2 = new Routine(RoutineType.PARALELL);
-        // Both branches go directly on root: the first wakes it to TRIGGERING, the second runs
-        // only when TRIGGERED.
-        root.Add(routine2, new ConditionTrigger(TriggerState.UNTRIGGERED));
-        routine2.Add(new SetTriggeredState(TriggerState.TRIGGERING), new CheckLineOfSight());
-        root.Add(routine, new ConditionTrigger(TriggerState.TRIGGERED));
+        Routine routine2 = new Routine(RoutineType.SELECTOR);
+        // A selector on root: the attack runs once TRIGGERED; before that, sight of the target
+        // sets TRIGGERED.
+        root.Add(routine2);
+        routine2.Add(routine, new ConditionTrigger(TriggerState.TRIGGERED));
+        routine2.Add(new SetTriggeredState(TriggerState.TRIGGERED), new CheckLineOfSight());
         // Line of sight gates the whole attack sequence.
         routine.AddCondition(new CheckLineOfSight());
         routine.Add(new TurnTowards(this.target.transform, 0.5f, 360f));

@@ -36,8 +36,9 @@ namespace Rewired
 		public void SetButton (string actionName, bool down) { SetAction (actionName, down ? 1f : 0f); }
 		internal void EndFrame () { last.Clear (); foreach (var v in values) last[v.Key] = v.Value; }
 
-		float Now (string a) { return values.TryGetValue (a, out float v) ? v : 0f; }
-		float Before (string a) { return last.TryGetValue (a, out float v) ? v : 0f; }
+		// An action that is not set, or has no name, reads 0.
+		float Now (string a) { return a != null && values.TryGetValue (a, out float v) ? v : 0f; }
+		float Before (string a) { return a != null && last.TryGetValue (a, out float v) ? v : 0f; }
 
 		public float GetAxis (string actionName) { return Now (actionName); }
 		public float GetAxisRaw (string actionName) { return Now (actionName); }

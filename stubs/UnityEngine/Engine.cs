@@ -102,6 +102,7 @@ namespace UnityEngine
 		internal static void Register (GameObject go) { objects.Add (go); }
 		internal static void Added (Component c)
 		{
+			Fill (c, 0);
 			if (c.gameObject.isPrefab) return;
 			if (c is Behaviour b) behaviours.Add (b);
 			if (building > 0) pendingAwake.Add (c);
@@ -407,12 +408,50 @@ namespace UnityEngine
 					f.SetValue (to, CopyValue (f.GetValue (from), map));
 				}
 		}
+		/// <summary>Gives every serialized field the value Unity's serializer would: no serializable class,
+		/// array, list or string is left null.</summary>
+		internal static void Fill (object target, int depth)
+		{
+			if (depth > 7) return;
+			for (Type t = target.GetType (); t != null && t != typeof (Object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)) continue;
+					Type ft = f.FieldType;
+					if (!Serializable (ft) || ft.IsValueType || typeof (Object).IsAssignableFrom (ft)) continue;
+					object value = f.GetValue (target);
+					if (value == null)
+					{
+						if (ft == typeof (string)) value = "";
+						else if (ft.IsArray) value = Array.CreateInstance (ft.GetElementType (), 0);
+						else value = New (ft);
+						f.SetValue (target, value);
+					}
+					if (value is Array a)
+					{
+						Type et = ft.GetElementType ();
+						if (et.IsValueType || et == typeof (string) || typeof (Object).IsAssignableFrom (et)) continue;
+						for (int i = 0; i < a.Length; i++)
+						{
+							if (a.GetValue (i) == null) a.SetValue (New (et), i);
+							Fill (a.GetValue (i), depth + 1);
+						}
+					}
+					else if (!(value is string) && !(value is IList)) Fill (value, depth + 1);
+				}
+		}
+		static object New (Type t)
+		{
+			return t.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+				? Activator.CreateInstance (t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject (t);
+		}
+
 		static bool Serializable (Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof (string) || typeof (Object).IsAssignableFrom (t)) return true;
 			if (t.IsArray) return Serializable (t.GetElementType ());
 			if (t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) return Serializable (t.GetGenericArguments ()[0]);
-			if (typeof (Delegate).IsAssignableFrom (t)) return false;
+			if (typeof (Delegate).IsAssignableFrom (t) || (t.Namespace ?? "").StartsWith ("System")) return false;
 			return t.IsSerializable || (t.IsValueType && t.Namespace == "UnityEngine");
 		}
 		static object CopyValue (object value, Dictionary<object, object> map)
@@ -434,8 +473,7 @@ namespace UnityEngine
 				return copy;
 			}
 			if (t.IsValueType && t.Namespace == "UnityEngine") return value;
-			object clone = t.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-				? Activator.CreateInstance (t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject (t);
+			object clone = New (t);
 			CopyFields (value, clone, map);
 			return clone;
 		}

@@ -312,7 +312,12 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T> () where T : ScriptableObject { return Activator.CreateInstance<T> (); }
+		public static T CreateInstance<T> () where T : ScriptableObject
+		{
+			T asset = Activator.CreateInstance<T> ();
+			Engine.Fill (asset, 0);
+			return asset;
+		}
 	}
 
 	/// <summary>Finds and calls message methods (Update, OnTriggerEnter, SendMessage targets) by reflection,

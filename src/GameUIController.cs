@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Rewired;
+
+/// <summary>
+/// The game's UI: opens the pause menu and the inventory screen on their inputs while play is not
+/// paused, and shows the hover text of what the player is near.
+/// </summary>
+public class GameUIController : MonoBehaviour {
+
+	public static GameUIController instance;
+
+	// The pause menu and the inventory screen register themselves here in their Start.
+	public GameObject PauseMenuObject;
+	public GameObject InventoryPanelObject;
+
+	public Text HoverText;
+
+	public string PauseButton = "Pause";
+	public string InventoryButton = "Inventory";
+
+	Rewired.Player p;
+
+	void Awake () {
+		instance = this;
+	}
+
+	void Start () {
+		p = ReInput.players.GetPlayer(0);
+	}
+
+	// Runs after the menus' own Update, so the press that opens a menu does not also close it.
+	void LateUpdate () {
+		if(GameManager.Paused()){
+			return;
+		}
+		if(p.GetButtonDown(PauseButton) && PauseMenuObject != null){
+			PauseMenuObject.SetActive(true);
+		} else if(p.GetButtonDown(InventoryButton) && InventoryPanelObject != null){
+			InventoryPanelObject.SetActive(true);
+		}
+	}
+
+	public void SetHoverText(string text) {
+		HoverText.text = text;
+	}
+}
