@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// The engine's scene loader, played by the host: builds each scene of the build list from the game's
 /// own components, with their fields filled as the saved scene would fill them.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
 	public const int SolidLayer = 8, EnemyLayer = 9, PlayerLayer = 10;
 
