@@ -81,18 +81,19 @@ public static partial class Scenes
 	public static void Level ()
 	{
 		Add<GameManager> (Make ("GameManager"));
-		Add<ItemDB> (Make ("ItemDB"));
+		ItemDB db = Add<ItemDB> (Make ("ItemDB"), d => d.list = Items ());
 
 		Box ("Ground", new Vector3 (0f, -0.5f, 0f), new Vector3 (60f, 1f, 60f), SolidLayer);
 		Box ("WallNorth", new Vector3 (0f, 2f, 30f), new Vector3 (60f, 4f, 1f), SolidLayer);
 
-		Player player = BuildPlayer (new Vector3 (0f, 0f, 0f));
+		Player player = BuildPlayer (new Vector3 (0f, 0f, 0f), (GunData)db.list[0]);
 		BuildCamera (player.transform);
 		BuildUi ();
 	}
 
-	public static Player BuildPlayer (Vector3 position)
+	public static Player BuildPlayer (Vector3 position, GunData pistol = null)
 	{
+		if (pistol == null) pistol = Pistol ();
 		GameObject go = Make ("Player", null, position);
 		go.tag = "Player";
 		go.layer = PlayerLayer;
@@ -115,7 +116,6 @@ public static partial class Scenes
 		Add<FeedbackEffects> (go, f => f.VisualObject = visual.transform);
 		Add<Inventory> (go, i => { i.StartingInventory = new ItemInstance[0]; i.MaxSize = 10; i.Ammo = new[] { 20 }; });
 		Transform hand = Make ("GunAttachPoint", go.transform, new Vector3 (0.5f, 1f, 0.5f)).transform;
-		GunData pistol = Pistol ();
 		Add<WeaponSwitcher> (go, w => {
 			w.Weapons = new[] { pistol };
 			w.CurrentGun = pistol;

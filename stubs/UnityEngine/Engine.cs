@@ -58,6 +58,7 @@ namespace UnityEngine
 		internal static int SceneIndex (string name) { return scenes.FindIndex (s => s.name == name); }
 
 		/// <summary>Loads a scene at once, as the engine does for the first scene.</summary>
+		public static void LoadScene (string name) { LoadScene (SceneIndex (name)); }
 		public static void LoadScene (int index)
 		{
 			if (index < 0 || index >= scenes.Count) throw new ArgumentException ("Scene " + index + " is not in the build list");
