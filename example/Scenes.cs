@@ -186,6 +186,8 @@ public static partial class Scenes
 			m.QuitButtonText = Click ("Quit", container.transform, "Quit", m.Quit).GetComponentInChildren<Text> ();
 		});
 
+		BuildInventoryScreen (ui);
+
 		// Dialogue.
 		GameObject dialogue = Ui ("DialogueUI", ui);
 		Add<DialogueHandler> (canvas.gameObject, d => {

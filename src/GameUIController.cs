@@ -20,6 +20,7 @@ public class GameUIController : MonoBehaviour {
 	public string InventoryButton = "Inventory";
 
 	Rewired.Player p;
+	bool wasPaused;
 
 	void Awake () {
 		instance = this;
@@ -29,16 +30,17 @@ public class GameUIController : MonoBehaviour {
 		p = ReInput.players.GetPlayer(0);
 	}
 
-	// Runs after the menus' own Update, so the press that opens a menu does not also close it.
+	// Runs after the menus' own Update; a menu that closed on this frame's press was open on the last
+	// frame, so the same press does not open one again.
 	void LateUpdate () {
-		if(GameManager.Paused()){
-			return;
+		if(!GameManager.Paused() && !wasPaused){
+			if(p.GetButtonDown(PauseButton) && PauseMenuObject != null){
+				PauseMenuObject.SetActive(true);
+			} else if(p.GetButtonDown(InventoryButton) && InventoryPanelObject != null){
+				InventoryPanelObject.SetActive(true);
+			}
 		}
-		if(p.GetButtonDown(PauseButton) && PauseMenuObject != null){
-			PauseMenuObject.SetActive(true);
-		} else if(p.GetButtonDown(InventoryButton) && InventoryPanelObject != null){
-			InventoryPanelObject.SetActive(true);
-		}
+		wasPaused = GameManager.Paused();
 	}
 
 	public void SetHoverText(string text) {

@@ -48,7 +48,8 @@ public class InventoryScreen : MonoBehaviour
     }
     private void OnEnable()
     {
-        
+        // The first OnEnable comes at load, before Start has built the item grid.
+        if (character == null) return;
         ItemUsePanel.Manager.SetPanel(ItemSelectPanel);
         ItemSelectPanel.gameObject.SendMessage("SendInfo",CurrentItemIndex);
     }

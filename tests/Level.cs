@@ -4,10 +4,11 @@ using UnityEngine;
 public abstract class LevelTest : GameTest
 {
 	protected Player player;
-	protected Rewired.Player input = Rewired.ReInput.players.GetPlayer (0);
+	protected Rewired.Player input;
 
 	protected LevelTest ()
 	{
+		input = Rewired.ReInput.players.GetPlayer (0);
 		Scenes.Register ();
 		Engine.LoadScene ("Level1");
 		Engine.Step ();

@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>Each test starts from a fresh engine and a fresh game, as when the program starts.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	static readonly BindingFlags Statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 	static readonly List<(FieldInfo field, object value)> start = new List<(FieldInfo, object)> ();
@@ -27,6 +27,12 @@ public abstract class GameTest
 		Engine.Reset ();
 		foreach (var s in start) s.field.SetValue (null, Copy (s.value));
 		Application.persistentDataPath = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "game-tests-" + Guid.NewGuid ().ToString ("N"));
+	}
+
+	/// <summary>No script may have thrown while the test played.</summary>
+	public virtual void Dispose ()
+	{
+		Assert.Empty (Messages.Errors);
 	}
 
 	static readonly MethodInfo memberwise = typeof (object).GetMethod ("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);

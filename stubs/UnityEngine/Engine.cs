@@ -44,7 +44,7 @@ namespace UnityEngine
 			objects.Clear (); behaviours.Clear (); doomed.Clear (); coroutines.Clear (); invokes.Clear ();
 			scenes.Clear (); pendingAwake.Clear (); building = 0; pendingScene = -1; pendingOperation = null;
 			fixedAccumulator = 0f; ActiveScene = -1; FrameTime = 0.02f;
-			Time.Reset (); Input.Reset (); Physics.Reset (); Camera.ResetAll ();
+			Time.Reset (); Input.Reset (); Physics.Reset (); Camera.ResetAll (); Messages.Errors.Clear ();
 			Rewired.ReInput.Reset ();
 			Steamworks.SteamUserStats.Reset ();
 		}

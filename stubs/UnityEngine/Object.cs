@@ -362,8 +362,18 @@ namespace UnityEngine
 			MethodInfo m = Pick (target.GetType (), name, value, out bool withArg);
 			if (m == null) return null;
 			try { return m.Invoke (target, withArg ? new[] { value } : null); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (e.InnerException).Throw (); throw; }
+			catch (TargetInvocationException e)
+			{
+				// As in the engine, an exception in a script is logged and the frame goes on.
+				Exception inner = e.InnerException;
+				while (inner is TargetInvocationException && inner.InnerException != null) inner = inner.InnerException;
+				Errors.Add (inner);
+				Debug.LogError (inner);
+				return null;
+			}
 		}
+		/// <summary>Every exception a script threw, oldest first, for the host to see.</summary>
+		public static readonly List<Exception> Errors = new List<Exception> ();
 		/// <summary>Calls a message with no argument (Awake, Update, ...), as the frame loop does.</summary>
 		public static void Call (object target, string name) { Invoke (target, name, null); }
 		public static void Call (object target, string name, object value) { Invoke (target, name, value); }
