@@ -40,9 +40,6 @@ public class LockOnTarget : MonoBehaviour {
 		if(targetting && (currentTarget == null || !currentTarget.gameObject.activeInHierarchy || Vector3.Distance(currentTarget.position, transform.position) > character.maxDistance)){
 			targetting = false;
 		}
-		if(!targetting){
-			currentTarget = null;
-		}
 
 		hovering = !targetting && character.currentTarget != null;
 		hoverTarget = hovering ? character.currentTarget : null;
