@@ -18,9 +18,9 @@ public static partial class Scenes
 		LayerMask.SetLayerName (EnemyLayer, "Enemy");
 		LayerMask.SetLayerName (PlayerLayer, "Player");
 		Engine.AddScene ("StartScreen", StartScreen);
+		Engine.AddScene ("Level1", Level); // levels start at build index 1 (GameManager.StartLevel)
 		Engine.AddScene ("LoadingScreen", LoadingScreen);
 		Engine.AddScene ("StoryScreen", StoryScreen);
-		Engine.AddScene ("Level1", Level);
 	}
 
 	// ---- small builders ------------------------------------------------------------------------------
@@ -73,9 +73,40 @@ public static partial class Scenes
 
 	// ---- scenes --------------------------------------------------------------------------------------
 
-	public static void StartScreen () { Canvas (); }
-	public static void LoadingScreen () { Canvas (); }
-	public static void StoryScreen () { Canvas (); }
+	/// <summary>The title screen: new game, continue, and one save slot with new, load and erase.</summary>
+	public static void StartScreen ()
+	{
+		Transform ui = Canvas ().transform;
+		NavigationMenu menu = Add<NavigationMenu> (ui.gameObject);
+		Click ("NewGame", ui, "New Game", menu.StartNew);
+		Click ("Continue", ui, "Continue", menu.Continue);
+		Click ("Quit", ui, "Quit", menu.Quit);
+		GameObject slot = Ui ("Slot0", ui);
+		Add<SaveSlot> (slot, s => {
+			s.FirstSlot = true;
+			s.EmptyPanel = (RectTransform)Ui ("Empty", slot.transform).transform;
+			s.InfoPanel = (RectTransform)Ui ("Info", slot.transform).transform;
+			s.FileInfoBox = Label ("FileInfo", s.InfoPanel);
+			s.NewButton = Click ("SlotNew", s.EmptyPanel, "New", s.StartNew);
+			s.LoadButton = Click ("SlotLoad", s.InfoPanel, "Load", s.Load);
+			Click ("SlotErase", s.InfoPanel, "Erase", s.Erase);
+		});
+	}
+
+	public static void LoadingScreen ()
+	{
+		Transform ui = Canvas ().transform;
+		Add<LoadingScreen> (ui.gameObject, l => { l.LoadingTxt = Label ("Loading", ui, "Loading"); l.TipBox = Label ("Tip", ui); });
+	}
+
+	/// <summary>The story text scrolls by, then the first level starts.</summary>
+	public static void StoryScreen ()
+	{
+		Transform ui = Canvas ().transform;
+		GameObject story = Ui ("Story", ui);
+		Add<Text> (story, t => t.text = "The story so far.");
+		Add<CreditsScreen> (story, c => { c.rect = (RectTransform)story.transform; c.Scene = "Level1"; c.ScrollTime = 2f; c.EndTimer = 1f; });
+	}
 
 	/// <summary>The first level: ground and walls, the player, the camera and the game's UI.</summary>
 	public static void Level ()
