@@ -118,6 +118,7 @@ public static partial class Scenes
 		Box ("WallNorth", new Vector3 (0f, 2f, 30f), new Vector3 (60f, 4f, 1f), SolidLayer);
 
 		Player player = BuildPlayer (new Vector3 (0f, 0f, 0f), (GunData)db.list[0]);
+		BuildEnemy<EnemySoldier> (new Vector3 (0f, 0f, 22f), armed: true);
 		BuildCamera (player.transform);
 		BuildUi ();
 	}

@@ -190,30 +190,22 @@ public class Routine : AIComponent
                 }
             case RoutineType.PRIORITY:
                 {
-                    // Throws on an empty list. Priorities are always 0 and current is never used,
-                    // so the last child in the list is the one executed.
-                    AIComponent best = behaviors[0] as AIComponent;
-                    int maxScore = 0;
-                    while (index < behaviors.Count)
+                    // Every tick picks again: the child with the highest priority among those whose
+                    // conditions pass, the first one on a tie (priorities are always 0 for now), and
+                    // fails when none passes.
+                    AIComponent best = null;
+                    int maxScore = -1;
+                    for (index = 0; index < behaviors.Count; index++)
                     {
-                        best = behaviors[index] as AIComponent;
-                        if (best.CheckConditions() && best.CalculatePriority() > maxScore)
+                        current = behaviors[index] as AIComponent;
+                        if (current.CheckConditions() && current.CalculatePriority() > maxScore)
                         {
-                            current = best;
+                            best = current;
+                            maxScore = current.CalculatePriority();
                         }
-                        index ++ ;
                     }
-                    result = best.Execute();
-                    if (result == AIResult.INPROGRESS)
-                    {
-                        return AIResult.INPROGRESS;
-                    }
-                    else
-                    {
-                        // The index is reset only after the last child finishes. If it stays in
-                        // progress, the next tick starts at index = count and runs it again.
-                        index = 0;
-                    }
+                    index = 0;
+                    result = best == null ? AIResult.FAILURE : best.Execute();
                     break;
                 }
                 
