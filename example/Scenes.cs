@@ -177,7 +177,7 @@ public static partial class Scenes
 	{
 		GameObject model = Engine.Prefab (Make ("PistolModel"));
 		GameObject bullet = Engine.Prefab (Make ("Bullet"));
-		Add<Projectile> (bullet, b => { b.damageLayers = (1 << EnemyLayer) | (1 << SolidLayer); b.destroyLayers = 1 << SolidLayer; b.Thickness = 0.2f; });
+		Add<Projectile> (bullet, b => { b.damageLayers = 1 << EnemyLayer; b.destroyLayers = 1 << SolidLayer; b.Thickness = 0.2f; });
 		GunData gun = ScriptableObject.CreateInstance<GunData> ();
 		gun.Name = "Pistol";
 		gun.Type = ItemType.WEAPON;
@@ -186,7 +186,7 @@ public static partial class Scenes
 		gun.clip = new Meter (6);
 		gun.reloadTime = new Meter (1, 0);
 		gun.Attack.AttackRate = 0.2f;
-		gun.Attack.ShotPatterns = new[] { new ShotPattern { ProjectileType = bullet.transform, Source = new Transform[1], ProjectileSpeed = 40f, ProjectileLifetime = 2f } };
+		gun.Attack.ShotPatterns = new[] { new ShotPattern { ProjectileType = bullet.transform, Source = new Transform[1], AttackDirections = new[] { Vector3.zero }, ProjectileSpeed = 40f, ProjectileLifetime = 40f } };
 		gun.SecondaryAttack.ShotPatterns = gun.Attack.ShotPatterns;
 		return gun;
 	}

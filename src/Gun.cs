@@ -66,7 +66,7 @@ public class Gun : WeaponBase {
         }
     }
 
-    public virtual void Attack(Vector3 direction, int AttackIndex)
+    public override void Attack(Vector3 direction, int AttackIndex)
     {
         float ProjectileDamage = CurrentGun.Attack.ShotPatterns[0].ProjectileDamage;
         float ProjectileSpeed = CurrentGun.Attack.ShotPatterns[0].ProjectileSpeed;
@@ -96,7 +96,7 @@ public class Gun : WeaponBase {
         }
     }
 
-    public virtual void Attack(Transform target, int AttackIndex)
+    public override void Attack(Transform target, int AttackIndex)
     {
         float ProjectileDamage = CurrentGun.Attack.ShotPatterns[0].ProjectileDamage;
         float ProjectileSpeed = CurrentGun.Attack.ShotPatterns[0].ProjectileSpeed;

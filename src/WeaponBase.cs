@@ -187,9 +187,11 @@ public class WeaponBase : MonoBehaviour {
 	}
 	public virtual void Attack (Vector3 direction)
 	{
+		Attack (direction, 0);
 	}
 	public virtual void Attack (Transform target)
 	{
+		Attack (target, 0);
 	}
 	public virtual void AttackLocation (Vector3 location)
 	{
