@@ -14,8 +14,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-	static readonly Rewired.Player input = Rewired.ReInput.players.GetPlayer (0);
-
 	public static void Main (string[] args)
 	{
 		int data = Array.IndexOf (args, "--data");
@@ -70,7 +68,7 @@ public static class Program
 
 	static void Set (string action, float value)
 	{
-		input.SetAction (action, value);
+		Rewired.ReInput.players.GetPlayer (0).SetAction (action, value);
 		Input.SetAxis (action, value);
 		Input.SetButton (action, value != 0f);
 	}

@@ -119,6 +119,7 @@ public static partial class Scenes
 
 		Player player = BuildPlayer (new Vector3 (0f, 0f, 0f), (GunData)db.list[0]);
 		BuildEnemy<EnemySoldier> (new Vector3 (0f, 0f, 22f), armed: true);
+		BuildPickup (db.list[1], new Vector3 (0f, 0.5f, 3f), 1);
 		BuildCamera (player.transform);
 		BuildUi ();
 	}
@@ -170,6 +171,16 @@ public static partial class Scenes
 		Add<SphereCollider> (sensor, c => { c.isTrigger = true; c.radius = 1f; });
 		Add<InteractiveSensor> (sensor);
 		return player;
+	}
+
+	/// <summary>An item lying in the level; once picked up it stays gone (its persistant ID).</summary>
+	public static ItemPickup BuildPickup (ItemBase item, Vector3 position, int id)
+	{
+		GameObject go = Box (item.Name, position, Vector3.one, 0, trigger: true);
+		go.tag = "Interactive";
+		Add<Rigidbody> (go, r => r.isKinematic = true);
+		Add<PersistantObject> (go, p => p.ID = id);
+		return Add<ItemPickup> (go, i => i.ItemInfo = item);
 	}
 
 	/// <summary>The pistol: one shot a press, a bullet that flies straight and damages enemies.</summary>
