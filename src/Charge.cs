@@ -7,7 +7,7 @@ using UnityEngine;
 public class Charge : Action
 {
     private Vector3 direction;
-    private Transform target;
+    protected Transform target;
     float SpeedModifier = 1;
 
     public Charge (Transform target, float time)
@@ -23,9 +23,14 @@ public class Charge : Action
         this.SpeedModifier = speed;
     }
 
+    protected virtual Vector3 Direction()
+    {
+        return new Vector3 (target.position.x - controller.transform.position.x, 0, target.position.z - controller.transform.position.z).normalized;
+    }
+
     protected override AIResult Initialize()
     {
-        direction = new Vector3 (target.position.x - controller.transform.position.x, 0, target.position.z - controller.transform.position.z).normalized;
+        direction = Direction ();
         return base.Initialize ();
     }
 

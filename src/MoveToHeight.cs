@@ -15,9 +15,14 @@ public class MoveToHeight : Action
         this.MaxHeight = max;
     }
 
+    protected virtual float Height()
+    {
+        return controller.transform.position.y;
+    }
+
     protected override AIResult Run()
     {
-        float height = controller.transform.position.y;
+        float height = Height();
         if (height < MinHeight) {
             controller.gameObject.SendMessage ("AddForce", Vector3.up);
         } else if (height > MaxHeight) {
