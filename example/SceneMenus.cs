@@ -16,8 +16,8 @@ public static partial class Scenes
 
 		// One slot of the grid, cloned by the inventory panel.
 		GameObject slot = Engine.Prefab (Ui ("ItemSlot", null));
-		Add<Button> (slot);
-		Add<ItemButton> (slot, b => { b.Icon = Add<Image> (Ui ("Icon", slot.transform)); b.Count = Label ("Count", slot.transform); });
+		Button click = Add<Button> (slot);
+		Add<ItemButton> (slot, b => { b.Icon = Add<Image> (Ui ("Icon", slot.transform)); b.Count = Label ("Count", slot.transform); click.onClick.AddListener (b.SendInfo); });
 
 		GameObject grid = Ui ("ItemGrid", container.transform);
 		Add<GridLayoutGroup> (grid);

@@ -21,6 +21,14 @@ public static partial class Scenes
 		Engine.AddScene ("Level1", Level); // levels start at build index 1 (GameManager.StartLevel)
 		Engine.AddScene ("LoadingScreen", LoadingScreen);
 		Engine.AddScene ("StoryScreen", StoryScreen);
+		Engine.AddScene ("GameOver", GameOver);
+		Engine.AddScene ("CreditsNoEnd", CreditsNoEnd);
+		Engine.AddScene ("Room2", Room2);
+		Engine.AddScene ("Survival", SurvivalMenu);
+		Engine.AddScene ("Options", OptionsScreen);
+		Engine.AddScene ("LevelSelect", LevelSelectScreen);
+		Engine.AddScene ("HighScores", HighScores);
+		Engine.AddScene ("Dungeon", Dungeon);
 	}
 
 	// ---- small builders ------------------------------------------------------------------------------
@@ -112,6 +120,7 @@ public static partial class Scenes
 	public static void Level ()
 	{
 		Add<GameManager> (Make ("GameManager"));
+		Add<LevelManager> (Make ("LevelManager"));
 		ItemDB db = Add<ItemDB> (Make ("ItemDB"), d => d.list = Items ());
 
 		Box ("Ground", new Vector3 (0f, -0.5f, 0f), new Vector3 (60f, 1f, 60f), SolidLayer);
@@ -120,8 +129,11 @@ public static partial class Scenes
 		Player player = BuildPlayer (new Vector3 (0f, 0f, 0f), (GunData)db.list[0]);
 		BuildEnemy<EnemySoldier> (new Vector3 (0f, 0f, 22f), armed: true);
 		BuildPickup (db.list[1], new Vector3 (0f, 0.5f, 3f), 1);
+		BuildCheckpoint (new Vector3 (-12f, 1f, 6f));
+		BuildDoor (new Vector3 (12f, 1.5f, 10f), 2);
 		BuildCamera (player.transform);
 		BuildUi ();
+		Add<HallucinationManager> (Make ("Hallucinations")); // keeps the level's fog and view that hallucinations change
 	}
 
 	public static Player BuildPlayer (Vector3 position, GunData pistol = null)
@@ -156,8 +168,10 @@ public static partial class Scenes
 			w.DamageHitbox = hand;
 		});
 		Add<ShootForward> (go, s => { s.ShootButton = "Shoot"; s.TargetHit = ~(1 << PlayerLayer); });
+		Add<AttackPattern> (go); // the sub-weapon: power-ups and the room-to-room record read its charge attack
 		Add<LockOnTarget> (go);
 		Add<AutoTarget> (go);
+		ControlSwitcher switcher = Add<ControlSwitcher> (go); // updates before the controllers: one it turns off no longer moves the player that frame
 		MovementBase[] controllers = {
 			Add<FreeMovementForceBased> (go, m => m.JumpButton = "Jump"),
 			Add<ShooterControls> (go, m => m.JumpButton = "Jump"),
@@ -166,10 +180,11 @@ public static partial class Scenes
 			Add<ClimbingMovement> (go, m => m.JumpButton = "Jump"),
 		};
 		foreach (MovementBase m in controllers) m.enabled = false;
-		Add<ControlSwitcher> (go, s => s.controllers = controllers);
+		switcher.controllers = controllers;
 		GameObject sensor = Make ("InteractiveSensor", go.transform, new Vector3 (0f, 1f, 1f));
 		Add<SphereCollider> (sensor, c => { c.isTrigger = true; c.radius = 1f; });
 		Add<InteractiveSensor> (sensor);
+		PlayerMoves (player, controllers);
 		return player;
 	}
 

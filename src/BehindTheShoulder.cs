@@ -15,6 +15,7 @@ public class BehindTheShoulder : CameraBase
 
     public override void Update()
     {
+        base.Update();
         if (followPlayerRotation)
         {
             // Takes only the yaw from the target, keeping its own pitch and roll.

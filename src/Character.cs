@@ -399,18 +399,7 @@ public class Character : ObjectBase
             // Knockback still applies during a dash, so a hit mid-dash pushes the dash off course.
             CurrentMovement = (DashVector + Knockback) * Time.deltaTime;
 
-            if (DashTimer > 0 || DashVector.magnitude > 0) {
-                UpdateDash();
-            }
-        }
-
-        // wasagainstWall is taken right here with nothing changing againstWall before the check
-        // below, so as the code stands this check is never true.
-        bool wasagainstWall = againstWall;
-
-        if (!wasagainstWall && againstWall && !isGrounded)
-        {
-            SetVerticalSpeed(0.0f);
+            UpdateDash();
         }
 
         if (Envelopes.Count > 0)
@@ -420,10 +409,6 @@ public class Character : ObjectBase
             for (int i = Envelopes.Count - 1; i >= 0; i--)
             {
                 CurrentMovement += Envelopes[i].GetDirection() * Time.deltaTime;
-
-                // UpdateEnvelope runs twice per tick here, once on its own and once in the test
-                // below, so each envelope advances two steps per update.
-                Envelopes[i].UpdateEnvelope();
 
                 if (!Envelopes[i].UpdateEnvelope())
                 {
@@ -443,7 +428,14 @@ public class Character : ObjectBase
         if (isGrounded && verticalSpeed >= 0 && hasGravity) CurrentMovement += new Vector3(0, -controller.stepOffset, 0);
         
         //!!!! actually move the player ballistically
+        bool wasagainstWall = againstWall;
         controller.Move(CurrentMovement + transform.up * -verticalSpeed * Time.deltaTime);
+
+        // the move may touch a wall (OnControllerColliderHit sets againstWall): touching one in the air stops the fall
+        if (!wasagainstWall && againstWall && !isGrounded)
+        {
+            SetVerticalSpeed(0.0f);
+        }
 
         if(WalkMovement.magnitude > 0 || (agent != null && agent.velocity.magnitude > 0 && agent.enabled))
         {
@@ -550,7 +542,7 @@ public class Character : ObjectBase
     {
         controller.enabled = false;
 
-        if (agent.velocity.magnitude > 0 && agent.enabled && !bypassFootsteps && FootstepTimer >= 0)
+        if (agent != null && agent.velocity.magnitude > 0 && agent.enabled && !bypassFootsteps && FootstepTimer >= 0)
         {
             FootstepTimer -= Time.deltaTime;
             if (FootstepTimer <= 0)
@@ -779,6 +771,7 @@ public class Character : ObjectBase
         {
             //wall detection code
             wallNormal = hit.normal;
+            againstWall = true;
 
             //if we are dashing, the wall pushes back with our dash speed
             Vector3 Knock = new Vector3(wallNormal.x, 0, wallNormal.z) * WalkMovement.magnitude;
@@ -1109,9 +1102,7 @@ public class Character : ObjectBase
                 HP.increase(powerUp.Amount);
                 break;
             case POWERUPTYPE.AMMO:
-                if (ammo.full())
-                    return false;
-                ammo.increase(powerUp.Amount);
+                GetComponent<Inventory>().AddAmmo(AMMOTYPE.PISTOL, (int)powerUp.Amount);
                 break;
             case POWERUPTYPE.KEY:
                 // For keys, Amount is the index of the key type in keys, so it must be below 10.

@@ -73,7 +73,7 @@ public class ComboSystem : WeaponBase
                 }
             }
         }
-        else if(CurrentAttack.AttackTimer > 0)
+        else if(CurrentAttack != null && CurrentAttack.AttackTimer > 0)
         {
             // ComboTimer counts up only during the cooldown, for CheckCombo to read.
             CurrentAttack.AttackTimer -= Time.deltaTime;
@@ -81,7 +81,9 @@ public class ComboSystem : WeaponBase
             AttackInfo s = CheckCombo(CurrentAttack);
             if(s != null)
             {
-
+                CurrentAttack.AttackTimer = 0;
+                CurrentAttack = s;
+                Attack(transform.forward);
             }
 
         }
@@ -131,8 +133,7 @@ public class ComboSystem : WeaponBase
             {
                 InAttack = true;
             }
-            CurrentAttack.VolleyCounter = CurrentAttack.VolleyAmt - 1;
-            CurrentAttack.VolleyTimer = CurrentAttack.VolleyRate;
+            foreach (ShotPattern g in CurrentAttack.ShotPatterns) { g.VolleyCounter = g.VolleyAmt; g.VolleyTimer = g.Delay; }
         }
     }
 
@@ -151,8 +152,8 @@ public class ComboSystem : WeaponBase
             {
                 InAttack = true;
             }
-            CurrentAttack.VolleyCounter = CurrentAttack.VolleyAmt - 1;
-            CurrentAttack.VolleyTimer = CurrentAttack.VolleyRate;
+            CurrentAttack.ComboTimer = 0;
+            foreach (ShotPattern g in CurrentAttack.ShotPatterns) { g.VolleyCounter = g.VolleyAmt; g.VolleyTimer = g.Delay; }
         }
     }
 

@@ -125,7 +125,8 @@ public class DialogueHandler : MonoBehaviour {
 			break;
 		case DialogueType.SHOP:
 			EndDialogue();
-			Camera.main.GetComponent<CameraBase>().CreateShop(Player.instance.gameObject);
+			// The shop sells the goods (the Inventory) of the speaker, the object named as the node's speaker.
+			Camera.main.GetComponent<CameraBase>().CreateShop(GameObject.Find(n.Name));
 			break;
 		case DialogueType.END:
 			EndDialogue();

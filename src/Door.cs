@@ -30,3 +30,12 @@ public class Door : InteractiveObject
         SetPersistantOjbect(true);
     }
 }
+
+public enum DoorType {
+	UNLOCKED,
+	RED,
+	GREEN,
+	PURPLE,
+	MONSTER
+}
+public enum DIRECTIONS {FORWARD, BACKWARD, LEFT, RIGHT }

@@ -15,6 +15,7 @@ public class FirstPersonCamera : CameraBase
 
     public override void Update()
     {
+        base.Update();
         // Needs a parent, and the camera stays at the parent origin.
         Character target = transform.parent.gameObject.GetComponent<Character>();
         transform.localPosition = new Vector3(0, 0, 0);

@@ -13,6 +13,7 @@ public class FollowCamera : CameraBase {
 
 	// Use this for initialization
 	public override void Start () {
+        base.Start();
         // Initial offset to the target; only x and y are used, relative to the camera axes.
         offset = transform.position - Target.position;
     }

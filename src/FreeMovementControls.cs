@@ -40,6 +40,7 @@ public class FreeMovementControls : MovementBase {
 		} else {
 			currentMovement = Vector3.Lerp(currentMovement, moveDirection, controller.AIR_ACC * Time.deltaTime);
 		}
+		controller.SetMovement(currentMovement);
 	}
 
 	void setCamera(Transform cam){

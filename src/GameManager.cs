@@ -97,9 +97,8 @@ public class GameManager : MonoBehaviour {
 	
 	public static void ResetLevel()
 	{
-		Load ();
+		CheckpointActive = Load ();
 		InBoss = false;
-		CheckpointActive = true;
 		Deaths++;
 		
 		GoToLevel (CurrentLevel);
@@ -153,6 +152,7 @@ public class GameManager : MonoBehaviour {
 	
 	public static void ResetGame()
 	{
+		if (instance != null) Destroy (instance.gameObject);
 		_instance = null;
 		LevelData = null;
 	}
@@ -313,7 +313,7 @@ public class GameManager : MonoBehaviour {
 	
 	public static ObjectSaveData FindData(int ID)
 	{
-		foreach (ObjectSaveData d in LevelData[CurrentLevel].Objects) {
+		foreach (ObjectSaveData d in LevelData[GetCurrentLevel()].Objects) {
 			if (d.ObjectIndex == ID) {
 				return d;
 			}
@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour {
 		
 		saveFile.SurvivalMode = SurvivalMode;
 
-		saveFile.LevelsUnlocked=Mathf.Max(saveFile.LevelsUnlocked,CheckpointData.LevelsUnlocked);
+		saveFile.LevelsUnlocked=LevelsUnlocked=Mathf.Max(Application.loadedLevel,LevelsUnlocked);
 
 		saveFile.CurrentLevel = Application.loadedLevel;
 
@@ -409,6 +409,7 @@ public class GameManager : MonoBehaviour {
 			
 			FileStream file = File.Open (GetSaveFileName (SaveSlot), FileMode.Open);
 			GameData saveFile = (GameData)bf.Deserialize (file);
+			if (saveFile.Empty) { file.Close (); return false; }
 			
 			//now load
 			
@@ -418,6 +419,7 @@ public class GameManager : MonoBehaviour {
 			CurrentLevel = saveFile.CurrentLevel;
 
 			CheckpointData = saveFile;
+			LevelsUnlocked = saveFile.LevelsUnlocked;
 
 			SurvivalMode = saveFile.SurvivalMode;
 

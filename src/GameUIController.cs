@@ -43,6 +43,12 @@ public class GameUIController : MonoBehaviour {
 		wasPaused = GameManager.Paused();
 	}
 
+	// Cleared before each physics step; the player's sensor shows it again while something with hover
+	// text stays in reach.
+	void FixedUpdate () {
+		HoverText.text = string.Empty;
+	}
+
 	public void SetHoverText(string text) {
 		HoverText.text = text;
 	}

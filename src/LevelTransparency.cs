@@ -19,7 +19,7 @@ public class LevelTransparency : MonoBehaviour {
 		// LateUpdate runs after targets have moved this frame. Only the first hit is faded.
 		if (Physics.Linecast(transform.position, cb.Target.position, out hit, mask.value))
 		{
-			hit.collider.gameObject.SendMessage("SetTransparency", 0.0f);
+			hit.collider.gameObject.SendMessage("SetTransparency", (object)0.0f);
 		}
 
 	}

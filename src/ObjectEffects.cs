@@ -3,7 +3,7 @@ using UnityEngine;
 public class ObjectEffects : MonoBehaviour {
 
 
-    Transform VisualObject;
+    public Transform VisualObject;
 
 	public float WobbleRate = 40;
     public float WobbleDecay = 7;

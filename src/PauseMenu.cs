@@ -86,6 +86,7 @@ public class PauseMenu : MonoBehaviour {
             GameManager.Save();
             
         }
+        gameObject.SetActive(false);
         GameManager.GoToLevel("StartScreen");
     }
 

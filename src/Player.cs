@@ -124,7 +124,7 @@ public class Player : Character {
         }
         if(other.tag=="Indoors")
         {
-            Camera.main.SendMessage("SetDistance", 16);
+            Camera.main.SendMessage("SetDistance", 16f);
         }
         base.OnTriggerEnter(other);
     }

@@ -85,6 +85,7 @@ public class SaveSlot : MonoBehaviour
 
         if (!File.Exists (GameManager.GetSaveFileName (Slot))) {
             FileStream file = File.Create (GameManager.GetSaveFileName (Slot));
+            new BinaryFormatter ().Serialize (file, new GameData { Empty = true });
 
             file.Close ();
         }

@@ -20,7 +20,7 @@ public class SideScrollerControls : MovementBase {
 		moveDirection = new Vector3();
 		
 		//forward and backward
-		moveDirection += checkLateral() * new Vector3(1,0,0) * controller.MOVE_MAX_SPEED; 
+		moveDirection += checkLateral() * new Vector3(1,0,0); 
 		
 		//translate towards that point
 		controller.AddForce(moveDirection);

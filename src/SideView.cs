@@ -28,6 +28,7 @@ public class SideView : CameraBase
     /// </summary>
     public override void Update()
     {
+        base.Update();
         Character targetScript = Target.GetComponent<Character>();
 
         //Determine if we should rotate at all.

@@ -336,14 +336,12 @@ public class SpriteAnimator : MonoBehaviour
             else
                 frame = 0; 
         }
-        // The direction offset is added before the -1 check, so a hidden frame only stays hidden
-        // when the offset is 0.
-        int frameNumber = GetAnim(currentAnim).frames[frame] + currentDirection;
+        int frameNumber = GetAnim(currentAnim).frames[frame];
         if(frameNumber == -1){
             spriteRenderer.enabled = false;
         }else{
             spriteRenderer.enabled = true;
-            spriteRenderer.sprite = (Sprite)image[frameNumber];
+            spriteRenderer.sprite = (Sprite)image[frameNumber + currentDirection];
         }
         frameTimer = 0;
     }

@@ -48,6 +48,7 @@ public class SurvivalModeInterface : NavigationMenu {
 		if(!File.Exists( GameManager.GetSaveFileName(SaveSlot) ))
 		{
 			FileStream f = File.Create( GameManager.GetSaveFileName(SaveSlot));
+			new BinaryFormatter().Serialize(f, new GameData { Empty = true });
 			f.Close();
 		}
 		GameManager.SurvivalMode = true;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// After the given seconds, sends a rumble message to the main camera once.
+/// After the given seconds, shakes the main camera once.
 /// </summary>
 public class rumbleOnTimer : MonoBehaviour {
 
@@ -20,7 +20,7 @@ public class rumbleOnTimer : MonoBehaviour {
         seconds -= Time.deltaTime;
         if (seconds <= 0f)
         {
-            Camera.main.SendMessage("rumble", amount);
+            Camera.main.SendMessage("PositionShake", amount);
             // Removes only this component, so the object itself remains.
             Destroy(this);
         }

@@ -41,4 +41,27 @@ public class SpriteTests : GameTest
 		// The billboard turns about its upright axis to face the camera.
 		Assert.True (board.transform.forward == Vector3.back);
 	}
+
+	[Fact]
+	public void AHiddenFrameStaysHiddenInEveryDirection ()
+	{
+		SpriteAnimator anim = null;
+		Engine.Build (() => {
+			GameObject go = new GameObject ("imp");
+			anim = go.AddComponent<SpriteAnimator> ();
+			go.AddComponent<SpriteRenderer> ();
+			anim.spriteSource = new Texture2D (64, 32); // facing right in the first cell, left in the second
+			anim.frameRate = 10f;
+			anim.animations = new[] { new Anim ("blink", new[] { 0, -1 }, true) };
+			anim.directions = new[] { new AnimDirection { name = "right", frameOffset = 0 }, new AnimDirection { name = "left", frameOffset = 1 } };
+		});
+		Engine.Step ();
+		anim.setAnim ("blink", "left");
+
+		Engine.Step (5); // the hidden frame
+		Assert.False (anim.spriteRenderer.enabled);
+		Engine.Step (6); // and back, facing left
+		Assert.True (anim.spriteRenderer.enabled);
+		Assert.Same (anim.image[1], anim.spriteRenderer.sprite);
+	}
 }

@@ -47,6 +47,7 @@ namespace UnityEngine
 			Time.Reset (); Input.Reset (); Physics.Reset (); Camera.ResetAll (); Messages.Errors.Clear ();
 			Rewired.ReInput.Reset ();
 			Steamworks.SteamUserStats.Reset ();
+			Application.isQuitting = false; AudioListener.volume = 1f; Screen.SetResolution (1280, 720, false);
 		}
 
 		// ---- scenes -------------------------------------------------------------------------------------
@@ -175,6 +176,7 @@ namespace UnityEngine
 		/// LateUpdate, then end-of-frame destruction and scene loading.</summary>
 		public static void Step ()
 		{
+			DestroyDoomed (); // what the host destroyed between frames (a click) is gone before the next one
 			Time.BeginFrame (FrameTime);
 			RunStarts ();
 			fixedAccumulator += Time.deltaTime;
@@ -215,7 +217,7 @@ namespace UnityEngine
 					Messages.Call (b, message);
 		}
 
-		static void EndOfFrame ()
+		static void DestroyDoomed ()
 		{
 			foreach (var d in doomed.ToArray ())
 			{
@@ -223,6 +225,10 @@ namespace UnityEngine
 				doomed.Remove (d);
 				if (d.obj) DestroyNow (d.obj);
 			}
+		}
+		static void EndOfFrame ()
+		{
+			DestroyDoomed ();
 			if (pendingScene >= 0)
 			{
 				int index = pendingScene;
@@ -474,6 +480,7 @@ namespace UnityEngine
 				return copy;
 			}
 			if (t.IsValueType && t.Namespace == "UnityEngine") return value;
+			if (value is Events.ISavedListeners saved) return saved.CloneFor (x => x is Object u && map.TryGetValue (u, out object m) ? m : x);
 			object clone = New (t);
 			CopyFields (value, clone, map);
 			return clone;

@@ -148,7 +148,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves axis by axis (x, z, then y), stopping each at the first solid collider in the way;
-		/// records the sides touched and sends OnControllerColliderHit for each collider hit.</summary>
+		/// records the sides touched and sends OnControllerColliderHit for each collider hit, whose
+		/// moveDirection is that of the pass that met it, as in the engine: sideways or up/down.</summary>
 		public CollisionFlags Move (Vector3 motion)
 		{
 			if (!enabled || !gameObject.activeInHierarchy) return CollisionFlags.None;
@@ -178,7 +179,7 @@ namespace UnityEngine
 				normal[axis] = motion[axis] > 0 ? -1f : 1f;
 				flags |= axis != 1 ? CollisionFlags.Sides : motion[axis] > 0 ? CollisionFlags.Above : CollisionFlags.Below;
 				hits.Add (new ControllerColliderHit {
-					controller = this, collider = blocker, normal = normal, moveDirection = motion.normalized, moveLength = motion.magnitude,
+					controller = this, collider = blocker, normal = normal, moveDirection = axis == 1 ? new Vector3 (0f, Mathf.Sign (motion.y), 0f) : new Vector3 (motion.x, 0f, motion.z).normalized, moveLength = motion.magnitude,
 					point = blocker.bounds.ClosestPoint (bounds.center),
 				});
 			}

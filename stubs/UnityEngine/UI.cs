@@ -19,24 +19,51 @@ namespace UnityEngine.Events
 	public delegate void UnityAction ();
 	public delegate void UnityAction<T0> (T0 arg0);
 
+	/// <summary>Listeners added while a scene is built stand for the ones the inspector saves with an
+	/// object: a clone keeps them, calling the clone's own components where they called the original's.</summary>
+	internal interface ISavedListeners { object CloneFor (Func<object, object> map); }
+	static class SavedListeners
+	{
+		internal static void Copy<T> (List<T> from, List<T> to, Func<object, object> map) where T : Delegate
+		{
+			foreach (T call in from)
+			{
+				object target = call.Target == null ? null : map (call.Target);
+				to.Add (target != null && target != call.Target ? (T)Delegate.CreateDelegate (typeof (T), target, call.Method) : call);
+			}
+		}
+	}
+
 	[Serializable]
-	public class UnityEvent
+	public class UnityEvent : ISavedListeners
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction> ();
 		public void AddListener (UnityAction call) { listeners.Add (call); }
 		public void RemoveListener (UnityAction call) { listeners.Remove (call); }
 		public void RemoveAllListeners () { listeners.Clear (); }
 		public void Invoke () { foreach (UnityAction a in listeners.ToArray ()) a (); }
+		object ISavedListeners.CloneFor (Func<object, object> map)
+		{
+			UnityEvent copy = (UnityEvent)Activator.CreateInstance (GetType (), true);
+			SavedListeners.Copy (listeners, copy.listeners, map);
+			return copy;
+		}
 	}
 
 	[Serializable]
-	public class UnityEvent<T0>
+	public class UnityEvent<T0> : ISavedListeners
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>> ();
 		public void AddListener (UnityAction<T0> call) { listeners.Add (call); }
 		public void RemoveListener (UnityAction<T0> call) { listeners.Remove (call); }
 		public void RemoveAllListeners () { listeners.Clear (); }
 		public void Invoke (T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray ()) a (arg0); }
+		object ISavedListeners.CloneFor (Func<object, object> map)
+		{
+			UnityEvent<T0> copy = (UnityEvent<T0>)Activator.CreateInstance (GetType (), true);
+			SavedListeners.Copy (listeners, copy.listeners, map);
+			return copy;
+		}
 	}
 }
 
