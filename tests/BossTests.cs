@@ -4,17 +4,6 @@ using Xunit;
 
 public class BossTests : LevelTest
 {
-	void Shoot (Character at)
-	{
-		Engine.Build (() => {
-			Projectile bullet = Scenes.Add<Projectile> (Scenes.Make ("Bullet", null, player.transform.position + Vector3.up), b => {
-				b.damageLayers = 1 << Scenes.EnemyLayer; b.Damage = 1f; b.Thickness = 0.2f;
-			});
-			bullet.setTrajectory ((at.transform.position + Vector3.up - bullet.transform.position).normalized * 40f);
-		});
-		Engine.Step (20);
-	}
-
 	[Fact]
 	public void BossFightShowsHealthSwitchesMusicAndFlashesOnDeath ()
 	{
@@ -38,12 +27,12 @@ public class BossTests : LevelTest
 		RectTransform health = (RectTransform)bar.transform.Find ("Bar");
 		Assert.Equal (1f, health.anchorMax.x);
 
-		Shoot (boss);
+		Shoot (boss.transform.position + Vector3.up);
 		Assert.Equal (2f, boss.HP.currentValue);
 		Assert.Equal (2f / 3f, health.anchorMax.x, 4);
 
-		Shoot (boss);
-		Shoot (boss);
+		Shoot (boss.transform.position + Vector3.up);
+		Shoot (boss.transform.position + Vector3.up);
 		Assert.True (boss.HP.empty ());
 		Assert.Equal (TriggerState.DEAD, boss.GetComponent<AIController> ().State);
 		Assert.Null (GameObject.Find ("BossUI")); // the bar is hidden once the boss is dead

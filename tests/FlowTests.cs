@@ -8,11 +8,8 @@ using Xunit;
 /// <summary>The game's build list, played from a scene the test loads: menus are clicked, the player walks.</summary>
 public abstract class FlowTest : GameTest
 {
-	protected Rewired.Player input;
-
 	protected FlowTest ()
 	{
-		input = Rewired.ReInput.players.GetPlayer (0);
 		Scenes.Register ();
 	}
 
@@ -38,16 +35,7 @@ public abstract class FlowTest : GameTest
 	/// <summary>Holds a move on the stick for some frames.</summary>
 	protected void Walk (string axis, float value, int frames)
 	{
-		input.SetAction (axis, value);
-		Engine.Step (frames);
-		input.SetAction (axis, 0f);
-		Engine.Step ();
-	}
-	protected void Press (string action)
-	{
-		input.SetButton (action, true);
-		Engine.Step ();
-		input.SetButton (action, false);
+		Hold (axis, value, frames);
 		Engine.Step ();
 	}
 	/// <summary>The first level with a checkpoint 5 m behind the player's start.</summary>

@@ -1,26 +1,29 @@
 using UnityEngine;
 
-/// <summary>Loads the start program's first level, as a player reaches it.</summary>
+/// <summary>Loads one of the start program's levels, as a player reaches it.</summary>
 public abstract class LevelTest : GameTest
 {
 	protected Player player;
-	protected Rewired.Player input;
 
-	protected LevelTest ()
+	protected LevelTest () : this ("Level1") { }
+
+	protected LevelTest (string scene)
 	{
-		input = Rewired.ReInput.players.GetPlayer (0);
 		Scenes.Register ();
-		Engine.LoadScene ("Level1");
+		Engine.LoadScene (scene);
 		Engine.Step ();
 		player = Player.instance.GetComponent<Player> ();
 	}
 
-	/// <summary>Presses an action for one frame, then lets it go.</summary>
-	protected void Press (string action)
+	/// <summary>A player's bullet flies from the player at a point.</summary>
+	protected void Shoot (Vector3 at)
 	{
-		input.SetButton (action, true);
-		Engine.Step ();
-		input.SetButton (action, false);
-		Engine.Step ();
+		Engine.Build (() => {
+			Projectile bullet = Scenes.Add<Projectile> (Scenes.Make ("Bullet", null, player.transform.position + Vector3.up), b => {
+				b.damageLayers = 1 << Scenes.EnemyLayer; b.Damage = 1f; b.Thickness = 0.2f;
+			});
+			bullet.setTrajectory ((at - bullet.transform.position).normalized * 40f);
+		});
+		Engine.Step (20);
 	}
 }

@@ -4,14 +4,12 @@ using Xunit;
 /// <summary>Close combat: the charged swing and the sub-weapon (J32), combos and simple forward attacks (J33).</summary>
 public class MeleeTests : GameTest
 {
-	Rewired.Player input;
 	Player fighter;
 	Character dummy;
 	SubweaponBar bar;
 
 	void Arena ()
 	{
-		input = Rewired.ReInput.players.GetPlayer (0);
 		Engine.Build (() => {
 			Scenes.Box ("Ground", new Vector3 (0f, -0.5f, 0f), new Vector3 (60f, 1f, 60f), Scenes.SolidLayer);
 			fighter = Scenes.BuildFighter (Vector3.zero);

@@ -9,14 +9,6 @@ public abstract class PlayerTest : LevelTest
 		Engine.Step ();
 	}
 
-	/// <summary>Holds an action at a value for some frames, then lets it go.</summary>
-	protected void Hold (string action, float value, int frames)
-	{
-		input.SetAction (action, value);
-		Engine.Step (frames);
-		input.SetAction (action, 0f);
-	}
-
 	/// <summary>Puts the player somewhere, facing yaw degrees, and lets it settle.</summary>
 	protected void Place (Vector3 position, float yaw)
 	{

@@ -22,11 +22,32 @@ public abstract class GameTest : IDisposable
 					if (!f.IsLiteral && !f.IsInitOnly) start.Add ((f, Copy (f.GetValue (null))));
 	}
 
+	/// <summary>The player's controller, as Rewired gives it to the game.</summary>
+	protected Rewired.Player input;
+
 	protected GameTest ()
 	{
 		Engine.Reset ();
+		input = Rewired.ReInput.players.GetPlayer (0);
 		foreach (var s in start) s.field.SetValue (null, Copy (s.value));
 		Application.persistentDataPath = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "game-tests-" + Guid.NewGuid ().ToString ("N"));
+	}
+
+	/// <summary>Presses an action for one frame, then lets it go.</summary>
+	protected void Press (string action)
+	{
+		input.SetButton (action, true);
+		Engine.Step ();
+		input.SetButton (action, false);
+		Engine.Step ();
+	}
+
+	/// <summary>Holds an action at a value for some frames, then lets it go.</summary>
+	protected void Hold (string action, float value, int frames)
+	{
+		input.SetAction (action, value);
+		Engine.Step (frames);
+		input.SetAction (action, 0f);
 	}
 
 	/// <summary>No script may have thrown while the test played.</summary>
