@@ -26,8 +26,8 @@ public static partial class Scenes
 		Add<CreditsScreen> (credits, c => { c.rect = (RectTransform)credits.transform; c.Scene = "StartScreen"; c.ScrollTime = 2f; c.EndTimer = 1f; c.EndY = 1f; });
 	}
 
-	/// <summary>The room behind the first level's portal: its door 1 leads back, and a crate in front of
-	/// the player's start that stays broken.</summary>
+	/// <summary>A second room, reached from the level select or a portal: its door 1 leads back to the
+	/// first level, and a crate in front of the player's start stays broken.</summary>
 	public static void Room2 ()
 	{
 		Add<GameManager> (Make ("GameManager"));

@@ -89,6 +89,8 @@ public static partial class Scenes
 		Click ("NewGame", ui, "New Game", menu.StartNew);
 		Click ("Continue", ui, "Continue", menu.Continue);
 		Click ("Quit", ui, "Quit", menu.Quit);
+		foreach (string scene in new[] { "Survival", "Options", "LevelSelect", "HighScores", "Dungeon" })
+			Click ("GoTo" + scene, ui, scene, () => menu.GoToScene (scene));
 		GameObject slot = Ui ("Slot0", ui);
 		Add<SaveSlot> (slot, s => {
 			s.FirstSlot = true;
