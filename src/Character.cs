@@ -1025,6 +1025,14 @@ public class Character : ObjectBase
     }
 
     /// <summary>
+    /// sets the movement as a share of the top speed: the direction's length is that share
+    /// </summary>
+    public void SetMovementPercentage(Vector3 percentage)
+    {
+        WalkMovement = percentage * GetCurrentMaxSpeed();
+    }
+
+    /// <summary>
     /// currently does nothing
     /// </summary>
     public void LookTowardsMovement()

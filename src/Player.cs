@@ -214,6 +214,12 @@ public class Player : Character {
 		HP.baseValue = GameManager.CheckpointData.MaxHP;
 		HP.currentValue = GameManager.CheckpointData.CurrentHP;
 		Energy.currentValue = GameManager.CheckpointData.CurrentEnergy;
+		if (GetComponent<Inventory> () != null) {
+			GetComponent<Inventory> ().PopulateInventory (GameManager.CheckpointData.PlayerInventory);
+		}
+		if (GetComponent<WeaponSwitcher> () != null) {
+			GetComponent<WeaponSwitcher> ().PopulateWeapons (GameManager.CheckpointData.PlayerWeapons);
+		}
 		transform.position = GameManager.CheckpointLocation;
 
 		// Cleared so the checkpoint data is applied only once.

@@ -149,6 +149,7 @@ public class FlowTests : FlowTest
 	public void J4_CheckpointSaves_AndDeathRestartsThere ()
 	{
 		LevelWithCheckpoint ();
+		player.GetComponent<Inventory> ().AddItem (ItemDB.instance.list[1]);
 		player.HP.currentValue = 2f;
 		Walk ("Move Vertical", -1f, 50);
 		Assert.Equal (5f, player.HP.currentValue); // the checkpoint heals
@@ -168,6 +169,8 @@ public class FlowTests : FlowTest
 		Assert.True (player.Energy.currentValue > 90f);
 		Assert.Equal (1, GameManager.Deaths);
 		Assert.False (GameManager.CheckpointActive);
+		Assert.Equal ("Apple", player.GetComponent<Inventory> ().ItemList[0].Item.Name); // the saved items and weapons
+		Assert.Equal ("Pistol", Assert.Single (player.GetComponent<WeaponSwitcher> ().WeaponList).Name);
 	}
 
 	[Fact]
@@ -256,6 +259,9 @@ public class FlowTests : FlowTest
 		Engine.Build (() => spawner = Scenes.BuildSpawner (new Vector3 (0f, 1f, -4f), new Vector3 (10f, 0f, 10f), 2));
 		Walk ("Move Vertical", -1f, 40);
 		Assert.True (spawner.Activated);
+		for (int i = 0; i < 100 && Object.FindObjectOfType<ChasePlayer> () == null; i++) Engine.Step ();
+		Vector3 walk = Object.FindObjectOfType<ChasePlayer> ().GetComponent<Character> ().WalkMovement;
+		Assert.True (walk.z > 1f && Mathf.Abs (walk.x) < 0.01f); // sent out along the spawner's forward
 		Engine.Step (100);
 		Assert.Equal (0, spawner.Count);
 		Assert.Equal (2, Object.FindObjectsOfType<ChasePlayer> ().Length);
