@@ -234,6 +234,11 @@ public class CameraBase : MonoBehaviour
         FollowDistance = Distance;
     }
 
+    public void SetCenter(Vector2 center)
+    {
+        CameraCenter = center;
+    }
+
     public void ResetDistance() {
         FollowDistance = StartFollowDistance;
     }

@@ -24,7 +24,7 @@ public class LevelSelectDiorama : MonoBehaviour
     {
         OldMousePosition = Input.mousePosition;
         p = ReInput.players.GetPlayer(0);
-        GameData data = GameManager.LoadGameData();
+        GameData data = GameManager.LoadGameData() ?? new GameData(); // no save yet: no levels unlocked
 
         Debug.Log("Unlocked levels" + data.LevelsUnlocked);
         for (int i = 0; i < LevelSelectButtons.Length; i++)

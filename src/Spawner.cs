@@ -25,7 +25,7 @@ public class Spawner : MonoBehaviour {
             {
                 timer = Rate;
                 Transform a = Instantiate(Enemy, transform.position, Quaternion.identity);
-                // Character's SetMovementPercentage sends the enemy off at that share of its top speed.
+                // The Enemy prefab needs a SetMovementPercentage(Vector3) receiver.
                 a.SendMessage("SetMovementPercentage", transform.forward * SpeedPercentage);
                 a.LookAt(transform.position + transform.forward);
                 Count--;

@@ -236,7 +236,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J26_ACenterPointTriggerKnowsWhenThePlayerIsInside ()
+	public void J26_ACenterPointTriggerKnowsWhenThePlayerIsInside_ACenterTriggerMovesTheDioramaCentre ()
 	{
 		CenterPointTrigger zone = null;
 		Engine.Build (() => zone = Scenes.Add<CenterPointTrigger> (Scenes.Box ("Zone", new Vector3 (-10f, 1f, -5f), new Vector3 (4f, 2f, 2f), 0, trigger: true)));
@@ -246,6 +246,15 @@ public class CameraTests : PlayerTest
 		Assert.True (zone.InTrigger);
 		Place (new Vector3 (-10f, 0f, -2f), 0f);
 		Assert.False (zone.InTrigger);
+
+		CameraBase cam = Cam.GetComponent<CameraBase> ();
+		Engine.Build (() => Scenes.Controls<CardinalDirectionMovement> (player, CameraMode.DIORAMA));
+		Engine.Step (5);
+		Vector3 center = cam.CameraCenter, at = Cam.position;
+		Engine.Build (() => Scenes.Add<CenterTrigger> (Scenes.Box ("Center", player.transform.position, new Vector3 (2f, 2f, 2f), 0, trigger: true), c => c.CameraCenter = new Vector2 (3f, 4f)));
+		Engine.Step (2);
+		Assert.True (cam.CameraCenter == new Vector3 (3f, 4f, 0f));
+		Near (at + cam.CameraCenter - center, Cam.position, 0.01f);
 	}
 
 	[Fact]

@@ -117,6 +117,8 @@ public class MenuTests : FlowTest
 	[Fact]
 	public void J11_LevelSelect_ReachedLevelsOpen_HoverNamesTheBoss_SelectStartsTheLevel ()
 	{
+		Load ("LevelSelect"); // a first run, no save yet: every level hidden
+		Assert.Null (GameObject.Find ("Level1Model"));
 		LevelWithCheckpoint ();
 		Walk ("Move Vertical", -1f, 50); // a save in the first level
 		GameManager.GoToLevel ("LevelSelect");
