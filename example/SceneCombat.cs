@@ -76,15 +76,19 @@ public static partial class Scenes
 		return Add<Inventory> (go, i => { i.StartingInventory = goods; i.MaxSize = -1; });
 	}
 
-	/// <summary>The shop screen the camera opens (its Shop prefab): the shopkeeper's goods and the player's,
-	/// a tab for each, the trade button, the count traded and its cost, the player's money and stats.</summary>
+	/// <summary>The shop screen the camera opens (its Shop prefab): the shopkeeper's goods and the player's
+	/// in item slots with an info box, a tab for each, the trade button, the count traded and its cost, the
+	/// player's money and stats.</summary>
 	public static Transform BuildShopScreen ()
 	{
 		GameObject shop = Engine.Prefab (Ui ("ShopScreen", null));
 		PanelManager manager = Add<PanelManager> (shop);
 		GameObject slot = Engine.Prefab (Ui ("ShopSlot", null));
-		Add<Button> (slot);
-		Transform buy = ShopGrid ("BuyPanel", shop.transform, manager, slot), sell = ShopGrid ("SellPanel", shop.transform, manager, slot);
+		Button click = Add<Button> (slot);
+		Add<ItemButton> (slot, b => { b.Icon = Add<Image> (Ui ("Icon", slot.transform)); b.Count = Label ("Count", slot.transform); click.onClick.AddListener (b.SendInfo); });
+		Text info = Label ("InfoBox", shop.transform);
+		Add<InfoBox> (info.gameObject);
+		Transform buy = ShopGrid ("BuyPanel", shop.transform, manager, slot, info.transform), sell = ShopGrid ("SellPanel", shop.transform, manager, slot, info.transform);
 		manager.CurrentPanel = buy.GetComponent<MenuNavigation> ();
 		Add<StatsPanel> (shop, s => s.StatusText = Label ("Stats", shop.transform));
 		ShopScreen screen = Add<ShopScreen> (shop, s => {
@@ -97,12 +101,12 @@ public static partial class Scenes
 		Click ("Exit", shop.transform, "Exit", screen.Exit);
 		return shop.transform;
 	}
-	static Transform ShopGrid (string name, Transform shop, PanelManager manager, GameObject slot)
+	static Transform ShopGrid (string name, Transform shop, PanelManager manager, GameObject slot, Transform info)
 	{
 		GameObject grid = Ui (name, shop);
 		Add<GridLayoutGroup> (grid);
 		Add<MenuNavigation> (grid, m => { m.Manager = manager; m.Rows = 2; m.Collumns = 4; });
-		Add<InventoryPanel> (grid, p => { p.itemButton = (RectTransform)slot.transform; p.FixedButtonCount = 8; });
+		Add<InventoryPanel> (grid, p => { p.itemButton = (RectTransform)slot.transform; p.infoPanel = info; p.FixedButtonCount = 8; });
 		return grid.transform;
 	}
 }

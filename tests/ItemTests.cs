@@ -229,25 +229,32 @@ public class ItemTests : LevelTest
 		Assert.Equal ("25", shop.MoneyText.text);
 		Assert.Same (keeper, shop.TargetInventory);
 
-		// Buy the first of the goods, an energy drink: it costs its price, and the shop never runs out.
+		// Choose the second of the goods, a mushroom, and buy it: it costs its price, one of two in stock.
+		shop.BuyPanel.GetComponent<MenuNavigation> ().ButtonList[1].onClick.Invoke ();
+		Assert.Equal (1, shop.CurrentItemIndex);
 		shop.TransactionButton.onClick.Invoke ();
 		Engine.Step ();
-		Assert.Equal ("15", shop.MoneyText.text);
-		Assert.Equal ("Apple x3, Energy Drink x1", Contents);
+		Assert.Equal ("10", shop.MoneyText.text);
+		Assert.Equal ("Apple x3, Mushroom x1", Contents);
+		Assert.Equal (1, keeper.ItemList[1].Count);
+		// The first, an energy drink: the shop never runs out, but the second is beyond the purse.
+		shop.BuyPanel.GetComponent<MenuNavigation> ().ButtonList[0].onClick.Invoke ();
+		shop.TransactionButton.onClick.Invoke ();
+		shop.TransactionButton.onClick.Invoke ();
+		Assert.Equal (0, Pack.Money);
+		Assert.Equal ("Apple x3, Mushroom x1, Energy Drink x1", Contents);
 		Assert.Equal (-1, keeper.ItemList[0].Count);
-		shop.TransactionButton.onClick.Invoke ();
-		shop.TransactionButton.onClick.Invoke ();
-		Assert.Equal (5, Pack.Money); // the third is beyond the purse
-		Assert.Equal (2, Pack.ItemList[1].Count);
 
-		// Sell apples: each fetches half its price, rounded down.
+		// Sell the second of the player's items, the mushroom: it fetches half its price, rounded down.
 		GameObject.Find ("SellTab").GetComponent<Button> ().onClick.Invoke ();
 		Assert.False (shop.BuyPanel.gameObject.activeSelf);
 		Assert.Equal ("Sell", shop.TransactionButton.GetComponentInChildren<Text> ().text);
+		Engine.Step ();
+		shop.SellPanel.GetComponent<MenuNavigation> ().ButtonList[1].onClick.Invoke ();
 		shop.TransactionButton.onClick.Invoke ();
 		Assert.Equal (7, Pack.Money);
-		Assert.Equal (2, Pack.ItemList[0].Count);
-		Assert.Equal ("Apple", keeper.ItemList[2].Item.Name);
+		Assert.Equal ("Apple x3, Energy Drink x1", Contents);
+		Assert.Equal (2, keeper.ItemList[1].Count);
 
 		Input.SetKey (KeyCode.Escape, true); Engine.Step ();
 		Input.SetKey (KeyCode.Escape, false); Engine.Step ();
