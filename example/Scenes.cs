@@ -155,6 +155,7 @@ public static partial class Scenes
 			p.HP = new Meter (5);
 			p.SubweaponAmmo = new Meter (3);
 			p.VisualObject = visual.transform;
+			p.GrabPoint = Make ("GrabPoint", go.transform, new Vector3 (0f, 2.5f, 0f)).transform; // a held object is carried overhead
 			p.MOVE_MAX_SPEED = 10f; p.AIR_MAX_SPEED = 10f; p.MOV_ACC = 60f; p.MOV_FRIC = 40f; p.AIR_ACC = 20f; p.AIR_FRIC = 5f;
 			p.ROT_ACC = 720f; p.ROT_FRIC = 720f; p.ROT_MAX_SPEED = 360f;
 			p.SolidLayers = 1 << SolidLayer;

@@ -136,4 +136,54 @@ public class ActionTests : PlayerTest
 		Assert.Null (Object.FindObjectOfType<ItemPickup> ());
 		Assert.Equal ("", hover.text); // nothing in reach any more
 	}
+
+	[Fact]
+	public void J23_ACrateIsPickedUpHeldWhileWalkingAndThrownForwardOrAtTheLockedOnTarget ()
+	{
+		HoldableObject crate = Crate (new Vector3 (-10f, 0.25f, -8f)), other = Crate (new Vector3 (10f, 0.25f, -8f));
+		Place (new Vector3 (-10f, 0f, -10f), 0f);
+		Assert.Equal ("Pick Up Crate", GameUIController.instance.HoverText.text);
+		Press ("Interact");
+		Assert.True (player.IsHolding ());
+		Hold ("Move Horizontal", 1f, 20); // carried overhead
+		Assert.True (player.transform.position.x > -9f);
+		Assert.True (crate.transform.position == player.GrabPoint.position);
+
+		Press ("Interact"); // thrown the way the player faces
+		Assert.False (player.IsHolding ());
+		Vector3 from = player.GrabPoint.position;
+		Engine.Step (3);
+		Vector3 flown = crate.transform.position - from;
+		Assert.True (Vector3.Angle (player.transform.forward, new Vector3 (flown.x, 0f, flown.z)) < 5f && flown.magnitude > 5f);
+
+		Place (new Vector3 (0f, 0f, 1f), 0f); // then another interactive: the level's apple
+		Press ("Interact");
+		Assert.Equal ("Apple", player.GetComponent<Inventory> ().ItemList[0].Item.Name);
+
+		Transform target = null;
+		Engine.Build (() => target = Scenes.Box ("Target", new Vector3 (10f, 1f, 4f), Vector3.one, Scenes.EnemyLayer).transform);
+		Place (new Vector3 (10f, 0f, -10f), 0f);
+		Press ("Interact");
+		Press ("LockOn");
+		Assert.True (player.GetComponent<LockOnTarget> ().targetting);
+		Place (player.transform.position, 90f); // turned away, it still throws at the target
+		input.SetButton ("Shoot", true);
+		Engine.Step ();
+		input.SetButton ("Shoot", false);
+		Assert.False (player.IsHolding ());
+		Vector3 velocity = other.GetComponent<Rigidbody> ().velocity;
+		Assert.True (Vector3.Angle (target.position - other.transform.position, velocity) < 10f);
+	}
+
+	HoldableObject Crate (Vector3 position)
+	{
+		HoldableObject crate = null;
+		Engine.Build (() => {
+			GameObject go = Scenes.Box ("Crate", position, Vector3.one * 0.5f, 0);
+			go.tag = "Interactive";
+			Scenes.Add<Rigidbody> (go);
+			crate = Scenes.Add<HoldableObject> (go, h => h.hoverText = "Pick Up Crate");
+		});
+		return crate;
+	}
 }
