@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// The start: does the engine's part. Loads the first scene and runs frames, reading commands:
 ///   press ACTION | hold ACTION [VALUE] | release ACTION   set an input action (Rewired and the old input)
 ///   step [N]      run N frames (default 1)
-///   click NAME    click the UI button of that name
+///   click NAME    click the UI button of that name, unless it is not interactable
 ///   state         print the scene, the player and the enemies
 ///   quit
 /// Save files go to --data DIR, or GAME_DATA, or a folder under the system temp folder.
@@ -56,6 +56,7 @@ public static class Program
 			case "click":
 				GameObject button = GameObject.Find (w[1]);
 				if (button == null || button.GetComponent<Button> () == null) return "no button " + w[1];
+				if (!button.GetComponent<Button> ().interactable) return "button " + w[1] + " is not interactable"; // the engine ignores the click
 				button.GetComponent<Button> ().onClick.Invoke ();
 				Engine.Step ();
 				return State ();
@@ -80,8 +81,11 @@ public static class Program
 		{
 			Player p = Player.instance.GetComponent<Player> ();
 			Inventory inv = p.GetComponent<Inventory> ();
+			WeaponSwitcher gun = p.GetComponent<WeaponSwitcher> ();
+			// The gun finds its character and weapons in Start, the frame after the level is built.
+			string ammo = gun.character != null && gun.WeaponList.Count > 0 ? "" + gun.GetCurrentAmmo () : "-";
 			s += "\nplayer at " + p.transform.position + " health " + p.HP.currentValue + "/" + p.HP.baseValue
-				+ " energy " + Mathf.Round (p.Energy.currentValue) + " ammo " + p.GetComponent<WeaponSwitcher> ().GetCurrentAmmo ()
+				+ " energy " + Mathf.Round (p.Energy.currentValue) + " ammo " + ammo
 				+ " items [" + string.Join (", ", inv.ItemList.ConvertAll (i => i.Item.Name + " x" + i.Count)) + "]";
 		}
 		foreach (AIController enemy in UnityEngine.Object.FindObjectsOfType<AIController> ())

@@ -133,6 +133,7 @@ public static partial class Scenes
 		BuildPickup (db.list[1], new Vector3 (0f, 0.5f, 3f), 1);
 		BuildCheckpoint (new Vector3 (-12f, 1f, 6f));
 		BuildDoor (new Vector3 (12f, 1.5f, 10f), 2);
+		BuildPortal ("DoorToRoom2", new Vector3 (25f, 1f, -25f), 0, "Room2"); // to Room2's door back
 		BuildCamera (player.transform);
 		BuildUi ();
 		Add<HallucinationManager> (Make ("Hallucinations")); // keeps the level's fog and view that hallucinations change
@@ -170,7 +171,7 @@ public static partial class Scenes
 			w.GunAttachPoint = hand;
 			w.DamageHitbox = hand;
 		});
-		Add<ShootForward> (go, s => { s.ShootButton = "Shoot"; s.TargetHit = ~(1 << PlayerLayer); });
+		Add<ShootForward> (go, s => { s.ShootButton = "Shoot"; s.TargetHit = ~(1 << PlayerLayer | 1 << 2); });
 		Add<AttackPattern> (go); // the sub-weapon: power-ups and the room-to-room record read its charge attack
 		Add<LockOnTarget> (go);
 		Add<AutoTarget> (go);
@@ -185,6 +186,7 @@ public static partial class Scenes
 		foreach (MovementBase m in controllers) m.enabled = false;
 		switcher.controllers = controllers;
 		GameObject sensor = Make ("InteractiveSensor", go.transform, new Vector3 (0f, 1f, 1f));
+		sensor.layer = 2; // Ignore Raycast: the sight, shots and aim of enemies and player pass it
 		Add<SphereCollider> (sensor, c => { c.isTrigger = true; c.radius = 1f; });
 		Add<InteractiveSensor> (sensor);
 		PlayerMoves (player, controllers);
@@ -201,7 +203,8 @@ public static partial class Scenes
 		return Add<ItemPickup> (go, i => i.ItemInfo = item);
 	}
 
-	/// <summary>The pistol: one shot a press, a bullet that flies straight and damages enemies.</summary>
+	/// <summary>The pistol: a bullet that flies straight and damages enemies; held, Shoot fires one each frame
+	/// (a gun's attack ends in the frame it fires, and it has no cool-down).</summary>
 	public static GunData Pistol ()
 	{
 		GameObject model = Engine.Prefab (Make ("PistolModel"));
@@ -214,7 +217,6 @@ public static partial class Scenes
 		gun.GunObject = model.transform;
 		gun.clip = new Meter (6);
 		gun.reloadTime = new Meter (1, 0);
-		gun.Attack.AttackRate = 0.2f;
 		gun.Attack.ShotPatterns = new[] { new ShotPattern { ProjectileType = bullet.transform, Source = new Transform[1], AttackDirections = new[] { Vector3.zero }, ProjectileSpeed = 40f, ProjectileLifetime = 40f } };
 		gun.SecondaryAttack.ShotPatterns = gun.Attack.ShotPatterns;
 		return gun;

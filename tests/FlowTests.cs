@@ -201,7 +201,7 @@ public class FlowTests : FlowTest
 	public void J5_RoomPortalCarriesThePlayerAndItsStatsToTheLinkedDoor ()
 	{
 		Load ("Level1");
-		Engine.Build (() => Scenes.BuildPortal ("DoorToRoom2", new Vector3 (0f, 1f, -5f), 0, "Room2"));
+		player.transform.position = GameObject.Find ("DoorToRoom2").GetComponent<RoomPortal> ().TargetLocation.position; // before the level's door to Room2
 		player.HP.currentValue = 2f;
 		player.GetComponent<Inventory> ().AddItem (ItemDB.instance.list[1]);
 		player.GetComponent<Inventory> ().Ammo[0] = 7;
