@@ -1,29 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Pushes the enemy away from the target in the ground plane until the timer runs out; the
-/// direction is taken again on every tick.
+/// Pushes the enemy away from the target in the ground plane until the timer runs out: a Chase
+/// the other way, its direction taken again on every tick.
 /// </summary>
-public class BackUp : Action
+public class BackUp : Chase
 {
-    private Vector3 direction;
-    private Transform target;
-
-    public BackUp (Transform target, float time)
+    public BackUp (Transform target, float time) : base (target, time)
     {
-        this.Timer = new Meter (time);
-        this.target = target;
     }
 
-    protected override AIResult Run()
+    protected override Vector3 Direction()
     {
-        if (base.Run () == AIResult.SUCCESS) {
-            return AIResult.SUCCESS;
-        }
-
-        // Height is dropped so the push stays level.
-        direction = new Vector3 (controller.transform.position.x - target.position.x, 0, controller.transform.position.z - target.position.z).normalized;
-        controller.gameObject.SendMessage ("AddForce", direction);
-        return AIResult.INPROGRESS;
+        return -base.Direction ();
     }
 }

@@ -23,15 +23,20 @@ public class Chase : Action
         this.SpeedModifier = speed;
     }
 
+    // Height is dropped so the push stays level.
+    protected virtual Vector3 Direction()
+    {
+        return new Vector3 (target.position.x - controller.transform.position.x, 0, target.position.z - controller.transform.position.z).normalized;
+    }
+
     protected override AIResult Run()
     {
         if (base.Run () == AIResult.SUCCESS) {
             return AIResult.SUCCESS;
         }
 
-        // Height is dropped so the push stays level; the speed modifier scales the speed cap as in
-        // Strafe.
-        direction = new Vector3 (target.position.x - controller.transform.position.x, 0, target.position.z - controller.transform.position.z).normalized;
+        // The speed modifier scales the speed cap as in Strafe.
+        direction = Direction ();
         controller.gameObject.SendMessage ("AddForce", direction * SpeedModifier);
         return AIResult.INPROGRESS;
     }

@@ -2,39 +2,25 @@ using UnityEngine;
 
 /// <summary>
 /// Pushes the enemy at full speed forward, backward, left or right of its current facing until the
-/// timer runs out.
+/// timer runs out: a MoveDirectionAction along one axis.
 /// </summary>
-public class MoveDir : Action
+public class MoveDir : MoveDirectionAction
 {
-    private Vector2 direction;
-
-    public MoveDir (DIRECTIONS dir, float time)
+    public MoveDir (DIRECTIONS dir, float time) : base (Direction (dir), time)
     {
-        this.Timer = new Meter (time);
-        switch (dir) {
-            case DIRECTIONS.FORWARD:
-                direction = new Vector2 (0, 1);
-                break;
-            case DIRECTIONS.BACKWARD:
-                direction = new Vector2 (0, -1);
-                break;
-            case DIRECTIONS.LEFT:
-                direction = new Vector2 (-1, 0);
-                break;
-            case DIRECTIONS.RIGHT:
-                direction = new Vector2 (1, 0);
-                break;
-        }
     }
 
-    protected override AIResult Run()
+    static Vector2 Direction (DIRECTIONS dir)
     {
-        if (base.Run () == AIResult.SUCCESS) {
-            return AIResult.SUCCESS;
+        switch (dir) {
+            case DIRECTIONS.FORWARD:
+                return new Vector2 (0, 1);
+            case DIRECTIONS.BACKWARD:
+                return new Vector2 (0, -1);
+            case DIRECTIONS.LEFT:
+                return new Vector2 (-1, 0);
+            default:
+                return new Vector2 (1, 0);
         }
-
-        // Taken from the current facing on every tick.
-        controller.gameObject.SendMessage ("AddForce", controller.transform.right * direction.x + controller.transform.forward * direction.y);
-        return AIResult.INPROGRESS;
     }
 }

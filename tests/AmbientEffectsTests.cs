@@ -5,7 +5,7 @@ using Xunit;
 public class AmbientEffectsTests : DungeonTest
 {
 	[Fact]
-	public void AmbientAndUiEffects ()
+	public void J54_AmbientAndUiEffects ()
 	{
 		Rotate spin = null; WaveMove wave = null; ScrollTexture scroll = null; Temporary temp = null; Transform effect = null;
 		Transform swing = null, pulse = null, grow = null, grass = null, snapped = null, hidden = null;

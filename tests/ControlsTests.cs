@@ -8,7 +8,7 @@ public class ControlsTests : PlayerTest
 
 	/// <summary>Walks with an action held, lets the walk die down, and returns the flat direction the
 	/// player went.</summary>
-	Vector3 Walk (string action, float value, int frames)
+	new Vector3 Walk (string action, float value, int frames)
 	{
 		Vector3 start = player.transform.position;
 		Hold (action, value, frames);

@@ -63,6 +63,13 @@ public class DamageTests : LevelTest
 		Assert.NotNull (remains);
 		Engine.Step (30);
 		Assert.Null (GameObject.Find ("EnemyDeath(Clone)")); // the death effect plays out and goes
+
+		// A roll past the chances drops nothing.
+		DropOnDeath crate = null;
+		Engine.Build (() => crate = Scenes.Add<DropOnDeath> (Scenes.Make ("Crate"), d => d.Table = new SpawnTable { Items = new[] { heart }, Chances = new[] { 0.5f } }));
+		Random.InitState (2); // its first roll is 0.77
+		crate.SendMessage ("Destruction");
+		Assert.Single (System.Array.FindAll (Object.FindObjectsOfType<Transform> (), t => t.name == "Heart(Clone)"));
 	}
 
 	[Fact]

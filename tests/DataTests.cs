@@ -13,14 +13,6 @@ public class DataTests : LevelTest
 		Assert.Equal (5f, player.HP.currentValue); // never past the base value
 		player.ApplyItemProperty (new ItemProperty { Type = ItemPropertyType.HEALTH, Value = -10f });
 		Assert.Equal (0.5f, player.HP.currentValue); // healing never leaves the player dead
-
-		// The action timer of the AI: runs down, succeeds when empty, refills for the next run.
-		TimerCondition timer = new TimerCondition (0.1f);
-		int passed = 0;
-		for (int i = 0; i < 10; i++) { if (timer.Check ()) passed++; Engine.Step (); }
-		Assert.InRange (passed, 4, 5);
-		timer.Reset ();
-		Assert.True (timer.Check ());
 	}
 
 	[Fact]

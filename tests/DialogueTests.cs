@@ -9,7 +9,7 @@ public class DialogueTests : LevelTest
 	}
 
 	[Fact]
-	public void DialogueTreeWithAChoiceAFlagAndAnItem ()
+	public void J47_DialogueTreeWithAChoiceAFlagAndAnItem ()
 	{
 		DialogueTree tree = new DialogueTree ();
 		tree.Nodes.Add (Node (0, DialogueType.TEXT, new[] { "Hello.", "Take this?" }, 1));

@@ -5,13 +5,6 @@ public abstract class DungeonTest : LevelTest
 {
 	protected DungeonTest () : base ("Dungeon") { }
 
-	/// <summary>Holds a stick action at value for some frames, then lets it go.</summary>
-	protected void Walk (string action, float value, int frames)
-	{
-		Hold (action, value, frames);
-		Engine.Step (5);
-	}
-
 	/// <summary>Reloads the scene the player is in through the loading screen.</summary>
 	protected void Reload ()
 	{

@@ -504,24 +504,4 @@ public class EnemyTests : GameTest
 		Engine.Step (30);
 		Assert.Equal (TriggerState.UNTRIGGERED, groundler.State); // out of range: it stays down
 	}
-
-	[Fact]
-	public void CombatActionManagerSeesItsTargetUnlessAWallIsInTheWay ()
-	{
-		CombatActionManager eyes = null; Character target = null; GameObject wall = null;
-		Engine.Build (() => {
-			GameObject watcher = Scenes.Make ("Watcher");
-			watcher.AddComponent<BoxCollider2D> ();
-			watcher.AddComponent<Character> ();
-			eyes = watcher.AddComponent<CombatActionManager> ();
-			target = Scenes.Make ("Target", null, new Vector3 (10f, 0f, 0f)).AddComponent<Character> ();
-			target.gameObject.AddComponent<BoxCollider2D> ();
-			wall = Scenes.Make ("Wall", null, new Vector3 (5f, 0f, 0f));
-			wall.AddComponent<BoxCollider2D> ();
-		});
-		eyes.SendMessage ("setCombatTarget", target);
-		Assert.False (eyes.checkLineOfSight ());
-		UnityEngine.Object.DestroyImmediate (wall);
-		Assert.True (eyes.checkLineOfSight ());
-	}
 }

@@ -32,12 +32,6 @@ public abstract class FlowTest : GameTest
 		Assert.Equal (scene, Scene);
 		Engine.Step ();
 	}
-	/// <summary>Holds a move on the stick for some frames.</summary>
-	protected void Walk (string axis, float value, int frames)
-	{
-		Hold (axis, value, frames);
-		Engine.Step ();
-	}
 	/// <summary>The first level with a checkpoint 5 m behind the player's start.</summary>
 	protected static void LevelWithCheckpoint ()
 	{

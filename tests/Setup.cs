@@ -50,6 +50,13 @@ public abstract class GameTest : IDisposable
 		input.SetAction (action, 0f);
 	}
 
+	/// <summary>Holds a stick action at value for some frames, lets it go and lets the player settle.</summary>
+	protected void Walk (string action, float value, int frames)
+	{
+		Hold (action, value, frames);
+		Engine.Step (5);
+	}
+
 	/// <summary>No script may have thrown while the test played.</summary>
 	public virtual void Dispose ()
 	{

@@ -6,7 +6,7 @@ public class SpriteTests : GameTest
 	static Color Hex (string hex) { return new Palette (new[] { hex }).list[0]; }
 
 	[Fact]
-	public void SpriteAnimationWithPalettesAndBillboards ()
+	public void J53_SpriteAnimationWithPalettesAndBillboards ()
 	{
 		SpriteAnimator anim = null; Billboard board = null;
 		Engine.Build (() => {

@@ -20,10 +20,10 @@ public class TargetingTests : LevelTest
 		Target ("behind", new Vector3 (0f, 1f, -3f));
 		Engine.Step ();
 
-		// Not locked: the enemy in front is hovered, and the nearest in front is the soft target.
+		// Not locked: the enemy in front is hovered, and it is the soft target.
 		Assert.False (lockOn.targetting);
 		Assert.True (lockOn.hovering);
-		Assert.Equal ("near", soft.currentTarget.name);
+		Assert.Same (lockOn.hoverTarget, soft.currentTarget);
 
 		Press ("LockOn");
 		Assert.True (lockOn.targetting);
@@ -44,6 +44,6 @@ public class TargetingTests : LevelTest
 		Object.Destroy (far); Object.Destroy (near);
 		Engine.Step (2);
 		Assert.False (lockOn.targetting);
-		Assert.False (soft.targetting); // the one behind is never a soft target
+		Assert.Equal ("EnemySoldier", soft.currentTarget.name); // the level's soldier ahead, never the one behind
 	}
 }

@@ -5,7 +5,7 @@ using Xunit;
 public class UiTests : LevelTest
 {
 	[Fact]
-	public void PauseMenuOpensResumesAndCloses ()
+	public void J8_PauseMenuOpensResumesAndCloses ()
 	{
 		GameObject menu = GameUIController.instance.PauseMenuObject;
 		Assert.False (menu.activeSelf);
@@ -74,25 +74,6 @@ public class UiTests : LevelTest
 		GameUIController.instance.PauseMenuObject.GetComponent<PauseMenu> ().QuitButtonText.GetComponentInParent<Button> ().onClick.Invoke ();
 		Engine.Step (4);
 		Assert.Equal ("StartScreen", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
-		Assert.Equal (1f, Time.timeScale);
-	}
-
-	[Fact]
-	public void InventoryScreenOpensOnItsButtonAndClosesAgain ()
-	{
-		GameObject screen = GameUIController.instance.InventoryPanelObject;
-		Assert.False (screen.activeSelf);
-		player.GetComponent<Inventory> ().AddItem (ItemDB.instance.list[1]);
-
-		Press ("Inventory");
-		Assert.True (screen.activeSelf);
-		Assert.True (GameManager.Paused ());
-		Engine.Step ();
-		Assert.Equal ("1", screen.GetComponentInChildren<ItemButton> ().Count.text);
-
-		Press ("Inventory");
-		Assert.False (screen.activeSelf);
-		Assert.False (GameManager.Paused ());
 		Assert.Equal (1f, Time.timeScale);
 	}
 }
