@@ -60,16 +60,6 @@ public static partial class Scenes
 		return Add<TriggerCheckpoint> (go, c => c.System = Add<ParticleSystem> (go));
 	}
 
-	/// <summary>An arena's enemy spawner: walking into the zone starts it, and it sends out count chasing
-	/// soldiers, one a second. Call it while a scene is being built.</summary>
-	public static Spawner BuildSpawner (Vector3 zone, Vector3 position, int count)
-	{
-		GameObject enemy = Engine.Prefab (BuildEnemy<ChasePlayer> (Vector3.zero).gameObject);
-		Spawner spawner = Add<Spawner> (Make ("Spawner", null, position), s => { s.Enemy = enemy.transform; s.Count = count; });
-		Add<TriggerEnemies> (Box ("SpawnZone", zone, new Vector3 (4f, 2f, 4f), 0, trigger: true), t => t.Enemies = new[] { spawner.transform });
-		return spawner;
-	}
-
 	/// <summary>The survival menu: a new run, or with a saved run a new one over it and continue.</summary>
 	public static void SurvivalMenu ()
 	{

@@ -127,38 +127,6 @@ public static partial class Scenes
 		return Add<ActivateSwitch> (go, s => s.PO = door);
 	}
 
-	/// <summary>A gate that stays shut while any enemy is about, and stays open once opened.</summary>
-	public static EnemyGate BuildEnemyGate (Vector3 position, int id)
-	{
-		GameObject go = InteractiveBlock ("EnemyGate", position, new Vector3 (3f, 3f, 1f));
-		Add<PersistantObject> (go, p => p.ID = id);
-		return Add<EnemyGate> (go, g => g.OpenSound = new AudioClip { name = "GateOpen" });
-	}
-
-	/// <summary>A gate that stays shut while its boss lives.</summary>
-	public static BossGate BuildBossGate (Vector3 position, AIController boss)
-	{
-		GameObject go = InteractiveBlock ("BossGate", position, new Vector3 (3f, 3f, 1f));
-		return Add<BossGate> (go, g => { g.Target = boss; g.OpenSound = new AudioClip { name = "GateOpen" }; });
-	}
-
-	/// <summary>A plate on the floor that uses target when something steps on it.</summary>
-	public static PressureButton BuildPressurePlate (Vector3 position, InteractiveObject target)
-	{
-		GameObject go = Box ("PressurePlate", position, new Vector3 (2f, 0.2f, 2f), 0, trigger: true);
-		Add<Animator> (go);
-		return Add<PressureButton> (go, b => b.target = target);
-	}
-
-	/// <summary>A target on the enemy layer, so the player's shots hit it; the first hit uses target and
-	/// turns it green.</summary>
-	public static ShootButton BuildShootButton (Vector3 position, InteractiveObject target)
-	{
-		GameObject go = Box ("ShootButton", position, Vector3.one, EnemyLayer);
-		Add<MeshRenderer> (go, r => r.sharedMaterial = new Material ());
-		return Add<ShootButton> (go, b => { b.target = target; b.VisualObject = go.transform; b.ChangeColor = Color.green; b.HP = new Meter (1); });
-	}
-
 	/// <summary>An elevator facing east: its call panel stands at the entrance, a solid bar closes the
 	/// entrance until the doors open, and a trigger inside sends the player to target once the doors close.</summary>
 	public static ElevatorOperation BuildElevator (Vector3 position, Vector3 target)
@@ -181,65 +149,5 @@ public static partial class Scenes
 			e.LeftDoor = left; e.RightDoor = right; e.SolidCollider = bar.transform;
 			e.Target = landing; e.CallTime = 1f; e.hoverText = "Call";
 		});
-	}
-
-	/// <summary>A solid platform that loops through its waypoints at speed units a second; riders go with it.</summary>
-	public static MovingPlatform BuildMovingPlatform (Vector3 position, int speed, params Vector3[] waypoints)
-	{
-		GameObject go = Box ("MovingPlatform", position, new Vector3 (3f, 1f, 3f), SolidLayer);
-		go.tag = "MovingPlatform";
-		Add<WaypointSystem> (go, w => {
-			w.WaypointPositions = new List<Vector3> ();
-			foreach (Vector3 p in waypoints) w.Waypoints.Add (Make ("Waypoint", null, p).transform);
-		});
-		return Add<MovingPlatform> (go, m => { m.Speed = speed; m.HP = new Meter (1); m.DamageReactions = new DamageReaction[0]; });
-	}
-
-	/// <summary>A platform that cracks in four steps under a grounded character, drops it, and comes back
-	/// four seconds later; its solid top is its visual.</summary>
-	public static CollapsingPlatform BuildCollapsingPlatform (Vector3 position)
-	{
-		GameObject go = Make ("CollapsingPlatform", null, position);
-		Add<BoxCollider> (go, b => { b.isTrigger = true; b.center = new Vector3 (0f, 1f, 0f); b.size = new Vector3 (3f, 1f, 3f); });
-		GameObject top = Box ("Top", Vector3.zero, new Vector3 (3f, 1f, 3f), SolidLayer);
-		top.transform.SetParent (go.transform, false);
-		MeshRenderer look = Add<MeshRenderer> (top, r => r.sharedMaterial = new Material ());
-		Add<Animator> (go);
-		Add<FeedbackEffects> (go, f => f.VisualObject = top.transform);
-		return Add<CollapsingPlatform> (go, c => {
-			c.VisualObject = top.transform; c.MainRenderer = look;
-			c.TexturePositions = new[] { Vector2.zero, new Vector2 (0.25f, 0f), new Vector2 (0.5f, 0f), new Vector2 (0.75f, 0f) };
-			c.DeathEffect = Engine.Prefab (Make ("Rubble")).transform;
-			c.HP = new Meter (1); c.DamageReactions = new DamageReaction[0];
-		});
-	}
-
-	// ---- story and HUD ---------------------------------------------------------------------------------
-
-	/// <summary>A cutscene as a scene holds it: switched off until something starts it, with a sound source
-	/// for its effects, and remembered once played.</summary>
-	public static Cutscene BuildCutscene (int id, Transform[] actors, params CutsceneShot[] shots)
-	{
-		GameObject go = Make ("Cutscene");
-		Add<AudioSource> (go);
-		Add<PersistantObject> (go, p => p.ID = id);
-		return Add<Cutscene> (go, c => {
-			foreach (Transform a in actors) c.references.Add (new CutsceneObjectReference { tag = a.name, target = a });
-			c.Shots = new List<CutsceneShot> (shots);
-		});
-	}
-
-	/// <summary>A zone that starts its cutscene when the player walks in, once.</summary>
-	public static CutsceneTrigger BuildCutsceneTrigger (Vector3 position, Vector3 size, Cutscene cutscene, int id)
-	{
-		GameObject go = Box ("CutsceneTrigger", position, size, 0, trigger: true);
-		Add<PersistantObject> (go, p => p.ID = id);
-		return Add<CutsceneTrigger> (go, t => t.CutsceneObject = cutscene.transform);
-	}
-
-	/// <summary>The HUD countdown, hidden until something counts down.</summary>
-	public static TimerDisplay BuildTimerDisplay (Transform ui)
-	{
-		return Add<TimerDisplay> (Label ("Timer", ui).gameObject);
 	}
 }

@@ -18,8 +18,8 @@ public class CameraTests : PlayerTest
 		R rig = null;
 		Place (new Vector3 (-10f, 0f, -10f), 0f);
 		Engine.Build (() => {
-			rig = Scenes.BuildRig<R> (player.transform, inPlayer ? Vector3.zero : player.transform.position + offset, inPlayer ? player.transform : null);
-			Scenes.Controls<C> (player);
+			rig = TestScenes.BuildRig<R> (player.transform, inPlayer ? Vector3.zero : player.transform.position + offset, inPlayer ? player.transform : null);
+			TestScenes.Controls<C> (player);
 		});
 		Engine.Step (5);
 		return rig;
@@ -72,14 +72,14 @@ public class CameraTests : PlayerTest
 		Press ("LockOn");
 
 		// First person: at the player, looking its way.
-		Engine.Build (() => Scenes.Controls<ShooterControls> (player, CameraMode.FIRSTPERSON));
+		Engine.Build (() => TestScenes.Controls<ShooterControls> (player, CameraMode.FIRSTPERSON));
 		Engine.Step (5);
 		Near (player.transform.position, Cam.position, 0.01f);
 		Assert.Equal (player.transform.eulerAngles.y, Cam.eulerAngles.y, 1); // its pitch kept from before
 
 		// Diorama: high above, following the player's x one for one near the middle.
 		Place (new Vector3 (-2f, 0f, -10f), 0f);
-		Engine.Build (() => Scenes.Controls<CardinalDirectionMovement> (player, CameraMode.DIORAMA));
+		Engine.Build (() => TestScenes.Controls<CardinalDirectionMovement> (player, CameraMode.DIORAMA));
 		Engine.Step (5);
 		Vector3 at = Cam.position;
 		Hold ("Move Horizontal", 1f, 20);
@@ -248,7 +248,7 @@ public class CameraTests : PlayerTest
 		Assert.False (zone.InTrigger);
 
 		CameraBase cam = Cam.GetComponent<CameraBase> ();
-		Engine.Build (() => Scenes.Controls<CardinalDirectionMovement> (player, CameraMode.DIORAMA));
+		Engine.Build (() => TestScenes.Controls<CardinalDirectionMovement> (player, CameraMode.DIORAMA));
 		Engine.Step (5);
 		Vector3 center = cam.CameraCenter, at = Cam.position;
 		Engine.Build (() => Scenes.Add<CenterTrigger> (Scenes.Box ("Center", player.transform.position, new Vector3 (2f, 2f, 2f), 0, trigger: true), c => c.CameraCenter = new Vector2 (3f, 4f)));

@@ -28,7 +28,7 @@ public class ControlsTests : PlayerTest
 		Assert.True (Vector3.Dot (player.transform.forward, look) > 0.95f);
 
 		// The eased free controls walk the same way and leave the facing alone.
-		Engine.Build (() => Scenes.Controls<FreeMovementControls> (player));
+		Engine.Build (() => TestScenes.Controls<FreeMovementControls> (player));
 		Place (player.transform.position, 180f);
 		look = Flat (Camera.main.transform.forward);
 		Vector3 went = Walk ("Move Vertical", 1f, 40);
@@ -42,7 +42,7 @@ public class ControlsTests : PlayerTest
 	public void J16_WorldAxisControlsIgnoreTheCamera ()
 	{
 		Hold ("Aim Horizontal", 1f, 50); // the camera turns; these schemes pay it no heed
-		Engine.Build (() => Scenes.Controls<CardinalDirectionMovement> (player));
+		Engine.Build (() => TestScenes.Controls<CardinalDirectionMovement> (player));
 		Place (new Vector3 (-10f, 0f, 0f), 0f);
 		Assert.Equal (Vector3.right, Walk ("Move Horizontal", 1f, 30));
 		Assert.Equal (90f, player.transform.eulerAngles.y, 1); // faces east, its walk
@@ -50,7 +50,7 @@ public class ControlsTests : PlayerTest
 		Assert.Equal (0f, player.transform.eulerAngles.y, 1);
 
 		// The side-scroller only walks along x, at no more than the player's top speed.
-		Engine.Build (() => Scenes.Controls<SideScrollerControls> (player));
+		Engine.Build (() => TestScenes.Controls<SideScrollerControls> (player));
 		Place (new Vector3 (10f, 0f, -10f), 0f);
 		Assert.Equal (Vector3.zero, Walk ("Move Vertical", 1f, 30));
 		input.SetAction ("Move Horizontal", -1f);
@@ -83,7 +83,7 @@ public class ControlsTests : PlayerTest
 	[Fact]
 	public void J17_TankControlsTurnTheBodyUpToAQuarterTurn ()
 	{
-		Engine.Build (() => Scenes.Controls<RunNGunControls> (player));
+		Engine.Build (() => TestScenes.Controls<RunNGunControls> (player));
 		Place (new Vector3 (-10f, 0f, -10f), 0f);
 		Hold ("Aim Horizontal", 1f, 60);
 		Assert.InRange (player.transform.eulerAngles.y, 75f, 90f); // held at a quarter turn east

@@ -35,8 +35,8 @@ public class CutsceneTests : DungeonTest
 			gate = Scenes.Make ("Gate");
 			gate.SetActive (false);
 			Scenes.Add<DestroyOnCutscene> (Scenes.Make ("Crate"));
-			scene = Scenes.BuildCutscene (200, new[] { guide, gate.transform }, meet, leave);
-			Scenes.BuildCutsceneTrigger (new Vector3 (0f, 1f, 1f), new Vector3 (4f, 2f, 0.5f), scene, 201);
+			scene = TestScenes.BuildCutscene (200, new[] { guide, gate.transform }, meet, leave);
+			TestScenes.BuildCutsceneTrigger (new Vector3 (0f, 1f, 1f), new Vector3 (4f, 2f, 0.5f), scene, 201);
 		});
 		Assert.False (scene.gameObject.activeSelf);
 
@@ -91,8 +91,8 @@ public class CutsceneTests : DungeonTest
 		Engine.Build (() => {
 			guide = Scenes.Make ("Guide", null, new Vector3 (-3f, 0f, 4f)).transform;
 			Scenes.Add<Animator> (guide.gameObject);
-			timer = Scenes.BuildTimerDisplay (GameObject.Find ("Canvas").transform);
-			scene = Scenes.BuildCutscene (200, new[] { guide }, bow, pan);
+			timer = TestScenes.BuildTimerDisplay (GameObject.Find ("Canvas").transform);
+			scene = TestScenes.BuildCutscene (200, new[] { guide }, bow, pan);
 			scene.HasMusic = true;
 			scene.Music = theme;
 			Scenes.Add<TriggerCutsceneOnTimer> (Scenes.Make ("Countdown"), t => { t.TimeToCutscene = 1.5f; t.CutsceneObject = scene.transform; });

@@ -40,8 +40,8 @@ public class DoorTests : DungeonTest
 		AIController guard = null;
 		Engine.Build (() => {
 			guard = Scenes.BuildEnemy<EnemySoldier> (new Vector3 (-10f, 0f, 10f), fill: s => s.StartDelay = 100f);
-			gate = Scenes.BuildEnemyGate (new Vector3 (-4f, 1.5f, 8f), Scenes.EnemyGateID).gameObject;
-			bossGate = Scenes.BuildBossGate (new Vector3 (4f, 1.5f, 8f), guard).gameObject;
+			gate = TestScenes.BuildEnemyGate (new Vector3 (-4f, 1.5f, 8f), Scenes.EnemyGateID).gameObject;
+			bossGate = TestScenes.BuildBossGate (new Vector3 (4f, 1.5f, 8f), guard).gameObject;
 		});
 		Engine.Step (2);
 		Assert.True (gate.GetComponent<Collider> ().enabled);

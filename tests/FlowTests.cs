@@ -250,7 +250,7 @@ public class FlowTests : FlowTest
 		StepUntil ("Level1");
 		Assert.True (GameManager.SurvivalMode);
 		Spawner spawner = null;
-		Engine.Build (() => spawner = Scenes.BuildSpawner (new Vector3 (0f, 1f, -4f), new Vector3 (10f, 0f, 10f), 2));
+		Engine.Build (() => spawner = TestScenes.BuildSpawner (new Vector3 (0f, 1f, -4f), new Vector3 (10f, 0f, 10f), 2));
 		Walk ("Move Vertical", -1f, 40);
 		Assert.True (spawner.Activated);
 		for (int i = 0; i < 100 && Object.FindObjectOfType<ChasePlayer> () == null; i++) Engine.Step ();

@@ -171,12 +171,12 @@ public class ItemTests : LevelTest
 		player.SubweaponAmmo.currentValue = 1f;
 		PowerUp[] row = null;
 		Engine.Build (() => row = new[] {
-			Scenes.BuildPowerUp (POWERUPTYPE.HEALTH, 1f, new Vector3 (3f, 1f, 2f)), // the player is well: it stays
-			Scenes.BuildPowerUp (POWERUPTYPE.MAX_HEALTH, 1f, new Vector3 (3f, 1f, 4f)),
-			Scenes.BuildPowerUp (POWERUPTYPE.AMMO, 10f, new Vector3 (3f, 1f, 6f)),
-			Scenes.BuildPowerUp (POWERUPTYPE.KEY, 2f, new Vector3 (3f, 1f, 8f)),
-			Scenes.BuildPowerUp (POWERUPTYPE.ENERGY, 1f, new Vector3 (3f, 1f, 10f)),
-			Scenes.BuildPowerUp (POWERUPTYPE.SUBWEAPON, 1f, new Vector3 (3f, 1f, 12f)),
+			TestScenes.BuildPowerUp (POWERUPTYPE.HEALTH, 1f, new Vector3 (3f, 1f, 2f)), // the player is well: it stays
+			TestScenes.BuildPowerUp (POWERUPTYPE.MAX_HEALTH, 1f, new Vector3 (3f, 1f, 4f)),
+			TestScenes.BuildPowerUp (POWERUPTYPE.AMMO, 10f, new Vector3 (3f, 1f, 6f)),
+			TestScenes.BuildPowerUp (POWERUPTYPE.KEY, 2f, new Vector3 (3f, 1f, 8f)),
+			TestScenes.BuildPowerUp (POWERUPTYPE.ENERGY, 1f, new Vector3 (3f, 1f, 10f)),
+			TestScenes.BuildPowerUp (POWERUPTYPE.SUBWEAPON, 1f, new Vector3 (3f, 1f, 12f)),
 		});
 		input.SetAction ("Move Vertical", 1f);
 		for (int i = 0; i < 120 && player.transform.position.z < 13f; i++) Engine.Step ();
@@ -208,8 +208,8 @@ public class ItemTests : LevelTest
 	public void J40_ShopBuyAndSell ()
 	{
 		Inventory keeper = null;
-		Engine.Build (() => keeper = Scenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (2), -1), new ItemInstance (Item (3), 2)));
-		Camera.main.GetComponent<CameraBase> ().Shop = Scenes.BuildShopScreen ();
+		Engine.Build (() => keeper = TestScenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (2), -1), new ItemInstance (Item (3), 2)));
+		Camera.main.GetComponent<CameraBase> ().Shop = TestScenes.BuildShopScreen ();
 		Pack.Money = 25;
 		Pack.AddItem (new ItemInstance (Item (1), 3));
 
@@ -267,9 +267,9 @@ public class ItemTests : LevelTest
 	public void ShopRules_GoodsInStockSellOutAndTheLastOneSoldLeavesThePack ()
 	{
 		Inventory keeper = null;
-		Engine.Build (() => keeper = Scenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (3), 2)));
+		Engine.Build (() => keeper = TestScenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (3), 2)));
 		CameraBase camera = Camera.main.GetComponent<CameraBase> ();
-		camera.Shop = Scenes.BuildShopScreen ();
+		camera.Shop = TestScenes.BuildShopScreen ();
 		Pack.Money = 100;
 		Pack.AddItem (Item (4));
 		camera.CreateShop (keeper.gameObject);

@@ -12,9 +12,9 @@ public class MeleeTests : GameTest
 	{
 		Engine.Build (() => {
 			Scenes.Box ("Ground", new Vector3 (0f, -0.5f, 0f), new Vector3 (60f, 1f, 60f), Scenes.SolidLayer);
-			fighter = Scenes.BuildFighter (Vector3.zero);
+			fighter = TestScenes.BuildFighter (Vector3.zero);
 			Scenes.BuildCamera (fighter.transform);
-			bar = Scenes.BuildSubweaponBar (Scenes.Canvas ().transform);
+			bar = TestScenes.BuildSubweaponBar (Scenes.Canvas ().transform);
 			dummy = Scenes.BuildEnemy<AIController> (new Vector3 (0f, 0f, 1.8f)).character;
 		});
 		dummy.MAX_KNOCKBACK = 0f; // it stands its ground
@@ -62,7 +62,7 @@ public class MeleeTests : GameTest
 	/// <summary>A punch: a short-lived hitbox in front of the hand, one per volley.</summary>
 	static AttackInfo Punches (string name, Transform punch, Transform hand, int volleys)
 	{
-		AttackInfo attack = Scenes.NewAttack (name);
+		AttackInfo attack = TestScenes.NewAttack (name);
 		attack.AttackRate = 0.4f; // the combo window runs in this cooldown
 		attack.ShotPatterns = new[] { new ShotPattern {
 			ProjectileType = punch, Source = new[] { hand }, AttackDirections = new[] { Vector3.zero },

@@ -9,8 +9,8 @@ public class PlatformTests : DungeonTest
 		MovingPlatform lift = null;
 		CollapsingPlatform ledge = null;
 		Engine.Build (() => {
-			lift = Scenes.BuildMovingPlatform (new Vector3 (10f, 0.5f, -4f), 2, new Vector3 (14f, 0.5f, -4f), new Vector3 (10f, 0.5f, -4f));
-			ledge = Scenes.BuildCollapsingPlatform (new Vector3 (-10f, 3.5f, 8f));
+			lift = TestScenes.BuildMovingPlatform (new Vector3 (10f, 0.5f, -4f), 2, new Vector3 (14f, 0.5f, -4f), new Vector3 (10f, 0.5f, -4f));
+			ledge = TestScenes.BuildCollapsingPlatform (new Vector3 (-10f, 3.5f, 8f));
 		});
 		player.transform.position = new Vector3 (10f, 1f, -4f); // the player steps onto the platform
 		Engine.Step (50);

@@ -38,9 +38,9 @@ public class SwitchTests : DungeonTest
 			plateDoor = Scenes.BuildDoor (new Vector3 (8f, 1.5f, 8f), 103);
 			GameObject relay = Scenes.Make ("Relay");
 			InteractiveButton button = Scenes.Add<InteractiveButton> (relay, b => b.target = plateDoor);
-			Scenes.BuildPressurePlate (new Vector3 (0f, 0.1f, 1.5f), button);
+			TestScenes.BuildPressurePlate (new Vector3 (0f, 0.1f, 1.5f), button);
 			shotDoor = Scenes.BuildDoor (new Vector3 (-8f, 1.5f, 8f), 104);
-			target = Scenes.BuildShootButton (new Vector3 (-5f, 1f, 5f), shotDoor);
+			target = TestScenes.BuildShootButton (new Vector3 (-5f, 1f, 5f), shotDoor);
 		});
 		Walk ("Move Vertical", 1f, 20); // onto the plate
 		Assert.Equal ("Push", Object.FindObjectOfType<PressureButton> ().GetComponent<Animator> ().CurrentState);
