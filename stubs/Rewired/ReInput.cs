@@ -45,7 +45,6 @@ namespace Rewired
 		public bool GetButton (string actionName) { return Now (actionName) > 0f; }
 		public bool GetButtonDown (string actionName) { return Now (actionName) > 0f && Before (actionName) <= 0f; }
 		public bool GetButtonUp (string actionName) { return Now (actionName) <= 0f && Before (actionName) > 0f; }
-		public bool GetNegativeButton (string actionName) { return Now (actionName) < 0f; }
 		public bool GetNegativeButtonDown (string actionName) { return Now (actionName) < 0f && Before (actionName) >= 0f; }
 
 		public sealed class ControllerHelper
@@ -57,10 +56,6 @@ namespace Rewired
 		public sealed class MapHelper
 		{
 			readonly Dictionary<string, ActionElementMap> bound = new Dictionary<string, ActionElementMap> ();
-			public void Bind (string actionName, string elementName, bool button)
-			{
-				bound[actionName] = new ActionElementMap { actionName = actionName, elementIdentifierName = elementName, isButton = button };
-			}
 			public ActionElementMap GetFirstElementMapWithAction (string actionName, bool skipDisabledMaps)
 			{
 				return bound.TryGetValue (actionName, out ActionElementMap m) ? m : null;
@@ -75,7 +70,6 @@ namespace Rewired
 
 	public class ActionElementMap
 	{
-		public string actionName;
 		public string elementIdentifierName;
 		internal bool isButton;
 	}

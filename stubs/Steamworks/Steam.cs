@@ -9,8 +9,6 @@ namespace Steamworks
 		static readonly HashSet<string> achieved = new HashSet<string> ();
 		public static bool SetAchievement (string pchName) { achieved.Add (pchName); return true; }
 		public static bool GetAchievement (string pchName, out bool pbAchieved) { pbAchieved = achieved.Contains (pchName); return true; }
-		public static bool ClearAchievement (string pchName) { return achieved.Remove (pchName); }
-		public static bool StoreStats () { return true; }
 		internal static void Reset () { achieved.Clear (); }
 	}
 }

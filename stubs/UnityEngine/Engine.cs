@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour Owner;
 		internal IEnumerator Routine;
-		internal string MethodName;
 		internal object Waiting;
 		internal bool Done;
 	}
@@ -23,15 +22,12 @@ namespace UnityEngine
 		static readonly List<Behaviour> behaviours = new List<Behaviour> ();
 		static readonly List<(Object obj, float time)> doomed = new List<(Object, float)> ();
 		static readonly List<Coroutine> coroutines = new List<Coroutine> ();
-		static readonly List<Invocation> invokes = new List<Invocation> ();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)> ();
 		static readonly List<Component> pendingAwake = new List<Component> ();
 		static int building;
 		static int pendingScene = -1;
 		static AsyncOperation pendingOperation;
 		static float fixedAccumulator;
-
-		class Invocation { public MonoBehaviour Owner; public string Method; public float Time; public float Repeat; }
 
 		/// <summary>Seconds of one frame; Time.deltaTime is this times Time.timeScale.</summary>
 		public static float FrameTime = 0.02f;
@@ -41,10 +37,10 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene and timer: a fresh engine, as at program start.</summary>
 		public static void Reset ()
 		{
-			objects.Clear (); behaviours.Clear (); doomed.Clear (); coroutines.Clear (); invokes.Clear ();
+			objects.Clear (); behaviours.Clear (); doomed.Clear (); coroutines.Clear ();
 			scenes.Clear (); pendingAwake.Clear (); building = 0; pendingScene = -1; pendingOperation = null;
 			fixedAccumulator = 0f; ActiveScene = -1; FrameTime = 0.02f;
-			Time.Reset (); Input.Reset (); Physics.Reset (); Camera.ResetAll (); Messages.Errors.Clear ();
+			Time.Reset (); Input.Reset (); Physics.Reset (); Messages.Errors.Clear ();
 			Rewired.ReInput.Reset ();
 			Steamworks.SteamUserStats.Reset ();
 			Application.isQuitting = false; AudioListener.volume = 1f; Screen.SetResolution (1280, 720, false);
@@ -172,7 +168,7 @@ namespace UnityEngine
 
 		// ---- the frame ----------------------------------------------------------------------------------
 
-		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, coroutines and invokes,
+		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, coroutines,
 		/// LateUpdate, then end-of-frame destruction and scene loading.</summary>
 		public static void Step ()
 		{
@@ -188,9 +184,7 @@ namespace UnityEngine
 				finally { InFixedUpdate = false; }
 			}
 			Each ("Update");
-			RunInvokes ();
 			RunCoroutines (y => y == null || (y is WaitForSeconds w && Time.time >= w.Until)
-				|| (y is WaitForSecondsRealtime r && Time.realtimeSinceStartup >= r.Until)
 				|| (y is AsyncOperation a && a.isDone) || (y is Coroutine c && c.Done));
 			Each ("LateUpdate");
 			RunCoroutines (y => y is WaitForEndOfFrame);
@@ -278,12 +272,12 @@ namespace UnityEngine
 				if (!c.gameObject.destroyed && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Messages.Call (b, "OnDisable");
 				if (b.awoken) Messages.Call (b, "OnDestroy");
 				behaviours.Remove (b);
-				if (b is MonoBehaviour m) { StopCoroutines (m, r => true); CancelInvoke (m, null); }
+				if (b is MonoBehaviour m) StopCoroutines (m, r => true);
 			}
 			c.destroyed = true;
 		}
 
-		// ---- coroutines and invokes ---------------------------------------------------------------------
+		// ---- coroutines ---------------------------------------------------------------------------------
 
 		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
@@ -297,7 +291,6 @@ namespace UnityEngine
 			if (co.Owner.destroyed || !co.Owner.gameObject.activeInHierarchy || !co.Routine.MoveNext ()) { co.Done = true; return; }
 			object y = co.Routine.Current;
 			if (y is WaitForSeconds w) w.Until = Time.time + w.Seconds;
-			if (y is WaitForSecondsRealtime r) r.Until = Time.realtimeSinceStartup + r.Seconds;
 			co.Waiting = y;
 		}
 		static void RunCoroutines (Predicate<object> ready)
@@ -313,28 +306,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in coroutines)
 				if (co.Owner == owner && which (co)) co.Done = true;
-		}
-
-		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invokes.Add (new Invocation { Owner = owner, Method = method, Time = Time.time + time, Repeat = repeat });
-		}
-		internal static void CancelInvoke (MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll (i => i.Owner == owner && (method == null || i.Method == method));
-		}
-		internal static bool IsInvoking (MonoBehaviour owner, string method)
-		{
-			return invokes.Exists (i => i.Owner == owner && (method == null || i.Method == method));
-		}
-		static void RunInvokes ()
-		{
-			foreach (Invocation i in invokes.ToArray ())
-			{
-				if (i.Time > Time.time || !invokes.Contains (i)) continue;
-				if (i.Repeat > 0f) i.Time += i.Repeat; else invokes.Remove (i);
-				if (!i.Owner.destroyed) Messages.Call (i.Owner, i.Method);
-			}
 		}
 
 		// ---- Instantiate --------------------------------------------------------------------------------

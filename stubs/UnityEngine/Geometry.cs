@@ -20,90 +20,15 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
 
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set { m_XMin = value.x; m_YMin = value.y; }
-		}
-
 		public Vector2 size
 		{
 			get { return new Vector2(m_Width, m_Height); }
 			set { m_Width = value.x; m_Height = value.y; }
-		}
-
-		/// <summary>Centre point; setting it moves the rectangle and keeps its size.</summary>
-		public Vector2 center
-		{
-			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-			set
-			{
-				m_XMin = value.x - m_Width / 2f;
-				m_YMin = value.y - m_Height / 2f;
-			}
-		}
-
-		/// <summary>Left edge; setting it keeps the right edge where it is.</summary>
-		public float xMin
-		{
-			get { return m_XMin; }
-			set
-			{
-				float oldXMax = xMax;
-				m_XMin = value;
-				m_Width = oldXMax - m_XMin;
-			}
-		}
-
-		/// <summary>Bottom edge; setting it keeps the top edge where it is.</summary>
-		public float yMin
-		{
-			get { return m_YMin; }
-			set
-			{
-				float oldYMax = yMax;
-				m_YMin = value;
-				m_Height = oldYMax - m_YMin;
-			}
-		}
-
-		/// <summary>Right edge; setting it changes the width.</summary>
-		public float xMax
-		{
-			get { return m_Width + m_XMin; }
-			set { m_Width = value - m_XMin; }
-		}
-
-		/// <summary>Top edge; setting it changes the height.</summary>
-		public float yMax
-		{
-			get { return m_Height + m_YMin; }
-			set { m_Height = value - m_YMin; }
-		}
-
-		/// <summary>True when the point is inside; the minimum edges count as inside, the maximum edges do not.</summary>
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		/// <summary>As Contains(Vector2), ignoring z.</summary>
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
 
 		public override bool Equals(object other)
@@ -140,9 +65,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-
-		/// <summary>Full size of the box, twice the extents.</summary>
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 
 		/// <summary>Half the size of the box.</summary>
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
@@ -191,13 +113,6 @@ namespace UnityEngine
 			extents += Vector3.one * amount * 0.5f;
 		}
 
-		/// <summary>Grows the box to include the other box.</summary>
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
 		/// <summary>The point of the box nearest to point; a point inside is returned unchanged.</summary>
 		public Vector3 ClosestPoint(Vector3 point)
 		{
@@ -207,18 +122,6 @@ namespace UnityEngine
 				Mathf.Clamp(point.x, lo.x, hi.x),
 				Mathf.Clamp(point.y, lo.y, hi.y),
 				Mathf.Clamp(point.z, lo.z, hi.z));
-		}
-
-		/// <summary>Squared distance from point to the box, 0 when the point is inside.</summary>
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		/// <summary>

@@ -8,7 +8,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None, HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -16,10 +15,8 @@ namespace UnityEngine
 		readonly int id = nextId++;
 		internal bool destroyed;
 		string objectName = "";
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID () { return id; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 		public override bool Equals (object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode () { return id; }
@@ -43,11 +40,7 @@ namespace UnityEngine
 		}
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Engine.Clone (original, null, false, Vector3.zero, Quaternion.identity); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Engine.Clone (original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone (original, null, true, position, rotation); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Engine.Clone (original, parent, true, position, rotation); }
-		public static Object Instantiate (Object original) { return Engine.Clone (original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, null, true, position, rotation); }
 
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 		public static Object FindObjectOfType (Type type)
@@ -56,7 +49,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static T[] FindObjectsOfType<T> () where T : Object { return Engine.FindAll (typeof (T)).ConvertAll (o => (T)o).ToArray (); }
-		public static Object[] FindObjectsOfType (Type type) { return Engine.FindAll (type).ToArray (); }
 	}
 
 	public class GameObject : Object
@@ -68,7 +60,6 @@ namespace UnityEngine
 		internal Transform transformValue;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name, params Type[] components)
@@ -94,7 +85,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene (); } }
 
 		public void SetActive (bool value)
 		{
@@ -103,8 +93,6 @@ namespace UnityEngine
 			activeSelfValue = value;
 			if (before != activeInHierarchy) Engine.ActivationChanged (this, !before);
 		}
-
-		public bool CompareTag (string t) { return tag == t; }
 
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
 		public Component AddComponent (Type type)
@@ -134,7 +122,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType (c) && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T> () { return Collect<T> (this, false, false, true); }
 		public T GetComponentInChildren<T> () { return GetComponentInChildren<T> (false); }
 		public T GetComponentInChildren<T> (bool includeInactive)
 		{
@@ -142,7 +129,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : default (T);
 		}
 		public T[] GetComponentsInChildren<T> () { return Collect<T> (this, true, false, false); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return Collect<T> (this, true, includeInactive, false); }
 		public T GetComponentInParent<T> ()
 		{
 			for (Transform t = transformValue; t != null; t = t.parentValue)
@@ -152,13 +138,6 @@ namespace UnityEngine
 				if (c != null && !(c is Object o && o == null)) return c;
 			}
 			return default (T);
-		}
-		public T[] GetComponentsInParent<T> ()
-		{
-			List<T> list = new List<T> ();
-			for (Transform t = transformValue; t != null; t = t.parentValue)
-				list.AddRange (t.gameObject.GetComponents<T> ());
-			return list.ToArray ();
 		}
 
 		static T[] Collect<T> (GameObject root, bool children, bool includeInactive, bool self)
@@ -187,7 +166,6 @@ namespace UnityEngine
 		}
 		public void BroadcastMessage (string methodName) { BroadcastMessage (methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage (string methodName, object value) { BroadcastMessage (methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { BroadcastMessage (methodName, null, options); }
 		public void BroadcastMessage (string methodName, object value, SendMessageOptions options)
 		{
 			if (!Broadcast (this, methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -201,17 +179,6 @@ namespace UnityEngine
 				found |= Broadcast (child.gameObject, methodName, value);
 			return found;
 		}
-		public void SendMessageUpwards (string methodName) { SendMessageUpwards (methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards (string methodName, object value) { SendMessageUpwards (methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards (string methodName, SendMessageOptions options) { SendMessageUpwards (methodName, null, options); }
-		public void SendMessageUpwards (string methodName, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			for (Transform t = transformValue; t != null; t = t.parentValue)
-				found |= Messages.Deliver (t.gameObject, methodName, value);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("SendMessageUpwards " + methodName + " has no receiver on " + name);
-		}
 
 		public static GameObject Find (string name)
 		{
@@ -219,7 +186,6 @@ namespace UnityEngine
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
 		public static GameObject FindGameObjectWithTag (string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag (tag);
@@ -246,28 +212,16 @@ namespace UnityEngine
 
 		public bool CompareTag (string t) { return owner.tag == t; }
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return owner.GetComponent (type); }
-		public T[] GetComponents<T> () { return owner.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () { return owner.GetComponentInChildren<T> (); }
 		public T GetComponentInChildren<T> (bool includeInactive) { return owner.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return owner.GetComponentsInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return owner.GetComponentsInChildren<T> (includeInactive); }
 		public void GetComponentsInChildren<T> (List<T> results) { results.Clear (); results.AddRange (owner.GetComponentsInChildren<T> ()); }
 		public T GetComponentInParent<T> () { return owner.GetComponentInParent<T> (); }
-		public T[] GetComponentsInParent<T> () { return owner.GetComponentsInParent<T> (); }
 
 		public void SendMessage (string methodName) { owner.SendMessage (methodName); }
 		public void SendMessage (string methodName, object value) { owner.SendMessage (methodName, value); }
-		public void SendMessage (string methodName, SendMessageOptions options) { owner.SendMessage (methodName, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { owner.SendMessage (methodName, value, options); }
 		public void BroadcastMessage (string methodName) { owner.BroadcastMessage (methodName); }
 		public void BroadcastMessage (string methodName, object value) { owner.BroadcastMessage (methodName, value); }
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { owner.BroadcastMessage (methodName, options); }
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage (methodName, value, options); }
-		public void SendMessageUpwards (string methodName) { owner.SendMessageUpwards (methodName); }
-		public void SendMessageUpwards (string methodName, object value) { owner.SendMessageUpwards (methodName, value); }
-		public void SendMessageUpwards (string methodName, SendMessageOptions options) { owner.SendMessageUpwards (methodName, options); }
-		public void SendMessageUpwards (string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards (methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -290,24 +244,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
-		public static void print (object message) { Debug.Log (message); }
-
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine ((IEnumerator)Messages.Invoke (this, methodName, null)); }
-		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine ((IEnumerator)Messages.Invoke (this, methodName, value)); }
-		public void StopCoroutine (Coroutine routine) { Engine.StopCoroutines (this, c => c == routine); }
-		public void StopCoroutine (IEnumerator routine) { Engine.StopCoroutines (this, c => c.Routine == routine); }
-		public void StopCoroutine (string methodName) { Engine.StopCoroutines (this, c => c.MethodName == methodName); }
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, c => true); }
-
-		public void Invoke (string methodName, float time) { Engine.AddInvoke (this, methodName, time, -1f); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.AddInvoke (this, methodName, time, repeatRate); }
-		public void CancelInvoke () { Engine.CancelInvoke (this, null); }
-		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
-		public bool IsInvoking () { return Engine.IsInvoking (this, null); }
-		public bool IsInvoking (string methodName) { return Engine.IsInvoking (this, methodName); }
 	}
 
 	public class ScriptableObject : Object
@@ -355,7 +292,6 @@ namespace UnityEngine
 			}
 			return none;
 		}
-		public static bool Has (object target, string name) { return Find (target.GetType (), name).Length > 0; }
 
 		internal static object Invoke (object target, string name, object value)
 		{
@@ -376,7 +312,6 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception> ();
 		/// <summary>Calls a message with no argument (Awake, Update, ...), as the frame loop does.</summary>
 		public static void Call (object target, string name) { Invoke (target, name, null); }
-		public static void Call (object target, string name, object value) { Invoke (target, name, value); }
 
 		internal static bool Deliver (GameObject go, string name, object value)
 		{

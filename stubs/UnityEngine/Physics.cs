@@ -24,14 +24,6 @@ namespace UnityEngine
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int (LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask (int value) { return new LayerMask { m_Mask = value }; }
-		public static int NameToLayer (string layerName) { return Array.IndexOf (names, layerName); }
-		public static string LayerToName (int layer) { return names[layer] ?? ""; }
-		public static int GetMask (params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer (n); if (l >= 0) mask |= 1 << l; }
-			return mask;
-		}
 	}
 
 	public struct RaycastHit
@@ -40,7 +32,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public struct ContactPoint
@@ -53,11 +44,9 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity, impulse;
+		public Vector3 relativeVelocity;
 		public ContactPoint GetContact (int index) { return contacts[index]; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class ControllerColliderHit
@@ -67,17 +56,12 @@ namespace UnityEngine
 		public Vector3 point, normal, moveDirection;
 		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
-
-	public class PhysicMaterial : Object { public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness; }
 
 	public class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material, sharedMaterial;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody> (); } }
 		internal virtual Bounds LocalBox { get { return new Bounds (Vector3.zero, Vector3.one); } }
@@ -95,12 +79,6 @@ namespace UnityEngine
 					b.Encapsulate (transform.TransformPoint (local.center + new Vector3 ((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
 				return b;
 			}
-		}
-		public Vector3 ClosestPoint (Vector3 position) { return bounds.ClosestPoint (position); }
-		public Vector3 ClosestPointOnBounds (Vector3 position) { return bounds.ClosestPoint (position); }
-		public bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Physics.Cast (this, ray, 0f, maxDistance, out hitInfo);
 		}
 	}
 
@@ -130,22 +108,15 @@ namespace UnityEngine
 			}
 		}
 	}
-	public class MeshCollider : Collider { public bool convex; }
 
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f, skinWidth = 0.08f, minMoveDistance;
-		public bool detectCollisions = true;
+		public float radius = 0.5f, height = 2f, stepOffset = 0.3f;
 		public bool isGrounded { get; private set; }
 		public CollisionFlags collisionFlags { get; private set; }
 		public Vector3 velocity { get; private set; }
 		internal override Bounds LocalBox { get { return new Bounds (center, new Vector3 (radius * 2f, Mathf.Max (height, radius * 2f), radius * 2f)); } }
-
-		public CollisionFlags SimpleMove (Vector3 speed)
-		{
-			return Move (new Vector3 (speed.x, 0f, speed.z) * Time.deltaTime + Physics.gravity * Time.deltaTime);
-		}
 
 		/// <summary>Moves axis by axis (x, z, then y), stopping each at the first solid collider in the way;
 		/// records the sides touched and sends OnControllerColliderHit for each collider hit, whose
@@ -200,13 +171,11 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+		public Vector3 velocity;
+		public float mass = 1f, drag;
+		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		public CollisionDetectionMode collisionDetectionMode;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
 		public void AddForce (Vector3 force, ForceMode mode)
@@ -220,16 +189,6 @@ namespace UnityEngine
 				default: velocity += force; break;
 			}
 		}
-		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
-		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius)
-		{
-			Vector3 d = transform.position - explosionPosition;
-			if (d.magnitude <= explosionRadius) AddForce (d.normalized * explosionForce * (1f - d.magnitude / explosionRadius), ForceMode.Impulse);
-		}
-		public void MovePosition (Vector3 p) { transform.position = p; }
-		public void MoveRotation (Quaternion r) { transform.rotation = r; }
-		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp () { }
 
 		internal void Integrate (float dt)
 		{
@@ -269,7 +228,6 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3 (0f, -9.81f, 0f);
 		public static bool queriesHitTriggers = true;
 		public const int DefaultRaycastLayers = ~4;
-		public const int IgnoreRaycastLayer = 4;
 		public const int AllLayers = ~0;
 
 		static readonly Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool> ();
@@ -371,14 +329,6 @@ namespace UnityEngine
 			hit = new RaycastHit { point = radius > 0f ? p - n * radius : p, normal = n, distance = d, collider = c };
 			return true;
 		}
-		public static RaycastHit[] RaycastAll (Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return CastAll (ray, 0f, maxDistance, layerMask, q).ToArray ();
-		}
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return RaycastAll (new Ray (origin, direction), maxDistance, layerMask, q);
-		}
 		static List<RaycastHit> CastAll (Ray ray, float radius, float maxDistance, int mask, QueryTriggerInteraction q)
 		{
 			List<RaycastHit> hits = new List<RaycastHit> ();
@@ -403,10 +353,6 @@ namespace UnityEngine
 		{
 			return First (new Ray (origin, direction), 0f, maxDistance, layerMask, q, out hitInfo);
 		}
-		public static bool Raycast (Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return First (ray, 0f, maxDistance, layerMask, q, out _);
-		}
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
 		{
 			return First (ray, 0f, maxDistance, layerMask, q, out hitInfo);
@@ -423,17 +369,9 @@ namespace UnityEngine
 		{
 			return First (new Ray (origin, direction), radius, maxDistance, layerMask, q, out hitInfo);
 		}
-		public static bool SphereCast (Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return First (ray, radius, maxDistance, layerMask, q, out hitInfo);
-		}
 		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
 		{
 			return All ().FindAll (c => Hits (c, layerMask, q) && (c.bounds.ClosestPoint (position) - position).sqrMagnitude <= radius * radius).ToArray ();
-		}
-		public static bool CheckSphere (Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return OverlapSphere (position, radius, layerMask, q).Length > 0;
 		}
 	}
 
@@ -442,7 +380,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset, size = Vector2.one;
-		public bool isTrigger;
 		public Bounds bounds { get { return new Bounds (transform.TransformPoint (offset), Vector3.Scale (transform.lossyScale, new Vector3 (size.x, size.y, 1f))); } }
 	}
 	public class BoxCollider2D : Collider2D { }
@@ -452,7 +389,6 @@ namespace UnityEngine
 		public Vector2 point, normal;
 		public float distance;
 		public Collider2D collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics2D

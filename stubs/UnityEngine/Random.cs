@@ -39,12 +39,6 @@ namespace UnityEngine
 			return minInclusive;
 		}
 
-		/// <summary>Random point inside a sphere of radius 1, uniformly spread.</summary>
-		public static Vector3 insideUnitSphere
-		{
-			get { return onUnitSphere * MathF.Cbrt(value); }
-		}
-
 		/// <summary>Random point inside a circle of radius 1, uniformly spread.</summary>
 		public static Vector2 insideUnitCircle
 		{
@@ -53,18 +47,6 @@ namespace UnityEngine
 				float angle = value * 2f * MathF.PI;
 				float radius = MathF.Sqrt(value);
 				return new Vector2(MathF.Cos(angle) * radius, MathF.Sin(angle) * radius);
-			}
-		}
-
-		/// <summary>Random point on the surface of a sphere of radius 1, uniformly spread.</summary>
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = value * 2f - 1f;
-				float angle = value * 2f * MathF.PI;
-				float r = MathF.Sqrt(MathF.Max(0f, 1f - z * z));
-				return new Vector3(MathF.Cos(angle) * r, MathF.Sin(angle) * r, z);
 			}
 		}
 	}

@@ -7,17 +7,12 @@ namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
-	public class Shader : Object
-	{
-		public static Shader Find (string name) { return new Shader { name = name }; }
-	}
+	public class Shader : Object { }
 
 	public class Texture : Object
 	{
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
 		public virtual int width { get { return 0; } }
 		public virtual int height { get { return 0; } }
 	}
@@ -47,13 +42,7 @@ namespace UnityEngine
 			return block;
 		}
 		public void SetPixels (Color[] colors) { Array.Copy (colors, pixels, Math.Min (colors.Length, pixels.Length)); }
-		public void SetPixels (int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++) SetPixel (x + i, y + j, colors[j * blockWidth + i]);
-		}
 		public void Apply () { }
-		public void Apply (bool updateMipmaps) { }
 	}
 
 	public class Sprite : Object
@@ -62,7 +51,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return Create (texture, rect, pivot, 100f); }
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture == null ? "" : texture.name };
@@ -75,21 +63,13 @@ namespace UnityEngine
 		public Shader shader;
 		public Material () { }
 		public Material (Material source) { shader = source.shader; properties = new Dictionary<string, object> (source.properties); name = source.name; }
-		public Material (Shader shader) { this.shader = shader; }
 		T Get<T> (string key, T fallback) { return properties.TryGetValue (key, out object v) ? (T)v : fallback; }
 		public Color color { get { return GetColor ("_Color"); } set { SetColor ("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture ("_MainTex"); } set { SetTexture ("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset ("_MainTex"); } set { SetTextureOffset ("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return Get ("_MainTex_ST", Vector2.one); } set { properties["_MainTex_ST"] = value; } }
 		public Color GetColor (string n) { return Get (n, Color.white); }
 		public void SetColor (string n, Color value) { properties[n] = value; }
-		public float GetFloat (string n) { return Get (n, 0f); }
-		public void SetFloat (string n, float value) { properties[n] = value; }
-		public Texture GetTexture (string n) { return Get<Texture> (n, null); }
-		public void SetTexture (string n, Texture value) { properties[n] = value; }
 		public Vector2 GetTextureOffset (string n) { return Get (n + "_Offset", Vector2.zero); }
 		public void SetTextureOffset (string n, Vector2 value) { properties[n + "_Offset"] = value; }
-		public bool HasProperty (string n) { return properties.ContainsKey (n); }
 	}
 
 	public class Renderer : Component
@@ -98,7 +78,6 @@ namespace UnityEngine
 		public Material[] sharedMaterials = new Material[1];
 		bool instanced;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Material sharedMaterial
 		{
 			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
@@ -118,70 +97,39 @@ namespace UnityEngine
 			for (int i = 0; i < sharedMaterials.Length; i++)
 				sharedMaterials[i] = sharedMaterials[i] == null ? new Material () : new Material (sharedMaterials[i]);
 		}
-		public Bounds bounds { get { return new Bounds (transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[2];
-		public float startWidth = 1f, endWidth = 1f, widthMultiplier = 1f;
-		public Color startColor = Color.white, endColor = Color.white;
-		public bool useWorldSpace = true;
-		public int positionCount { get { return points.Length; } set { Array.Resize (ref points, value); } }
-		public void SetVertexCount (int count) { positionCount = count; }
+		public float startWidth = 1f, endWidth = 1f;
 		public void SetPosition (int index, Vector3 position) { points[index] = position; }
 		public Vector3 GetPosition (int index) { return points[index]; }
-		public void SetPositions (Vector3[] positions) { points = (Vector3[])positions.Clone (); }
-		public void SetWidth (float start, float end) { startWidth = start; endWidth = end; }
 	}
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
-		public bool emitting = true;
-		public void Clear () { }
+		public float startWidth = 1f;
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool playOnAwake = true;
 		public int particleCount { get; private set; }
-		public bool loop = true;
-		public float startLifetime = 5f, duration = 5f;
 		public void Play () { isPlaying = true; }
-		public void Play (bool withChildren) { Play (); }
 		public void Stop () { isPlaying = false; }
-		public void Stop (bool withChildren) { Stop (); }
-		public void Pause () { isPlaying = false; }
-		public void Clear () { particleCount = 0; }
 		public void Emit (int count) { particleCount += count; }
-		public bool IsAlive () { return isPlaying || particleCount > 0; }
 	}
-
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f, range = 10f;
-	}
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	/// <summary>A camera: Camera.main is the enabled camera tagged MainCamera; screen and world points are
 	/// converted through its transform, field of view and the Screen size.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth, aspectOverride;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
 		public bool orthographic;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
 		public Rect rect = new Rect (0f, 0f, 1f, 1f);
 
 		public static Camera main
@@ -193,8 +141,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera[] allCameras { get { return Engine.FindAll (typeof (Camera)).ConvertAll (o => (Camera)o).FindAll (c => c.enabled).ToArray (); } }
-		internal static void ResetAll () { }
 
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
@@ -202,27 +148,11 @@ namespace UnityEngine
 
 		float HalfHeight (float depthAt) { return orthographic ? orthographicSize : Mathf.Tan (fieldOfView * 0.5f * Mathf.Deg2Rad) * depthAt; }
 
-		public Vector3 WorldToViewportPoint (Vector3 position)
-		{
-			Vector3 local = transform.InverseTransformDirection (position - transform.position);
-			float hh = HalfHeight (local.z), hw = hh * aspect;
-			if (hh == 0f) return new Vector3 (0.5f, 0.5f, local.z);
-			return new Vector3 (0.5f + local.x / hw * 0.5f, 0.5f + local.y / hh * 0.5f, local.z);
-		}
 		public Vector3 ViewportToWorldPoint (Vector3 position)
 		{
 			float hh = HalfHeight (position.z), hw = hh * aspect;
 			Vector3 local = new Vector3 ((position.x - 0.5f) * 2f * hw, (position.y - 0.5f) * 2f * hh, position.z);
 			return transform.position + transform.TransformDirection (local);
-		}
-		public Vector3 WorldToScreenPoint (Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint (position);
-			return new Vector3 (v.x * pixelWidth, v.y * pixelHeight, v.z);
-		}
-		public Vector3 ScreenToWorldPoint (Vector3 position)
-		{
-			return ViewportToWorldPoint (new Vector3 (position.x / pixelWidth, position.y / pixelHeight, position.z));
 		}
 		public Vector3 ScreenToViewportPoint (Vector3 position) { return new Vector3 (position.x / pixelWidth, position.y / pixelHeight, position.z); }
 		public Ray ViewportPointToRay (Vector3 position)

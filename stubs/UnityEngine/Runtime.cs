@@ -19,12 +19,6 @@ namespace UnityEngine
 		internal float Until;
 		public WaitForSeconds (float seconds) { Seconds = seconds; }
 	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float Seconds;
-		internal float Until;
-		public WaitForSecondsRealtime (float time) { Seconds = time; }
-	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
@@ -44,8 +38,6 @@ namespace UnityEngine
 		public static float fixedTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame (float frame)
@@ -83,16 +75,12 @@ namespace UnityEngine
 		public static void SetKey (KeyCode key, bool down) { if (down) keys.Add (key); else keys.Remove (key); }
 
 		public static float GetAxis (string axisName) { return axes.TryGetValue (axisName, out float v) ? v : buttons.Contains (axisName) ? 1f : 0f; }
-		public static float GetAxisRaw (string axisName) { return GetAxis (axisName); }
 		public static bool GetButton (string buttonName) { return buttons.Contains (buttonName); }
 		public static bool GetButtonDown (string buttonName) { return buttons.Contains (buttonName) && !lastButtons.Contains (buttonName); }
-		public static bool GetButtonUp (string buttonName) { return !buttons.Contains (buttonName) && lastButtons.Contains (buttonName); }
 		public static bool GetKey (KeyCode key) { return keys.Contains (key); }
 		public static bool GetKeyDown (KeyCode key) { return keys.Contains (key) && !lastKeys.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return !keys.Contains (key) && lastKeys.Contains (key); }
-		public static bool GetMouseButton (int button) { return GetKey (KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown (int button) { return GetKeyDown (KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp (int button) { return GetKeyUp (KeyCode.Mouse0 + button); }
 		public static void ResetInputAxes () { axes.Clear (); buttons.Clear (); keys.Clear (); }
 
 		internal static void EndFrame ()
@@ -110,10 +98,6 @@ namespace UnityEngine
 		public static void Log (object message) { Output ("" + message); }
 		public static void LogWarning (object message) { Output ("Warning: " + message); }
 		public static void LogError (object message) { Output ("Error: " + message); }
-		public static void DrawRay (Vector3 start, Vector3 dir) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine (Vector3 start, Vector3 end) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class Application
@@ -131,7 +115,6 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return false; } }
 		public static int loadedLevel { get { return Engine.ActiveScene; } }
 		public static string loadedLevelName { get { return Engine.SceneName (Engine.ActiveScene); } }
-		public static void LoadLevel (int index) { SceneManagement.SceneManager.LoadScene (index); }
 		public static void LoadLevel (string name) { SceneManagement.SceneManager.LoadScene (name); }
 		public static AsyncOperation LoadLevelAsync (int index) { return SceneManagement.SceneManager.LoadSceneAsync (index); }
 		public static AsyncOperation LoadLevelAsync (string name) { return SceneManagement.SceneManager.LoadSceneAsync (name); }
@@ -151,7 +134,6 @@ namespace UnityEngine
 			new Resolution { width = 1280, height = 720, refreshRate = 60 },
 			new Resolution { width = 1920, height = 1080, refreshRate = 60 },
 		};
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution (int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -162,15 +144,11 @@ namespace UnityEngine
 		public static bool visible = true;
 	}
 
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = Color.gray;
-		public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
-		public static FogMode fogMode = FogMode.ExponentialSquared;
+		public static float fogDensity = 0.01f, fogEndDistance = 300f;
 		public static Material skybox;
-		public static Color ambientLight = Color.gray;
 	}
 
 	/// <summary>Assets by path: there are none here, so each load gives a blank placeholder of the asked type.</summary>
@@ -184,6 +162,5 @@ namespace UnityEngine
 			o.name = path;
 			return o;
 		}
-		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
 	}
 }

@@ -29,21 +29,11 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
-		public int GetSiblingIndex () { return parentValue == null ? 0 : parentValue.children.IndexOf (this); }
-		public void SetSiblingIndex (int index)
-		{
-			if (parentValue == null) return;
-			parentValue.children.Remove (this);
-			parentValue.children.Insert (Mathf.Clamp (index, 0, parentValue.children.Count), this);
-		}
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
 		public bool IsChildOf (Transform p)
 		{
 			for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true;
 			return false;
 		}
-		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.SetParent (null); }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)
@@ -76,7 +66,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild (string n) { return Find (n); }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
@@ -104,29 +93,13 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
-		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection (float x, float y, float z) { return TransformDirection (new Vector3 (x, y, z)); }
-		public Vector3 TransformVector (Vector3 v) { return rotation * Vector3.Scale (lossyScale, v); }
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 s = lossyScale;
 			Vector3 l = Quaternion.Inverse (rotation) * (p - position);
 			return new Vector3 (Div (l.x, s.x), Div (l.y, s.y), Div (l.z, s.z));
 		}
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
-
-		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
-		public void Translate (Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection (translation);
-		}
-		public void Translate (Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo == null ? translation : relativeTo.TransformDirection (translation);
-		}
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-		public void Translate (float x, float y, float z, Space relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
 
 		public void Rotate (Vector3 eulers) { Rotate (eulers, Space.Self); }
 		public void Rotate (Vector3 eulers, Space relativeTo)
@@ -136,13 +109,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z), Space.Self); }
-		public void Rotate (float x, float y, float z, Space relativeTo) { Rotate (new Vector3 (x, y, z), relativeTo); }
-		public void Rotate (Vector3 axis, float angle) { Rotate (axis, angle, Space.Self); }
-		public void Rotate (Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRot = localRot * Quaternion.AngleAxis (angle, axis);
-			else rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis (angle, axis);
@@ -167,12 +133,6 @@ namespace UnityEngine
 		public Vector2 anchorMin = new Vector2 (0.5f, 0.5f);
 		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
 		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
-		public Vector2 offsetMin, offsetMax;
 		public Rect rect { get { return new Rect (-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors (RectTransform.Axis axis, float size)
-		{
-			if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-		}
-		public enum Axis { Horizontal, Vertical }
 	}
 }

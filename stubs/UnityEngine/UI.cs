@@ -8,10 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; }
-	public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
-	public class Font : Object { }
+	public class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.Events
@@ -39,8 +36,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction> ();
 		public void AddListener (UnityAction call) { listeners.Add (call); }
-		public void RemoveListener (UnityAction call) { listeners.Remove (call); }
-		public void RemoveAllListeners () { listeners.Clear (); }
 		public void Invoke () { foreach (UnityAction a in listeners.ToArray ()) a (); }
 		object ISavedListeners.CloneFor (Func<object, object> map)
 		{
@@ -55,8 +50,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>> ();
 		public void AddListener (UnityAction<T0> call) { listeners.Add (call); }
-		public void RemoveListener (UnityAction<T0> call) { listeners.Remove (call); }
-		public void RemoveAllListeners () { listeners.Clear (); }
 		public void Invoke (T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray ()) a (arg0); }
 		object ISavedListeners.CloneFor (Func<object, object> map)
 		{
@@ -69,9 +62,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-	public class BaseEventData { }
 	public interface IEventSystemHandler { }
-	public interface ICancelHandler : IEventSystemHandler { void OnCancel (BaseEventData eventData); }
+	public interface ICancelHandler : IEventSystemHandler { }
 
 	public class UIBehaviour : MonoBehaviour { }
 
@@ -97,36 +89,23 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
 	}
 	public class MaskableGraphic : Graphic { }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public Font font;
 		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public Type type;
-		public bool preserveAspect;
 	}
-	public class RawImage : MaskableGraphic { public Texture texture; public Rect uvRect = new Rect (0f, 0f, 1f, 1f); }
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public virtual void Select () { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject (gameObject); }
 	}
 
@@ -155,7 +134,6 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			public string text;
-			public Sprite image;
 			public OptionData () { }
 			public OptionData (string text) { this.text = text; }
 		}
@@ -167,30 +145,24 @@ namespace UnityEngine.UI
 			get { return m_Value; }
 			set { if (m_Value == value) return; m_Value = value; onValueChanged.Invoke (value); }
 		}
-		public void ClearOptions () { options.Clear (); m_Value = 0; }
-		public void AddOptions (List<string> texts) { foreach (string t in texts) options.Add (new OptionData (t)); }
-		public void RefreshShownValue () { }
 	}
 
 	public class ScrollRect : UIBehaviour
 	{
 		public RectTransform content;
-		public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
+		public float verticalNormalizedPosition = 1f;
 	}
 
 	[Serializable]
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, right;
 		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
 	}
 	public class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset (); }
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
 		public Vector2 cellSize = new Vector2 (100f, 100f), spacing;
-		public Constraint constraint;
 		public int constraintCount = 2;
 	}
 }
@@ -202,17 +174,13 @@ namespace UnityEngine.SceneManagement
 		internal int index;
 		public int buildIndex { get { return index; } }
 		public string name { get { return Engine.SceneName (index); } }
-		public bool IsValid () { return index >= 0; }
 	}
-
-	public enum LoadSceneMode { Single, Additive }
 
 	/// <summary>Loads the host's registered scenes by name or build index at the end of the frame.</summary>
 	public static class SceneManager
 	{
 		public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
 		public static Scene GetActiveScene () { return new Scene { index = Engine.ActiveScene }; }
-		public static void LoadScene (int sceneBuildIndex) { Engine.RequestScene (sceneBuildIndex, null); }
 		public static void LoadScene (string sceneName) { Engine.RequestScene (Engine.SceneIndex (sceneName), null); }
 		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex)
 		{
@@ -229,14 +197,13 @@ namespace UnityEngine.AI
 	/// <summary>Walks straight to its destination at its speed, as if the navigation mesh were open ground.</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, baseOffset;
+		public float speed = 3.5f, stoppingDistance;
 		public bool isStopped, updatePosition = true, updateRotation = true;
 		public Vector3 destination { get; set; }
 		public Vector3 velocity { get; set; }
 		public bool hasPath { get; private set; }
 		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, destination) : 0f; } }
 		public bool SetDestination (Vector3 target) { destination = target; hasPath = true; return true; }
-		public void ResetPath () { hasPath = false; velocity = Vector3.zero; }
 		public void Warp (Vector3 position) { transform.position = position; hasPath = false; }
 		void Update ()
 		{

@@ -17,37 +17,10 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
 		public float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
-		public float sqrMagnitude { get { return x * x + y * y; } }
 
 		/// <summary>Unit vector in the same direction, or zero when the length is below 1e-5.</summary>
 		public Vector2 normalized
@@ -69,24 +42,6 @@ namespace UnityEngine
 				this = zero;
 		}
 
-		public void Set(float newX, float newY)
-		{
-			x = newX;
-			y = newY;
-		}
-
-		public static float Distance(Vector2 a, Vector2 b)
-		{
-			float dx = a.x - b.x;
-			float dy = a.y - b.y;
-			return MathF.Sqrt(dx * dx + dy * dy);
-		}
-
-		public static float Dot(Vector2 lhs, Vector2 rhs)
-		{
-			return lhs.x * rhs.x + lhs.y * rhs.y;
-		}
-
 		/// <summary>Interpolates with t clamped to 0..1.</summary>
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
 		{
@@ -94,77 +49,9 @@ namespace UnityEngine
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
 
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-		{
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			float toX = target.x - current.x;
-			float toY = target.y - current.y;
-			float sqDist = toX * toX + toY * toY;
-			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta))
-				return target;
-			float dist = MathF.Sqrt(sqDist);
-			return new Vector2(current.x + toX / dist * maxDistanceDelta, current.y + toY / dist * maxDistanceDelta);
-		}
-
-		public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
-		{
-			float factor = -2f * Dot(inNormal, inDirection);
-			return new Vector2(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y);
-		}
-
-		/// <summary>Unsigned angle in degrees, 0..180.</summary>
-		public static float Angle(Vector2 from, Vector2 to)
-		{
-			float denominator = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < 1e-15f)
-				return 0f;
-			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-			return MathF.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		/// <summary>Angle in degrees, positive when turning counter-clockwise from 'from' to 'to'.</summary>
-		public static float SignedAngle(Vector2 from, Vector2 to)
-		{
-			float unsignedAngle = Angle(from, to);
-			float sign = Mathf.Sign(from.x * to.y - from.y * to.x);
-			return unsignedAngle * sign;
-		}
-
-		public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-		{
-			float sqrMag = vector.sqrMagnitude;
-			if (sqrMag > maxLength * maxLength)
-			{
-				float mag = MathF.Sqrt(sqrMag);
-				return new Vector2(vector.x / mag * maxLength, vector.y / mag * maxLength);
-			}
-			return vector;
-		}
-
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static Vector2 Min(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(MathF.Min(lhs.x, rhs.x), MathF.Min(lhs.y, rhs.y));
-		}
-
-		public static Vector2 Max(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(MathF.Max(lhs.x, rhs.x), MathF.Max(lhs.y, rhs.y));
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		/// <summary>Approximate equality, as in Unity: the squared distance is below 1e-10.</summary>
@@ -261,7 +148,6 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
@@ -289,13 +175,6 @@ namespace UnityEngine
 				this = zero;
 		}
 
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-		}
-
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			float dx = a.x - b.x;
@@ -321,11 +200,6 @@ namespace UnityEngine
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
@@ -379,66 +253,6 @@ namespace UnityEngine
 			return MoveTowards(current, target, maxMagnitudeDelta);
 		}
 
-		/// <summary>Spherical interpolation of direction, with length interpolated linearly; t clamped to 0..1.</summary>
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float aMag = a.magnitude;
-			float bMag = b.magnitude;
-			if (aMag < kEpsilon || bMag < kEpsilon)
-				return LerpUnclamped(a, b, t);
-
-			float lerpedMag = aMag + (bMag - aMag) * t;
-			float dot = Dot(a, b) / (aMag * bMag);
-			if (dot > 1f - kEpsilon)
-				return LerpUnclamped(a, b, t);
-
-			Vector3 aNorm = a / aMag;
-			Vector3 axis;
-			float angle;
-			if (dot < -1f + kEpsilon)
-			{
-				axis = OrthoNormalVector(aNorm);
-				angle = MathF.PI * t;
-			}
-			else
-			{
-				axis = Cross(a, b).normalized;
-				angle = MathF.Acos(dot) * t;
-			}
-			return RotateAroundAxis(aNorm, axis, angle) * lerpedMag;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqrMag = Dot(onNormal, onNormal);
-			if (sqrMag < Mathf.Epsilon)
-				return zero;
-			float dot = Dot(vector, onNormal);
-			return new Vector3(onNormal.x * dot / sqrMag, onNormal.y * dot / sqrMag, onNormal.z * dot / sqrMag);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			float sqrMag = Dot(planeNormal, planeNormal);
-			if (sqrMag < Mathf.Epsilon)
-				return vector;
-			float dot = Dot(vector, planeNormal);
-			return new Vector3(
-				vector.x - planeNormal.x * dot / sqrMag,
-				vector.y - planeNormal.y * dot / sqrMag,
-				vector.z - planeNormal.z * dot / sqrMag);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			float factor = -2f * Dot(inNormal, inDirection);
-			return new Vector3(
-				factor * inNormal.x + inDirection.x,
-				factor * inNormal.y + inDirection.y,
-				factor * inNormal.z + inDirection.z);
-		}
-
 		/// <summary>Unsigned angle in degrees, 0..180.</summary>
 		public static float Angle(Vector3 from, Vector3 to)
 		{
@@ -447,17 +261,6 @@ namespace UnityEngine
 				return 0f;
 			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
 			return MathF.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		/// <summary>Angle in degrees, signed by which side of axis the turn from 'from' to 'to' lies (0 counts as positive).</summary>
-		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-		{
-			float unsignedAngle = Angle(from, to);
-			float crossX = from.y * to.z - from.z * to.y;
-			float crossY = from.z * to.x - from.x * to.z;
-			float crossZ = from.x * to.y - from.y * to.x;
-			float sign = Mathf.Sign(axis.x * crossX + axis.y * crossY + axis.z * crossZ);
-			return unsignedAngle * sign;
 		}
 
 		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
