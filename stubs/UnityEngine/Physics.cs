@@ -382,7 +382,6 @@ namespace UnityEngine
 		public Vector2 offset, size = Vector2.one;
 		public Bounds bounds { get { return new Bounds (transform.TransformPoint (offset), Vector3.Scale (transform.lossyScale, new Vector3 (size.x, size.y, 1f))); } }
 	}
-	public class BoxCollider2D : Collider2D { }
 
 	public struct RaycastHit2D
 	{
