@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Charge : Action
 {
-    private Vector3 direction;
+    protected Vector3 direction;
     protected Transform target;
     float SpeedModifier = 1;
 

@@ -26,7 +26,10 @@ public class ItemButton : MonoBehaviour
         // Parent lookups run every frame, so moving the button under another parent takes effect
         // at once.
         // The menu is the inventory screen or the shop that holds this slot.
-        Menu = GetComponentInParent<InventoryScreen>() != null ? GetComponentInParent<InventoryScreen>().transform : GetComponentInParent<ShopScreen>().transform;
+        Component menu = GetComponentInParent<InventoryScreen>();
+        if (menu == null)
+            menu = GetComponentInParent<ShopScreen>();
+        Menu = menu.transform;
         Nav = GetComponentInParent<MenuNavigation>();
         // Slots past the list end or holding null show as empty but stay interactable.
         if (index < inventory.ItemList.Count && inventory.ItemList[index] != null)
