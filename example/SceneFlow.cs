@@ -135,6 +135,7 @@ public static partial class Scenes
 		select.buttons[0].onClick.AddListener (() => select.SelectLevel ("Level1"));
 		select.buttons[1].onClick.AddListener (() => select.SelectLevel ("Room2"));
 		Click ("Credits", ui, "Credits", select.GoToCredits);
+		Click ("Back", ui, "Back", select.Back);
 		LevelInfoDisplay info = Add<LevelInfoDisplay> (Ui ("LevelInfo", ui), d => d.NameText = Label ("BossName", d.transform));
 
 		GameObject camera = Make ("Main Camera", null, new Vector3 (0f, 0f, -10f));

@@ -119,6 +119,8 @@ public class MenuTests : FlowTest
 	{
 		Load ("LevelSelect"); // a first run, no save yet: every level hidden
 		Assert.Null (GameObject.Find ("Level1Model"));
+		Click ("Back");
+		StepUntil ("StartScreen", 2);
 		LevelWithCheckpoint ();
 		Walk ("Move Vertical", -1f, 50); // a save in the first level
 		GameManager.GoToLevel ("LevelSelect");
