@@ -47,6 +47,9 @@ public class AttackPodBehavior : AIController {
         ActionSelector.Add(GetCloser, new CheckDistance(ComeCloserDistance, ActiveDistance), new CheckLineOfSight());
         ActionSelector.Add(SelectAction, new CheckDistance(-1, ComeCloserDistance));
 
+        GetCloser.Add(new Chase(target.transform, 0.5f));
+        GetCloser.Add(new MoveToRelativeHeight(RelHeightMin, RelHeightMax));
+
         SelectAction.Add(Strafe, new TimerCondition(1));
         // Strafe is added twice with separate timers, so each pass runs a full second.
         SelectAction.Add(Shoot, new TimerCondition(1));

@@ -55,7 +55,7 @@ public class BeeGuidance : ObjectBase {
                     }
                     // Pitches 190 degrees per second about its own right axis while speed decays
                     // by FRIC per second, down to a floor of 10.
-                    transform.rotation = transform.rotation * Quaternion.AngleAxis(190 * Time.deltaTime, transform.right);
+                    transform.rotation = transform.rotation * Quaternion.AngleAxis(190 * Time.deltaTime, Vector3.right);
                     movement = transform.forward * Mathf.Max(10, movement.magnitude - FRIC * Time.deltaTime);
                 }
                 else

@@ -103,7 +103,8 @@ public class CollapsingPlatform : InteractiveButton
                     // CollapseLevels entries.
                     if (CollapseIndex >= CollapseLevels)
                     {
-                        Instantiate(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
+                        if (DeathEffect != null)
+                            Instantiate(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
                         VisualObject.gameObject.SetActive(false);
                         // Overwrites the inspector value, so the reappear delay is always 4
                         // seconds once the platform has collapsed.

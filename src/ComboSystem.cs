@@ -128,6 +128,7 @@ public class ComboSystem : WeaponBase
             if (CurrentAttack.TelegraphTimer > 0)
             {
                 InTelegraph = true;
+                TelegraphTimer = CurrentAttack.TelegraphTimer;
             }
             else
             {
@@ -138,15 +139,17 @@ public class ComboSystem : WeaponBase
     }
 
     /// <summary>
-    /// Same as the Transform overload, but target is left untouched.
+    /// Same as the Transform overload, but target is left untouched and the direction is stored.
     /// </summary>
     public override void Attack(Vector3 direction)
     {
         if (CurrentAttack.AttackTimer <= 0 && CurrentAttack.VolleyTimer <= 0 && !InAttack && !InTelegraph)
         {
+            attackDirection = direction;
             if (CurrentAttack.TelegraphTimer > 0)
             {
                 InTelegraph = true;
+                TelegraphTimer = CurrentAttack.TelegraphTimer;
             }
             else
             {

@@ -84,8 +84,8 @@ public class DamageBeam:Damager {
 						endSphere.position = wall.point;
 					}else{
 						
-						PlayerLine.SetPosition (1,locationSource.transform.position+locationSource.forward*(Range));
-						endSphere.position = locationSource.transform.position+locationSource.forward*(Range);
+						PlayerLine.SetPosition (1,locationSource.transform.position+(UseTrajectory?Trajectory.normalized:locationSource.forward)*(Range));
+						endSphere.position = locationSource.transform.position+(UseTrajectory?Trajectory.normalized:locationSource.forward)*(Range);
 					}
 				}
 				startSphere.position=locationSource.position;

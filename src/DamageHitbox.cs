@@ -66,7 +66,7 @@ public class DamageHitbox:Damager {
 				if (Source!=null){Source.SendMessage("Bash");}
 				Camera.main.SendMessage("Freeze",HitPause);
 				if (HitEffect!=null){
-					Instantiate(HitEffect,transform.position+Source.transform.forward*2,Quaternion.identity);
+					Instantiate(HitEffect,transform.position+(Source!=null?Source.transform:transform).forward*2,Quaternion.identity);
 				}
 			}
 			if ((1 << other.gameObject.layer & (int)destroyLayers)!=0){
@@ -99,9 +99,9 @@ public class DamageHitbox:Damager {
 				if (transform.parent!=null){
 					transform.parent.gameObject.BroadcastMessage("Destruction");
 				}
+				if (DeactivateOnHit){enabled=false;}
 			}
 		}
-			if (DeactivateOnHit){enabled=false;}
 
 	}
 	public void DisableHitbox(){

@@ -46,7 +46,7 @@ public class FlyAndCharge : AIController
         routine5.Add(routine8);
         routine8.Add(new SetAnimation(0.2f, "ChargeTelegraph"));
         routine8.Add(new SetAnimation(0.1f, "Charge"));
-        routine7.Add(new TurnTowards(this.target.transform, 0.2f, 400f));
+        routine8.Add(new TurnTowards(this.target.transform, 0.2f, 400f));
         routine8.Add(new Charge3D(this.target.transform, 1f, 2f));
         routine8.Add(new WaitUntilStopped());
     }

@@ -211,7 +211,8 @@ using UnityEngine;
 			// Pushes the camera along the line from this object toward the camera, scaled by
 			// DeathKickback.
 			Camera.main.SendMessage("Kickback", (Camera.main.transform.position - transform.position).normalized * -DeathKickback);
-			Instantiate(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
+			if (DeathEffect != null)
+				Instantiate(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
 			Destroy(gameObject);
 		}
 

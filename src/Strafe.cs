@@ -69,9 +69,9 @@ public class Strafe : Action
             return AIResult.SUCCESS;
         }
 
-        // Probes 10 units ahead while moving; on a hit it gives one push back and ends the strafe
-        // early.
-        if (controller.CheckObstacle (direction * 10) != -1) {
+        // Probes ObstacleCheckDistance (10 by default) ahead while moving; on a hit it gives one push
+        // back and ends the strafe early.
+        if (controller.CheckObstacle (direction * ObstacleCheckDistance) != -1) {
             //Strafe in the other direction.
             controller.gameObject.SendMessage ("AddForce", -direction.normalized * SpeedModifier);
             return AIResult.SUCCESS;

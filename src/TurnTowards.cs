@@ -19,15 +19,15 @@ public class TurnTowards : Action
             float test = 0;
             // The side of the target before this tick's turn; it is compared after the turn to
             // catch overshoot.
-            test = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(controller.target.transform.position.x, 0, controller.target.transform.position.z));
-            if (controller.target.transform != null)
+            test = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
+            if (target != null)
             {
                 // A positive dot means the target lies to the left, so yaw decreases.
-                if (Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(controller.target.transform.position.x, 0, controller.target.transform.position.z)) > 0)
+                if (Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z)) > 0)
                 {
                     controller.transform.eulerAngles = new Vector3(0, controller.transform.eulerAngles.y - TurnSpeed * Time.deltaTime, 0);
                 }
-                else if (Vector3.Dot(-controller.transform.right, controller.transform.position - controller.target.transform.position) > 0)
+                else if (Vector3.Dot(-controller.transform.right, controller.transform.position - target.position) > 0)
                 {
                     controller.transform.eulerAngles = new Vector3(0, controller.transform.eulerAngles.y + TurnSpeed * Time.deltaTime, 0);
                 }
@@ -35,16 +35,16 @@ public class TurnTowards : Action
                 {
                     // Reached only when both dots are exactly zero, which happens rarely; the
                     // character then snaps to the target.
-                    controller.transform.LookAt(new Vector3(controller.target.transform.position.x, controller.transform.position.y, controller.target.transform.position.z));
+                    controller.transform.LookAt(new Vector3(target.position.x, controller.transform.position.y, target.position.z));
                     return AIResult.SUCCESS;
                 }
 
-                float test2 = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(controller.target.transform.position.x, 0, controller.target.transform.position.z));
+                float test2 = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
                 // A sign flip means this tick's turn swung past the target, so the character snaps
                 // onto it and finishes.
                 if ((test2 > 0 && test < 0) || (test2 < 0 && test > 0))
                 {
-                    controller.transform.LookAt(new Vector3(controller.target.transform.position.x, controller.transform.position.y, controller.target.transform.position.z));
+                    controller.transform.LookAt(new Vector3(target.position.x, controller.transform.position.y, target.position.z));
                     return AIResult.SUCCESS;
                 }
             }

@@ -42,7 +42,7 @@ public class WeaponBase : MonoBehaviour {
 					if (TelegraphTimer <= 0 && CurrentAttack.ChargeFinishSound != null) {
 						if (audioSource != null)
 							audioSource.PlayOneShot (CurrentAttack.ChargeFinishSound);
-						if (CurrentAttack.TelegraphObject.GetComponent<ParticleSystem> () != null)
+						if (CurrentAttack.TelegraphObject != null && CurrentAttack.TelegraphObject.GetComponent<ParticleSystem> () != null)
 							CurrentAttack.TelegraphObject.GetComponent<ParticleSystem> ().Emit (90);
 					} else if (CurrentAttack.ChargeSound != null) {
 						if (CurrentAttack.ChargeSoundRate.empty ()) {
@@ -70,7 +70,8 @@ public class WeaponBase : MonoBehaviour {
 							gameObject.GetComponentInChildren<Animator> ().Play (CurrentAttack.AttackAnimation);
 						}
 					} else if (ChargeTimer < 0) {
-						gameObject.GetComponentInChildren<Animator> ().Play (CurrentAttack.ChargeAnimation);
+						if (gameObject.GetComponentInChildren<Animator> () != null)
+							gameObject.GetComponentInChildren<Animator> ().Play (CurrentAttack.ChargeAnimation);
 						ChargeTimer = CurrentAttack.ChargeTime;
 					} else {
 						ChargeTimer -= Time.deltaTime;

@@ -94,7 +94,10 @@ public class WeaponSwitcher : Gun {
 	{
 		WeaponList.Add (wpn);
 		if (wpn.GunObject != null) {
-			// The old gun object is not destroyed here, unlike in SwitchWeapons.
+			// The old gun object is destroyed here, as in SwitchWeapons.
+			if (GunObject != null) {
+				Destroy(GunObject.gameObject);
+			}
 			GunObject = Instantiate (wpn.GunObject, GunAttachPoint.transform.position, GunAttachPoint.transform.rotation);
 			GunObject.parent = GunAttachPoint;
 			wpn.Attack.ShotPatterns [0].Source [0] = GunObject.transform;

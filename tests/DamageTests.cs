@@ -133,5 +133,11 @@ public class DamageTests : LevelTest
 		Assert.NotNull (GameObject.Find ("Planks(Clone)"));
 		Engine.Step (30);
 		Assert.Null (GameObject.Find ("Planks(Clone)")); // the planks last a moment
+
+		// A barrel with no death effect set breaks all the same.
+		ObjectBase barrel = null;
+		Engine.Build (() => barrel = Scenes.Add<ObjectBase> (Scenes.Box ("Barrel", new Vector3 (0f, 0.5f, 6f), Vector3.one, Scenes.EnemyLayer), b => b.HP = new Meter (1f)));
+		Shoot ();
+		Assert.False (barrel);
 	}
 }

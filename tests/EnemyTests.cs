@@ -78,10 +78,11 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void AttackPodRisesAndOpensFire ()
 	{
-		AttackPodBehavior pod = Flyer<AttackPodBehavior> (20f, true);
+		AttackPodBehavior pod = Flyer<AttackPodBehavior> (60f, true); // beyond the distance it shoots from
 		Assert.True (StepUntil (Fired));
 		Assert.Equal (TriggerState.TRIGGERED, pod.State);
 		Assert.InRange (pod.transform.position.y, 15f, 30f);
+		Assert.True (Distance (pod) < 50f); // it came closer first
 	}
 
 	[Fact]
@@ -428,6 +429,18 @@ public class EnemyTests : GameTest
 		Assert.Equal (P, priority.Execute ());
 		Assert.Equal (P, priority.Execute ());
 		Assert.Equal ((0, 2, 0), (gated.Runs, first.Runs, second.Runs));
+	}
+
+	[Fact]
+	public void TurnTowardsFacesTheTransformItIsGivenNotTheTarget ()
+	{
+		Transform post = null;
+		AIController enemy = Spawn<TreeEnemy> (10f, false, e => {
+			post = Scenes.Make ("Post", null, new Vector3 (10f, 0f, 10f)).transform;
+			e.Tree = root => root.Add (new TurnTowards (post, 0.5f, 360f));
+		});
+		Engine.Step (30);
+		Assert.Equal (90f, enemy.transform.eulerAngles.y, 1); // to the post, its back still to the player
 	}
 
 	[Fact]

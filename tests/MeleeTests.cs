@@ -26,6 +26,7 @@ public class MeleeTests : GameTest
 	{
 		Arena ();
 		AttackPattern weapon = fighter.GetComponent<AttackPattern> ();
+		weapon.Attacks[0].ChargeFinishSound = new AudioClip { name = "Ready" }; // a cue, with no telegraph object
 		input.SetButton ("Shoot", true); Engine.Step (); input.SetButton ("Shoot", false);
 		Engine.Step (10);
 		Assert.Equal (2f, dummy.HP.currentValue); // the swing's hitbox struck
@@ -57,6 +58,16 @@ public class MeleeTests : GameTest
 		Assert.Equal (-1f, fighter.GetComponent<AttackPattern> ().ChargeTimer); // never charged
 		Assert.DoesNotContain ("Charge", fighter.GetComponentInChildren<Animator> ().History);
 		Assert.Equal (2f, dummy.HP.currentValue); // no knife was thrown
+
+		// A fighter drawn without an animator (nor the control switcher that poses one) charges all the same.
+		input.SetButton ("Shoot", false);
+		Engine.Step (20);
+		Object.DestroyImmediate (fighter.GetComponent<ControlSwitcher> ());
+		Object.DestroyImmediate (fighter.GetComponentInChildren<Animator> ());
+		fighter.SubweaponAmmo.currentValue = 3f;
+		input.SetButton ("Shoot", true);
+		Engine.Step (40);
+		Assert.Equal (2f, fighter.SubweaponAmmo.currentValue);
 	}
 
 	/// <summary>A punch: a short-lived hitbox in front of the hand, one per volley.</summary>
@@ -108,5 +119,16 @@ public class MeleeTests : GameTest
 		Engine.Step (10);
 		Assert.Equal ("Jab", combo.CurrentAttack.name);
 		Assert.Equal (5f, dummy.HP.currentValue);
+
+		// A knife throw starts after its wind-up and flies the way the fighter faces.
+		AttackInfo knifeThrow = fighter.GetComponent<AttackPattern> ().Attacks[1];
+		knifeThrow.TelegraphTimer = 0.2f;
+		Engine.Build (() => combo.Starters.Add (Scenes.Add<ComboStarter> (Scenes.Make ("Throw", fighter.transform), s => { s.InputButton = "Throw"; s.Attack = knifeThrow; })));
+		Engine.Step (30);
+		Input.SetButton ("Throw", true); Engine.Step (); Input.SetButton ("Throw", false);
+		Engine.Step (5);
+		Assert.Equal (5f, dummy.HP.currentValue); // still winding up
+		Engine.Step (20);
+		Assert.Equal (4f, dummy.HP.currentValue);
 	}
 }

@@ -105,12 +105,14 @@ public class ProjectileTests : GameTest
 		hp = HP;
 		Assert.True (StepUntil (() => HP < hp, 50));
 
-		// Bee: loops the loop first, then homes while it is beyond the player.
+		// Bee: fired off the world axes, it loops the loop about its own right axis first, then homes while it
+		// is beyond the player.
 		GameObject beePrefab = Prefab<BeeGuidance> (b => { b.explosion = Effect ("Blast").transform; b.LOOP_TIME = 1.9f; }, 1.5f);
 		pattern.ProjectileLifetime = 100f;
-		BeeGuidance bee = Fire<BeeGuidance> (beePrefab, 0f, 10f);
+		BeeGuidance bee = Fire<BeeGuidance> (beePrefab, 30f, 10f);
 		Engine.Step (20);
-		Assert.True (bee.transform.position.y > 3f); // looping the loop
+		Assert.True (bee.transform.forward.y < -0.9f); // looping the loop, nose first
+		Assert.Equal (0f, bee.transform.right.y, 3); // pitching only, no roll
 		hp = HP;
 		Assert.True (StepUntil (() => HP < hp, 150));
 	}
@@ -157,6 +159,24 @@ public class ProjectileTests : GameTest
 		Assert.Equal (15f * 0.02f, (log.transform.position - a).z * -1f, 3);
 		Assert.True (StepUntil (() => HP < 18f));
 		Assert.True (StepUntil (() => !log, 40));
+
+		// Hitboxes with no source: spikes under the player flash their effect; a boulder that hurts once is
+		// not spent on the ground it rolls along.
+		Engine.Build (() => {
+			GameObject spikes = Scenes.Box ("Spikes", new Vector3 (2f, 0.5f, 0f), Vector3.one, 0, true);
+			Scenes.Add<DamageHitbox> (spikes, d => { d.damageLayers = 1 << Scenes.PlayerLayer; d.HitEffect = Effect ("Spark").transform; });
+			GameObject boulder = Scenes.Box ("Boulder", new Vector3 (-2f, 0.5f, 6f), Vector3.one, 0);
+			Scenes.Add<Rigidbody> (boulder, r => r.velocity = new Vector3 (0f, 0f, -10f));
+			Scenes.Add<DamageHitbox> (boulder, d => { d.damageLayers = 1 << Scenes.PlayerLayer; d.DeactivateOnHit = true; });
+		});
+		float hp = HP;
+		player.transform.position = new Vector3 (2f, 0f, 0f);
+		Assert.True (StepUntil (() => HP < hp, 5));
+		Assert.NotNull (GameObject.Find ("Spark(Clone)"));
+		Engine.Step (20);
+		hp = HP;
+		player.transform.position = new Vector3 (-2f, 0f, 0f);
+		Assert.True (StepUntil (() => HP < hp, 60));
 	}
 
 	[Fact]
@@ -190,5 +210,11 @@ public class ProjectileTests : GameTest
 		Assert.True (Vector3.Distance (beam.endSphere.position, Vector3.up) < 1f); // it ends on the player
 		Assert.True (StepUntil (() => !beam, 50)); // its life ends
 		Assert.InRange (HP, 15f, 17f); // it burned again and again
+
+		// A beam that keeps to the line it was fired on, fired wide of the player: drawn out along that line.
+		beamPrefab.GetComponent<DamageBeam> ().UseTrajectory = true;
+		beamPrefab.GetComponent<DamageBeam> ().Range = 10f; // short of the ground
+		beam = Fire<DamageBeam> (beamPrefab, 30f);
+		Assert.True (Vector3.Distance (beam.endSphere.position, beam.locationSource.position + beam.Trajectory.normalized * 10f) < 0.01f);
 	}
 }

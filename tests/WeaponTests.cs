@@ -81,6 +81,13 @@ public class WeaponTests : LevelTest
 		Press ("Shoot");
 		Assert.Null (GameObject.Find ("Bullet(Clone)"));
 		Assert.Equal ("0", display.text);
+
+		// A gun added while another is in hand takes its place there.
+		GunData second = null;
+		Engine.Build (() => second = Scenes.Pistol ());
+		weapons.AddWeapon (second);
+		Engine.Step ();
+		Assert.Equal (1, weapons.GunAttachPoint.childCount);
 	}
 
 	[Fact]
