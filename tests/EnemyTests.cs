@@ -434,9 +434,8 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void TurnTowardsFacesTheTransformItIsGivenNotTheTarget ()
 	{
-		Transform post = null;
 		AIController enemy = Spawn<TreeEnemy> (10f, false, e => {
-			post = Scenes.Make ("Post", null, new Vector3 (10f, 0f, 10f)).transform;
+			Transform post = Scenes.Make ("Post", null, new Vector3 (10f, 0f, 10f)).transform;
 			e.Tree = root => root.Add (new TurnTowards (post, 0.5f, 360f));
 		});
 		Engine.Step (30);
