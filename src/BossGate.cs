@@ -9,6 +9,8 @@ public class BossGate : InteractiveObject {
 	public string OpenAnimation = "Open";
 	public string CloseAnimation = "Close";
 
+	bool opened;
+
 
 	public override void Start()
 	{
@@ -17,6 +19,7 @@ public class BossGate : InteractiveObject {
 				if (GetPersistantOjbect () == 0) {
 						gameObject.GetComponent<Collider> ().enabled = false;
 						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
+						opened = true;
 				}
 		}
 
@@ -29,13 +32,15 @@ public class BossGate : InteractiveObject {
 						gameObject.GetComponent<Collider> ().enabled = false;
 						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
 			
-			GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			if (!opened) GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			opened = true;
 			gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
 				} else if(Target.State != TriggerState.DEAD) {
 			
 						gameObject.GetComponent<Collider> ().enabled = true;
 						gameObject.GetComponentInChildren<Animator> ().Play (CloseAnimation);
-			GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			if (opened) GetComponent<AudioSource>().PlayOneShot(OpenSound);
+			opened = false;
 			gameObject.GetComponentInChildren<Animator> ().Play (CloseAnimation);
 		}
 	}

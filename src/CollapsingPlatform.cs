@@ -57,7 +57,8 @@ public class CollapsingPlatform : InteractiveButton
 
     void OnTriggerExit(Collider other)
     {
-        HasCollision = false;
+        if (other.GetComponent<Character>() != null)
+            HasCollision = false;
     }
 
     /// <summary>

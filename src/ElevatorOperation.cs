@@ -73,10 +73,10 @@ public class ElevatorOperation : InteractiveObject {
                 {
 
                     doorTimer -= Time.deltaTime;
-                    // Here t = doorTimer*2 falls from 1 to 0, bringing the doors from 3 units out
+                    // Here t = doorTimer*2 falls from 1 to 0, bringing the doors from 6 units out
                     // back to their start.
-                    LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 3, doorTimer * 2);
-                    RightDoor.transform.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 3, doorTimer * 2);
+                    LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 6, doorTimer * 2);
+                    RightDoor.transform.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 6, doorTimer * 2);
 
                     if (doorTimer <= 0)
                     {

@@ -20,7 +20,7 @@ public class EnemyGate : InteractiveObject
         {
             GetComponent<Collider>().enabled = false;
 
-            GetComponentInChildren<Animator>().Play(OpenAnimation);
+            GetComponentInChildren<Animator>().Play(OpenedAnimation);
 
             Destroy(this);
         }

@@ -68,11 +68,9 @@ public class FlagDoor : InteractiveObject
                     }
                     gameObject.GetComponentInChildren<Animator>().Play(OpenAnimation);
 
-                    // Opened is set only inside the sound branch, so with no OpenSound it stays
-                    // false and the open animation restarts every frame.
-                    if (Opened == false && OpenSound != null)
+                    if (Opened == false)
                     {
-                        GetComponent<AudioSource>().PlayOneShot(OpenSound);
+                        if (OpenSound != null) GetComponent<AudioSource>().PlayOneShot(OpenSound);
                         Opened = true;
                     }
                 }
@@ -87,11 +85,9 @@ public class FlagDoor : InteractiveObject
                     }
                     gameObject.GetComponentInChildren<Animator>().Play(CloseAnimation);
 
-                    // Likewise, with no CloseSound Opened stays true and the close animation
-                    // replays every frame.
-                    if (Opened == true && CloseSound != null)
+                    if (Opened == true)
                     {
-                        GetComponent<AudioSource>().PlayOneShot(CloseSound);
+                        if (CloseSound != null) GetComponent<AudioSource>().PlayOneShot(CloseSound);
                         Opened = false;
                     }
                 }
@@ -117,9 +113,9 @@ public class FlagDoor : InteractiveObject
             }
             gameObject.GetComponentInChildren<Animator>().Play(OpenAnimation);
 
-            if (Opened == false && OpenSound != null)
+            if (Opened == false)
             {
-                GetComponent<AudioSource>().PlayOneShot(OpenSound);
+                if (OpenSound != null) GetComponent<AudioSource>().PlayOneShot(OpenSound);
                 Opened = true;
             }
         }
@@ -135,9 +131,9 @@ public class FlagDoor : InteractiveObject
             }
             gameObject.GetComponentInChildren<Animator>().Play(CloseAnimation);
 
-            if (Opened == true && CloseSound != null)
+            if (Opened == true)
             {
-                GetComponent<AudioSource>().PlayOneShot(CloseSound);
+                if (CloseSound != null) GetComponent<AudioSource>().PlayOneShot(CloseSound);
                 Opened = false;
             }
         }

@@ -114,7 +114,7 @@ public class PushBlock : MonoBehaviour
                 player.transform.localPosition = PlayerRelativePosition;
             }
 
-            if (p.GetButtonDown(LetGo))
+            if (player != null && p.GetButtonDown(LetGo))
             {
                  EndGrab();
             }

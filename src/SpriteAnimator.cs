@@ -351,13 +351,12 @@ public class SpriteAnimator : MonoBehaviour
         frame = (int)Mathf.Floor(GetAnim(currentAnim).frames.Length * progress);
         if(frame >= GetAnim(currentAnim).frames.Length)
             frame = GetAnim(currentAnim).frames.Length - 1;
-        // The direction offset is not added here.
         int frameNumber = GetAnim(currentAnim).frames[frame];
         if(frameNumber == -1){
             spriteRenderer.enabled = false;
         }else{
             spriteRenderer.enabled = true;
-            spriteRenderer.sprite = (Sprite)image[frameNumber];
+            spriteRenderer.sprite = (Sprite)image[frameNumber + currentDirection];
         }
     }
 

@@ -47,6 +47,7 @@ public class DoorTests : DungeonTest
 		Assert.True (gate.GetComponent<Collider> ().enabled);
 		Assert.Equal ("Close", gate.GetComponent<Animator> ().CurrentState);
 		Assert.True (bossGate.GetComponent<Collider> ().enabled);
+		Assert.Empty (bossGate.GetComponent<AudioSource> ().Played); // shut from the start: no sound
 
 		for (int i = 0; i < 3; i++) Shoot (guard.transform.position + Vector3.up);
 		Engine.Step (20);
@@ -58,6 +59,7 @@ public class DoorTests : DungeonTest
 		Assert.Equal (FLAGSTATE.TRUE, GameManager.GetFlag (Scenes.EnemyGateID, 0));
 		Assert.False (bossGate.GetComponent<Collider> ().enabled);
 		Assert.Equal ("Open", bossGate.GetComponent<Animator> ().CurrentState);
+		Assert.Single (bossGate.GetComponent<AudioSource> ().Played); // heard once, as it opened
 	}
 
 	[Fact]

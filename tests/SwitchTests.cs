@@ -30,6 +30,24 @@ public class SwitchTests : DungeonTest
 	}
 
 	[Fact]
+	public void AFlagDoorWithNoSoundsStillSettlesOpenAndClosed ()
+	{
+		FlagDoor door = null;
+		Engine.Build (() => door = Scenes.BuildFlagDoor (new Vector3 (-6f, 1.5f, 6f), GlobalFlag.Boss1Defeated));
+		door.OpenSound = door.CloseSound = null;
+		Animator animator = door.GetComponent<Animator> ();
+		Engine.Step (1);
+		GameManager.SetGlobalFlag (GlobalFlag.Boss1Defeated, true);
+		Engine.Step (5);
+		Assert.True (door.Opened);
+		Assert.Single (animator.History, "Open"); // played once, not restarted every frame
+		GameManager.SetGlobalFlag (GlobalFlag.Boss1Defeated, false);
+		Engine.Step (5);
+		Assert.False (door.Opened);
+		Assert.Single (animator.History, "Close");
+	}
+
+	[Fact]
 	public void PlatesAndTargetsPassTheirUseOn ()
 	{
 		Door plateDoor = null, shotDoor = null;
