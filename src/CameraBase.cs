@@ -75,7 +75,7 @@ public class CameraBase : MonoBehaviour
                 if (MusicVolumeDirection < 0)
                 {
                     // Speed 1 at VolumeFadeSpeed 4 takes about 0.25 s to go from 1 to 0.
-                    MusicVolume = Mathf.Max(MusicVolume + Time.deltaTime * MusicVolumeDirection * VolumeFadeSpeed);
+                    MusicVolume = Mathf.Max(MusicVolume + Time.deltaTime * MusicVolumeDirection * VolumeFadeSpeed, 0);
                     audio.volume = MusicVolume;
 
                     if (MusicVolume <= 0)
@@ -89,7 +89,7 @@ public class CameraBase : MonoBehaviour
                 }
                 else if (MusicVolumeDirection > 0)
                 {
-                    MusicVolume = Mathf.Min(MusicVolume + Time.deltaTime * MusicVolumeDirection * VolumeFadeSpeed);
+                    MusicVolume = Mathf.Min(MusicVolume + Time.deltaTime * MusicVolumeDirection * VolumeFadeSpeed, 1);
                     audio.volume = MusicVolume;
                     if (MusicVolume >= 1)
                     {

@@ -389,7 +389,7 @@ public class Character : ObjectBase
         {
             // Walking, knockback and slide are only combined when not in a dash; during InAction
             // only DashVector and Knockback move the character, so walk input has no effect then.
-            CurrentMovement = WalkMovement * Time.deltaTime * GetSpeedMult() +
+            CurrentMovement = WalkMovement * Time.deltaTime +
                                 Knockback * Time.deltaTime + Slide * Time.deltaTime;
 
             transform.Rotate(new Vector3(0, rotationSpeed * Time.deltaTime, 0));

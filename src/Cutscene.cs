@@ -223,10 +223,12 @@ public class Cutscene : MonoBehaviour
 		{
 			DialogueIndex = 0;
 			
-			// Snaps the camera and actors to their final placement, so a skipped shot ends where
-			// it would have finished.
-			Camera.main.transform.position = Shots[index].cameraCommand.EndPosition;
-			Camera.main.transform.rotation = Shots[index].cameraCommand.EndDirection;
+			// Snaps the camera (where it moves or looks to an absolute end) and actors to their final
+			// placement, so a skipped shot ends where it would have finished.
+			if(Shots[index].cameraCommand.MoveType == CameraCommandType.ABSOLUTE)
+				Camera.main.transform.position = Shots[index].cameraCommand.EndPosition;
+			if(Shots[index].cameraCommand.LookType == CameraCommandType.ABSOLUTE)
+				Camera.main.transform.rotation = Shots[index].cameraCommand.EndDirection;
 			
 			foreach(CutsceneEvent cmd in Shots[index].CutsceneCommands)
 			{
@@ -259,7 +261,7 @@ public class Cutscene : MonoBehaviour
 		{
 			// An ease-in/ease-out curve: t is 0 at the start, 0.5 at the midpoint and 1 at the end
 			// of the shot.
-			t = 0.5f * (-Mathf.Cos((1-timer/Shots[index].time) * Mathf.PI) + 1);
+			t = 0.5f * (-Mathf.Cos(Mathf.Clamp01(1-timer/Shots[index].time) * Mathf.PI) + 1);
 		}else{
 			// With shot time 0 this divides by zero; StartShot has already placed the camera for
 			// zero-length shots.
@@ -530,13 +532,14 @@ public class Cutscene : MonoBehaviour
 			if(transform.GetComponent<PersistantObject>() != null)
 				transform.GetComponent<PersistantObject>().PersistantObjectDestruction();
 			
-		// Camera and fog are restored only when the object is destroyed outside a level load.
-		if(!Application.isLoadingLevel) {
+		// Camera and fog are restored only when the object is destroyed outside a level load, after
+		// it has played (FrameOne recorded the music; Start the FOV and fog).
+		if(!Application.isLoadingLevel && FrameOneDone) {
 			if(Camera.main != null)
 				Camera.main.fieldOfView = OldFOV;
 			RenderSettings.fogEndDistance = OldFogDistance;
 			
-			if(HasMusic && OldMusic != Camera.main.GetComponent<AudioSource>().clip && RevertMusic) {
+			if(HasMusic && Camera.main != null && OldMusic != Camera.main.GetComponent<AudioSource>().clip && RevertMusic) {
 				Camera.main.GetComponent<CameraBase>().RevertMusic();
 			}
 		}
@@ -588,7 +591,7 @@ public class Cutscene : MonoBehaviour
 					return;
 				}
 				
-				if(evnt.command == CutsceneEventType.DESTROY)
+				if(evnt.command == CutsceneEventType.DESTROY && !evnt.Executed)
 				{
 					GetActor(evnt.actor).gameObject.SendMessage("PersistantObjectDestruction");
 					Destroy(GetActor(evnt.actor).gameObject);
@@ -606,8 +609,8 @@ public class Cutscene : MonoBehaviour
 		
 		AudioSource cameraAudio = Camera.main.GetComponent<AudioSource>();
 		
-		// Stops the intro if it is still the clip on the camera source when the cutscene ends.
-		if(IntroMusic != null && cameraAudio.clip == IntroMusic) {
+		// Stops the intro one-shot, which may still be playing: FrameOne set Music as the clip to follow it.
+		if(IntroMusic != null && cameraAudio.clip == Music) {
 			cameraAudio.Stop();
 		}
 		

@@ -40,8 +40,8 @@ public class FirstPersonCamera : CameraBase
             // Yaw goes to the parent and the local yaw is then zeroed, so the look direction comes
             // from the parent.
             transform.parent.eulerAngles = new Vector3(transform.parent.eulerAngles.x, transform.eulerAngles.y, transform.parent.eulerAngles.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, 0, transform.localEulerAngles.z);
         }
-        transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, 0, transform.localEulerAngles.z);
 
         CameraCenter = transform.position;
     }

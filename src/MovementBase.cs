@@ -165,7 +165,7 @@ public class MovementBase : MonoBehaviour {
 		}
 		
 		//double jump
-		if(p.GetButtonDown(JumpButton) && !controller.isGrounded && controller.CAN_DOUBLE_JUMP && !controller.doubleJumpUsed){    
+		if(!jumpHandled && p.GetButtonDown(JumpButton) && !controller.isGrounded && controller.CAN_DOUBLE_JUMP && !controller.doubleJumpUsed){    
 			controller.verticalSpeed = -controller.doubleJumpForce;
 			controller.doubleJumpUsed = true;
 			controller.JumpForceTimer = controller.DOUBLE_JUMP_FORCE_TIME;

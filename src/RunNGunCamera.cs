@@ -118,9 +118,7 @@ public class RunNGunCamera : CameraBase
 
         CalculateZoom(targetScript);
 
-        // The sideways offset is scaled by how far the camera's x is from the target's x, with the
-        // sign reversed.
-        transform.position = transform.position + (offset.x * transform.right) * -(transform.position.x - Target.position.x) + (offset.y * transform.up) + (transform.forward * movementZoom);
+        transform.position = transform.position + (offset.x * transform.right) + (offset.y * transform.up) + (transform.forward * movementZoom);
 
         if (SnapInFrontOfObjects)
         {

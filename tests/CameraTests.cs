@@ -170,6 +170,19 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
+	public void J25_TheRunAndGunShoulderViewSitsToTheSideAtEveryHeading ()
+	{
+		RunNGunCamera rig = Rig<RunNGunCamera, RunNGunControls> (new Vector3 (0f, 2f, -8f));
+		rig.offset = new Vector3 (1f, 0f, 0f);
+		rig.SetMode (CameraMode.SHOULDER);
+		foreach (float yaw in new[] { 0f, 90f })
+		{
+			Place (player.transform.position, yaw);
+			Assert.Equal (1f, Vector3.Dot (Cam.position - player.transform.position, Cam.right), 2);
+		}
+	}
+
+	[Fact]
 	public void J26_AHitFreezesTheGameForItsPause ()
 	{
 		Place (new Vector3 (-10f, 0f, -10f), 90f);

@@ -114,4 +114,58 @@ public class CutsceneTests : DungeonTest
 		Assert.False (GameManager.InCutscene);
 		Assert.Same (level, music.clip);
 	}
+
+	[Fact]
+	public void J48_ARelativeShotEndsWhereItFollowedAndAZeroLengthEasedCutStaysFinite ()
+	{
+		Transform guide = null;
+		CutsceneShot follow = Shot (0.4f, new Vector3 (0f, 2f, -4f)); // 2 above and 4 behind the guide
+		follow.cameraCommand.MoveType = CameraCommandType.RELATIVE;
+		CutsceneShot pan = Shot (1f, new Vector3 (10f, 4f, -4f));
+		CutsceneShot cut = Shot (0f, new Vector3 (0f, 8f, -8f));
+		cut.cameraCommand.CosMovementCurve = true;
+		cut.Dialogue.Add (new CutsceneDialogue { Name = "Guide", Text = "Look." });
+		Engine.Build (() => {
+			guide = Scenes.Make ("Guide", null, new Vector3 (-3f, 0f, 4f)).transform;
+			TestScenes.BuildCutscene (200, new[] { guide }, follow, pan, cut).PlayOnStart = true;
+		});
+		Engine.Step (22);
+		Assert.InRange ((Camera.main.transform.position - new Vector3 (-3f, 2f, 0f)).magnitude, 0f, 1f); // the pan starts from the guide
+		Engine.Step (60);
+		Assert.True (Camera.main.transform.position == new Vector3 (0f, 8f, -8f));
+	}
+
+	[Fact]
+	public void J48_SkippingAfterADestroyAndDestroyingAnUnplayedCutsceneLeaveNoTrace ()
+	{
+		List<string> log = new List<string> ();
+		System.Action<string> output = Debug.Output;
+		Debug.Output = log.Add;
+		AudioSource music = Camera.main.GetComponent<AudioSource> ();
+		AudioClip level = music.clip;
+		Transform crate = null;
+		Cutscene played = null, unplayed = null;
+		CutsceneShot smash = Shot (2f, new Vector3 (0f, 4f, -4f), Event (CutsceneEventType.DESTROY, 0));
+		Engine.Build (() => {
+			crate = Scenes.Make ("Crate").transform;
+			Scenes.Add<PersistantObject> (crate.gameObject, p => p.ID = 202);
+			played = TestScenes.BuildCutscene (200, new[] { crate }, smash);
+			played.PlayOnStart = true;
+			unplayed = TestScenes.BuildCutscene (201, new Transform[0], Shot (1f, Vector3.zero));
+			unplayed.HasMusic = true;
+			unplayed.Music = new AudioClip { name = "CutsceneTheme" };
+		});
+		Engine.Step (5);
+		Assert.True (crate == null);
+		played.SkipCutscene ();
+		Engine.Step ();
+		Assert.True (played == null);
+		Object.Destroy (unplayed.gameObject);
+		Engine.Step (20);
+		Debug.Output = output;
+		Assert.Empty (log.FindAll (l => l.StartsWith ("Error")));
+		Assert.Equal (60f, Camera.main.fieldOfView);
+		Assert.Equal (300f, RenderSettings.fogEndDistance);
+		Assert.Same (level, music.clip);
+	}
 }

@@ -133,4 +133,19 @@ public class MovementTests : PlayerTest
 		Engine.Step (40);
 		Assert.InRange (player.transform.position.x, -13.5f, -12.7f);
 	}
+
+	[Fact]
+	public void J14_ASpeedItemRaisesTheTopSpeedByItsFactorOnce ()
+	{
+		ItemBase coffee = ScriptableObject.CreateInstance<ItemBase> ();
+		coffee.Properties.Add (new ItemProperty { Type = ItemPropertyType.SPEED, Value = 1.5f, Duration = 5f });
+		player.ApplyItem (coffee);
+		Place (new Vector3 (10f, 0f, 0f), 270f);
+		input.SetAction ("Move Horizontal", -1f);
+		Engine.Step (60);
+		float x = player.transform.position.x;
+		Engine.Step ();
+		input.SetAction ("Move Horizontal", 0f);
+		Assert.Equal ((15f - player.MOV_FRIC * Time.deltaTime) * Time.deltaTime, x - player.transform.position.x, 3); // 1.5 times the top speed of 10, less a frame's friction
+	}
 }
