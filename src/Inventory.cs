@@ -55,7 +55,7 @@ public class Inventory : MonoBehaviour {
         List<int> list = new List<int>();
         foreach (ItemInstance i in ItemList)
         {
-            list.Add(i.Item.ItemID);
+            if (i != null) list.Add(i.Item.ItemID);
         }
         return list;
     }
@@ -90,7 +90,7 @@ public class Inventory : MonoBehaviour {
 			{
 				FoundIndex=index;
 			}
-			else if(i.Compare(Item) && i.Item.CanStack)
+			else if(i != null && i.Compare(Item) && i.Item.CanStack)
 			{
 				i.Count+=Item.Count;
 				return true;
@@ -98,9 +98,15 @@ public class Inventory : MonoBehaviour {
             index++;
 
 		}
-        // The item always goes on the end; the free slot in FoundIndex is left unused, and MaxSize
-        // is not checked.
-        ItemList.Add(Item);
+        // The item takes the first free slot, else goes on the end; MaxSize is not checked.
+        if (FoundIndex > -1)
+        {
+            ItemList[FoundIndex] = Item;
+        }
+        else
+        {
+            ItemList.Add(Item);
+        }
         return true;
 	}
 

@@ -40,7 +40,7 @@ public class InventoryScreen : MonoBehaviour
         {
             IsRewired = true;
         }
-        // Without Rewired ready p stays null and Update throws on its first input check.
+        // Without Rewired ready p stays null until Update finds it ready.
         if (IsRewired)
         {
             p = Rewired.ReInput.players.GetPlayer(0);
@@ -60,11 +60,16 @@ public class InventoryScreen : MonoBehaviour
         Cursor.visible = true;
         Time.timeScale = 0;
         GameManager.InMenu = true;
+        if (p == null)
+        {
+            if (!Rewired.ReInput.isReady) return;
+            p = Rewired.ReInput.players.GetPlayer(0);
+        }
         
         if (p.GetButtonDown(SelectButton))
         {
-            // Empty slots past the end of ItemList do not open the use panel.
-            if (inventory.ItemList.Count > CurrentItemIndex)
+            // Empty slots, past the end of ItemList or null, do not open the use panel.
+            if (inventory.ItemList.Count > CurrentItemIndex && inventory.ItemList[CurrentItemIndex] != null)
             {
                 ItemUsePanel.Manager.SetPanel(ItemUsePanel);
                 ItemUsePanel.SetCurrent(1);

@@ -72,7 +72,7 @@ public class ItemButton : MonoBehaviour
             ItemInstance i = inventory.ItemList[index];
             
             infoPanel.BroadcastMessage("SetText", i.Item.GenerateDescription());
-            if (i.Item.Type == ItemType.WEAPON)
+            if (i.Item.Type == ItemType.WEAPON && Menu != null)
             {
                 Menu.gameObject.SendMessage("SetUseButton", "Equip");
             }

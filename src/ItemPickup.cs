@@ -23,7 +23,7 @@ public class ItemPickup : InteractiveObject
         {
             foreach(ItemInstance I in i.ItemList)
             {
-                if(I.Item.Name == ItemInfo.Name)
+                if(I != null && I.Item.Name == ItemInfo.Name)
                 {
                     Destroy(gameObject);
                 }

@@ -57,9 +57,8 @@ public class LevelSelectDiorama : MonoBehaviour
         // Mouse delta is added raw after the stick move and clamped again.
         CursorIcon.transform.position = new Vector2(Mathf.Clamp(CursorIcon.transform.position.x + p.GetAxis("MouseX"), 0, Screen.width), Mathf.Clamp(CursorIcon.transform.position.y + p.GetAxis("MouseY"), 0, Screen.height));
         
-        // GetButton holds true every frame, so holding select keeps calling Select on the hovered
-        // level.
-        if (p.GetButton("Select") || Input.GetMouseButtonDown(0))
+        // Select acts on the press, so holding it calls Select on the hovered level once.
+        if (p.GetButtonDown("Select") || Input.GetMouseButtonDown(0))
         {
             if (CurrentHover != null)
             {
@@ -72,6 +71,11 @@ public class LevelSelectDiorama : MonoBehaviour
         RaycastHit h;
         if (Physics.Raycast(r, out h, 400f, LevelSelectLayer))
         {
+            // Moving straight from one level object onto another ends the first one's hover.
+            if (CurrentHover != null && CurrentHover.transform != h.transform)
+            {
+                CurrentHover.EndHover();
+            }
             h.transform.gameObject.SendMessage("OnHover");
             CurrentHover = h.transform.gameObject.GetComponent<LevelSelectObject>();
         }

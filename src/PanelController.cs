@@ -101,8 +101,8 @@ public class PanelController : MonoBehaviour {
                 holding = false;
                 InputTimer = 0f;
             }
-            // Uses the fixed timestep, so the repeat rate follows it rather than the frame time.
-            InputTimer -= Time.fixedDeltaTime;
+            // Uses the unscaled frame time, so the repeat rate holds at any frame rate and while paused.
+            InputTimer -= Time.unscaledDeltaTime;
 
             if (p.GetButtonDown(Select))
             {

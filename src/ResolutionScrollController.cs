@@ -50,7 +50,7 @@ public class ResolutionScrollController : MonoBehaviour
 		}
 
 		if (index > -1) {
-			ScrollRectComponent.verticalNormalizedPosition = 1f - (index / (elementCount - 1f));
+			ScrollRectComponent.verticalNormalizedPosition = 1f - (index / Mathf.Max(elementCount - 1f, 1f));
 
 		}
     }
@@ -75,7 +75,7 @@ public class ResolutionScrollController : MonoBehaviour
 				}
 
 				if (index > -1) {
-					ScrollRectComponent.verticalNormalizedPosition = 1f - (index / (elementCount - 1f));
+					ScrollRectComponent.verticalNormalizedPosition = 1f - (index / Mathf.Max(elementCount - 1f, 1f));
 
 				}
 

@@ -49,5 +49,6 @@ public class RotateWithMouse : MonoBehaviour
 	{
 		MouseDriven = false;
 		CurrentButtonPosition = t.position;
+		Target = t;
 	}
 }

@@ -36,9 +36,17 @@ public class SaveSlot : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter ();
             FileStream file = File.Open (GameManager.GetSaveFileName (Slot), FileMode.Open);
-            gd = (GameData)bf.Deserialize (file);
+            try
+            {
+                gd = (GameData)bf.Deserialize (file);
 
-            SlotEmpty = gd.Empty;
+                SlotEmpty = gd.Empty;
+            }
+            catch (System.Runtime.Serialization.SerializationException)
+            {
+                // An empty or broken file holds no game: the slot is empty, and StartNew writes it anew.
+                SlotEmpty = true;
+            }
 
             file.Close ();
         } else {
@@ -83,7 +91,7 @@ public class SaveSlot : MonoBehaviour
     {
         GameManager.SaveSlot = Slot;
 
-        if (!File.Exists (GameManager.GetSaveFileName (Slot))) {
+        if (gd == null) {
             FileStream file = File.Create (GameManager.GetSaveFileName (Slot));
             new BinaryFormatter ().Serialize (file, new GameData { Empty = true });
 

@@ -18,7 +18,7 @@ public class ScaleGrid : MonoBehaviour {
 	void Update () {
 
 
-        float size = (rt.rect.size.x - glg.padding.left - glg.padding.right - (glg.constraintCount * glg.spacing.x)) / glg.constraintCount;
+        float size = (rt.rect.size.x - glg.padding.left - glg.padding.right - ((glg.constraintCount - 1) * glg.spacing.x)) / glg.constraintCount;
         glg.cellSize = new Vector2(size, size);
     }
 }

@@ -146,7 +146,7 @@ public class ShopScreen : MonoBehaviour {
     {
         CurrentItemIndex = current;
         Count = 1;
-        ChangeCount(1);
+        ChangeCount(0);
     }
 
 
@@ -161,6 +161,7 @@ public class ShopScreen : MonoBehaviour {
         }
         else
         {
+            Count = item.Count;
             SourceInventory.ItemList.Remove(item);
         }
 
@@ -178,7 +179,7 @@ public class ShopScreen : MonoBehaviour {
         {
 
 
-            if (item.Count > -1)
+            if (item.Count > 0)
             {
                 if (item.Count > Count)
                 {
@@ -186,6 +187,7 @@ public class ShopScreen : MonoBehaviour {
                 }
                 else
                 {
+                    Count = item.Count;
                     TargetInventory.ItemList.Remove(item);
                 }
             }

@@ -20,8 +20,16 @@ public class SurvivalModeInterface : NavigationMenu {
 			// load save data
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open( GameManager.GetSaveFileName(SaveSlot), FileMode.Open);
-			gd = (GameData)bf.Deserialize(file);
-			SlotEmpty = gd.Empty;
+			try
+			{
+				gd = (GameData)bf.Deserialize(file);
+				SlotEmpty = gd.Empty;
+			}
+			catch (System.Runtime.Serialization.SerializationException)
+			{
+				// An empty or broken file holds no run: the slot is empty, and StartNew writes it anew.
+				SlotEmpty = true;
+			}
 			file.Close();
 		}
 		else
@@ -45,7 +53,7 @@ public class SurvivalModeInterface : NavigationMenu {
 	public override void StartNew()
 	{
 		GameManager.SaveSlot = SaveSlot;
-		if(!File.Exists( GameManager.GetSaveFileName(SaveSlot) ))
+		if(gd == null)
 		{
 			FileStream f = File.Create( GameManager.GetSaveFileName(SaveSlot));
 			new BinaryFormatter().Serialize(f, new GameData { Empty = true });

@@ -69,7 +69,7 @@ public class AmbientEffectsTests : DungeonTest
 		Assert.Equal (5f, sign.material.mainTextureOffset.x, 2);
 		Assert.Equal ("Dungeon", copy.text);
 		Assert.Equal (20, label.GetComponent<Text> ().fontSize); // six lines in 120 px
-		Assert.Equal (new Vector2 (40f, 40f), grid.cellSize);
+		Assert.Equal (new Vector2 (41.25f, 41.25f), grid.cellSize); // four cells and three gaps fill the 180 px inside the padding
 		Assert.True (snapped.position == new Vector3 (1.5f, 0.5f, -2f));
 		Assert.False (hidden.GetComponent<Renderer> ().enabled);
 		Assert.Null (Object.FindObjectOfType<rumbleOnTimer> ()); // the quake has come

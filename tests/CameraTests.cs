@@ -322,5 +322,11 @@ public class CameraTests : PlayerTest
 		Engine.Step ();
 		Assert.Equal (355f, menu.transform.eulerAngles.x, 2);
 		Assert.Equal (0f, menu.transform.eulerAngles.y, 2);
+
+		// A button at the right edge: the menu leans to it instead of the mouse.
+		menu.SetCurrentButtonPosition (Scenes.Make ("Button", null, new Vector3 (Screen.width, Screen.height / 2f, 0f)).transform);
+		Engine.Step ();
+		Assert.Equal (10f, menu.transform.eulerAngles.y, 2);
+		Assert.Equal (0f, menu.transform.eulerAngles.x, 2);
 	}
 }

@@ -170,7 +170,9 @@ public class FlowTests : FlowTest
 	[Fact]
 	public void BeforeTheFirstCheckpoint_TheSlotStaysEmpty_ContinueWaits_AndDeathRestartsTheLevelAfresh ()
 	{
+		File.WriteAllBytes (GameManager.GetSaveFileName (0), new byte[0]); // the slot's file, left empty by a write cut short
 		Load ("StartScreen");
+		Assert.True (Object.FindObjectOfType<SaveSlot> ().EmptyPanel.gameObject.activeSelf);
 		Click ("SlotNew");
 		StepUntil ("StoryScreen");
 		GameManager.GoToLevel ("StartScreen");
@@ -279,7 +281,9 @@ public class FlowTests : FlowTest
 	[Fact]
 	public void ASurvivalRunLostBeforeAnySave_EndsInGameOver_AndTheMenuOffersOnlyANewRun ()
 	{
+		File.WriteAllBytes (GameManager.GetSaveFileName (4), new byte[0]); // the slot's file, left empty by a write cut short
 		Load ("Survival");
+		Assert.Null (GameObject.Find ("SurvivalContinue"));
 		Click ("SurvivalNew");
 		StepUntil ("StoryScreen");
 		GameManager.GoToLevel ("Level1");

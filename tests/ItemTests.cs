@@ -66,6 +66,26 @@ public class ItemTests : LevelTest
 		Press ("Inventory");
 		Assert.False (Screen.gameObject.activeSelf);
 		Assert.Equal (1f, Time.timeScale);
+
+		// An unfilled slot opens no use panel: nothing there to use or discard.
+		Pack.PopulateInventory (new[] { null, new ItemInstance (Item (1)) });
+		Press ("Inventory");
+		Choose (0);
+		DiscardChosen ();
+		Assert.Null (Pack.ItemList[0]);
+		Assert.Equal (1, Pack.ItemList[1].Count);
+		Press ("Inventory");
+
+		// Input not ready as the level starts: the screen takes it up once it is, and opens and closes.
+		Engine.LoadScene ("Level1");
+		Rewired.ReInput.isReady = false;
+		Engine.Step ();
+		Rewired.ReInput.isReady = true;
+		Press ("Inventory");
+		Assert.True (Screen.gameObject.activeSelf);
+		Press ("Inventory");
+		Assert.False (Screen.gameObject.activeSelf);
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -162,6 +182,16 @@ public class ItemTests : LevelTest
 		Press ("Interact");
 		Assert.Equal ("Apple x2, Star x1", Contents);
 		Assert.NotNull (GameObject.Find ("Energy Drink"));
+
+		// An unfilled slot ahead of the star: another star still vanishes.
+		Pack.PopulateInventory (new[] { null, new ItemInstance (Item (4)) });
+		Engine.Build (() => Scenes.BuildPickup (Item (4), ahead, 105));
+		Engine.Step (2);
+		Assert.Null (GameObject.Find ("Star"));
+		// A checkpoint saves what the pack holds; the unfilled slot holds nothing to save.
+		Engine.Build (() => Scenes.BuildCheckpoint (player.transform.position));
+		Engine.Step (2);
+		Assert.Equal (new[] { 4 }, GameManager.LoadGameData ().PlayerInventory);
 	}
 
 	[Fact]
@@ -264,10 +294,11 @@ public class ItemTests : LevelTest
 	}
 
 	[Fact]
-	public void ShopRules_GoodsInStockSellOutAndTheLastOneSoldLeavesThePack ()
+	public void ShopRules_TradesOfSeveralStopAtWhatIsLeft_ZeroStockNeverRunsOut_UnfilledEntriesTakeWhatIsSold ()
 	{
+		// The shopkeeper's list: three mushrooms, energy drinks (0: never runs out) and two unfilled entries.
 		Inventory keeper = null;
-		Engine.Build (() => keeper = TestScenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (3), 2)));
+		Engine.Build (() => keeper = TestScenes.BuildShopkeeper ("Merchant", new Vector3 (3f, 0f, 3f), new ItemInstance (Item (3), 3), new ItemInstance (Item (2), 0), null, null));
 		CameraBase camera = Camera.main.GetComponent<CameraBase> ();
 		camera.Shop = TestScenes.BuildShopScreen ();
 		Pack.Money = 100;
@@ -276,18 +307,30 @@ public class ItemTests : LevelTest
 		Engine.Step ();
 		ShopScreen shop = Object.FindObjectOfType<ShopScreen> ();
 
+		shop.ChangeCount (1); // two mushrooms
 		shop.TransactionButton.onClick.Invoke ();
 		Assert.Equal (1, keeper.ItemList[0].Count);
+		shop.TransactionButton.onClick.Invoke (); // two again: the one left is sold
+		Assert.Equal ("Star x1, Mushroom x3", Contents);
+		Assert.Equal (55, Pack.Money);
+		Assert.Equal ("Energy Drink", keeper.ItemList[0].Item.Name); // sold out
+
+		shop.BuyPanel.GetComponent<MenuNavigation> ().ButtonList[0].onClick.Invoke ();
 		shop.TransactionButton.onClick.Invoke ();
-		Assert.Empty (keeper.ItemList); // sold out
-		Assert.Equal ("Star x1, Mushroom x2", Contents);
-		Assert.Equal (70, Pack.Money);
+		Assert.Equal ("Star x1, Mushroom x3, Energy Drink x1", Contents);
+		Assert.Equal (45, Pack.Money);
+		Assert.Equal (0, keeper.ItemList[0].Count); // still on sale
 
 		shop.SwitchToSell ();
+		Engine.Step ();
+		shop.SellPanel.GetComponent<MenuNavigation> ().ButtonList[1].onClick.Invoke ();
+		shop.ChangeCount (1); // two mushrooms
 		shop.TransactionButton.onClick.Invoke ();
-		Assert.Equal ("Mushroom x2", Contents); // the only star is gone
-		Assert.Equal (95, Pack.Money);
-		Assert.Equal ("Star", keeper.ItemList[0].Item.Name);
+		Assert.Equal (59, Pack.Money);
+		shop.TransactionButton.onClick.Invoke (); // two again: the one left is sold, and leaves the pack
+		Assert.Equal ("Star x1, Energy Drink x1", Contents);
+		Assert.Equal (66, Pack.Money);
+		Assert.Equal (3, keeper.ItemList.Find (i => i != null && i.Item.Name == "Mushroom").Count);
 		shop.Exit ();
 	}
 }

@@ -27,6 +27,15 @@ public class MenuTests : FlowTest
 		Engine.Step ();
 		input.SetAction ("UIVertical", 0f);
 		Assert.Equal (0f, options.dd.GetComponent<ScrollRect> ().verticalNormalizedPosition);
+		// A list of one row, selected: the list stays at its top.
+		GameObject.Find ("Item1").SetActive (false);
+		options.dd.gameObject.SetActive (false);
+		options.dd.gameObject.SetActive (true);
+		EventSystem.current.SetSelectedGameObject (GameObject.Find ("Item0"));
+		input.SetAction ("UIVertical", 1f);
+		Engine.Step ();
+		input.SetAction ("UIVertical", 0f);
+		Assert.Equal (1f, options.dd.GetComponent<ScrollRect> ().verticalNormalizedPosition);
 
 		VolumeBar music = GameObject.Find ("MusicVolume").GetComponent<VolumeBar> ();
 		Button[] musicButtons = Buttons ("MusicVolume");
@@ -146,6 +155,20 @@ public class MenuTests : FlowTest
 		Assert.Equal ("", bossName.text);
 		input.SetAction ("MouseX", -187f);
 		Engine.Step ();
+		input.SetAction ("MouseX", 0f);
+		Engine.Step ();
+
+		// Straight on to a model right beside it: the first one stops pulsing.
+		GameObject beside = Object.FindObjectOfType<LevelSelectDiorama> ().LevelSelectButtons[1];
+		beside.transform.position = new Vector3 (-1f, 0f, 0f);
+		beside.SetActive (true);
+		Engine.Step ();
+		input.SetAction ("MouseX", 125f);
+		Engine.Step ();
+		input.SetAction ("MouseX", -125f);
+		Engine.Step ();
+		Assert.Equal ("Soldier", bossName.text);
+		Assert.False (beside.GetComponent<OscelateScale> ().on);
 		input.SetAction ("MouseX", 0f);
 		Engine.Step ();
 
