@@ -93,9 +93,8 @@ public class AIComponent
 
     public int CalculatePriority()
     {
-        int value = 0;
         // Always zero, so PRIORITY routines never pick by score.
-        return value;
+        return 0;
     }
 
     /// <summary>

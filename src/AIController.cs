@@ -215,10 +215,6 @@ public class AIController : MonoBehaviour {
         gameObject.SendMessage("ignoreRaycast");
 
         bool hitPlayer = false;
-        int mask = 4;
-        mask = ~mask;
-
-        Vector3 tpos = target.transform.position;
 
         Vector3 direction = target.transform.position - (transform.position + LOSOffset);
 
@@ -253,13 +249,11 @@ public class AIController : MonoBehaviour {
         gameObject.SendMessage("ignoreRaycast");
 
         bool hitPlayer = false;
-        int mask = 4;
-        mask = ~mask;
 
         RaycastHit rh;
-        Physics.Raycast(transform.position + gameObject.GetComponent<Character>().GetCenterOffset(), Location - transform.position, out rh, MaxSightDistance, mask);
+        Physics.Raycast(transform.position + gameObject.GetComponent<Character>().GetCenterOffset(), Location - transform.position, out rh, MaxSightDistance, Physics.DefaultRaycastLayers);
 
-        if (rh.collider != null && rh.collider != null) {
+        if (rh.collider != null) {
             if (rh.collider.gameObject.GetComponent<Character>() != null) {
                 hitPlayer = true;
             }

@@ -12,10 +12,8 @@ public class CheckHitWall : Condition {
     /// JustHitWall above 0 counts as a hit; the condition passes when that matches targetState.
     /// </summary>
     public override bool Check() {
-        bool hit = true;
-
         if (controller.character.JustHitWall > 0) {
-            return hit == targetState;
+            return targetState;
         } else {
             return !targetState;
         }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Enemy whose only behaviour is PacMove.
 /// </summary>
@@ -8,6 +10,6 @@ public class PacMovement : AIController
         base.BuildBehaviorTree(root);
         Routine routine = new Routine(RoutineType.SEQUENCE);
         root.Add(routine);
-        routine.Add(new PacMove(1.57079637f));
+        routine.Add(new PacMove(Mathf.PI / 2));
     }
 }
