@@ -49,7 +49,7 @@ public class AirStrafer : AIController {
             StrafeAction.Add(new OrientGun(GunObject));
         }
 
-        Strafe.Add(new global::Strafe(target.transform, 0.5f));
+        Strafe.Add(new Strafe(target.transform, 0.5f));
         Strafe.Add(new WaitUntilStopped());
         Strafe.Add(new ShootAtTarget());
         Strafe.Add(new WaitUntilDoneAttacking());

@@ -8,23 +8,23 @@ public class BounceTowardsPlayer : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SEQUENCE);
-        root.Add(routine);
+        Routine jumpSequence = new Routine(RoutineType.SEQUENCE);
+        root.Add(jumpSequence);
         // Both conditions gate the whole sequence, so the jump starts only with sight of the
         // target and within MaxDistance.
-        routine.AddCondition(new CheckLineOfSight());
-        routine.AddCondition(new CheckDistance(-1f, (float)this.MaxDistance));
-        routine.Add(new WaitUntilStopped());
+        jumpSequence.AddCondition(new CheckLineOfSight());
+        jumpSequence.AddCondition(new CheckDistance(-1f, this.MaxDistance));
+        jumpSequence.Add(new WaitUntilStopped());
         // Footsteps are bypassed for the airborne part and restored only after the landing stops.
-        routine.Add(new BypassFootstepAction(true));
-        routine.Add(new SetAnimation(0.5f, "JumpTelegraph"));
-        routine.Add(new SetAnimation(0.1f, "Jump").AddSoundEffect(this.ChargeSound));
-        routine.Add(new Charge(this.target.transform, this.JumpTime, 2f));
-        routine.Add(new ShootAtTarget());
-        routine.Add(new WaitUntilStopped());
-        routine.Add(new BypassFootstepAction(false));
+        jumpSequence.Add(new BypassFootstepAction(true));
+        jumpSequence.Add(new SetAnimation(0.5f, "JumpTelegraph"));
+        jumpSequence.Add(new SetAnimation(0.1f, "Jump").AddSoundEffect(this.ChargeSound));
+        jumpSequence.Add(new Charge(this.target.transform, this.JumpTime, 2f));
+        jumpSequence.Add(new ShootAtTarget());
+        jumpSequence.Add(new WaitUntilStopped());
+        jumpSequence.Add(new BypassFootstepAction(false));
         // Half-second pause before the next jump cycle can begin.
-        routine.Add(new Timer(0.5f));
+        jumpSequence.Add(new Timer(0.5f));
     }
 
     public AudioClip ChargeSound;

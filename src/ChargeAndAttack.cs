@@ -8,28 +8,28 @@ public class ChargeAndAttack : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.ITERATOR);
-        Routine routine2 = new Routine(RoutineType.PARALELL);
-        Routine routine3 = new Routine(RoutineType.PARALELL);
-        root.Add(routine);
-        routine.Add(new Timer(0.5f));
+        Routine cycle = new Routine(RoutineType.ITERATOR);
+        Routine charge = new Routine(RoutineType.PARALELL);
+        Routine attackTurn = new Routine(RoutineType.PARALELL);
+        root.Add(cycle);
+        cycle.Add(new Timer(0.5f));
         // The charge lasts ChargeTime, turning at ChargeTurnRate so the target can sidestep it.
-        routine.Add(routine2, new TimerCondition(this.ChargeTime));
-        routine2.Add(new TurnTowards(this.target.transform, this.ChargeTime, this.ChargeTurnRate));
-        routine2.Add(new MoveDirectionAction(new Vector2(0f, 1f), this.ChargeTime));
-        routine.Add(new SetAnimation(0.01f, "Stop"));
+        cycle.Add(charge, new TimerCondition(this.ChargeTime));
+        charge.Add(new TurnTowards(this.target.transform, this.ChargeTime, this.ChargeTurnRate));
+        charge.Add(new MoveDirectionAction(new Vector2(0f, 1f), this.ChargeTime));
+        cycle.Add(new SetAnimation(0.01f, "Stop"));
         // After the charge it turns quickly at StillTurnRate to face the target before shooting.
-        routine.Add(new TurnTowards(this.target.transform, 1f, this.StillTurnRate));
+        cycle.Add(new TurnTowards(this.target.transform, 1f, this.StillTurnRate));
         // Shooting waits until movement has fully stopped.
-        routine.Add(new WaitUntilStopped());
-        routine.Add(new SetAnimation(0.01f, "Idle"));
-        routine.Add(new ShootForwardAction());
+        cycle.Add(new WaitUntilStopped());
+        cycle.Add(new SetAnimation(0.01f, "Idle"));
+        cycle.Add(new ShootForwardAction());
         // Keeps turning for AttackTime after the shot starts, so the attack tracks the target.
-        routine.Add(routine3, new TimerCondition(this.AttackTime));
-        routine3.Add(new TurnTowards(this.target.transform, this.AttackTime, this.StillTurnRate));
+        cycle.Add(attackTurn, new TimerCondition(this.AttackTime));
+        attackTurn.Add(new TurnTowards(this.target.transform, this.AttackTime, this.StillTurnRate));
         // The return animation waits for the attack to finish.
-        routine.Add(new WaitUntilDoneAttacking());
-        routine.Add(new SetAnimation(0.5f, "ReturnToGround"));
+        cycle.Add(new WaitUntilDoneAttacking());
+        cycle.Add(new SetAnimation(0.5f, "ReturnToGround"));
     }
 
     public float ComeCloserDistance = 25f;

@@ -8,26 +8,26 @@ public class ChasePlayer : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        Routine routine2 = new Routine(RoutineType.SEQUENCE);
+        Routine triggerSelector = new Routine(RoutineType.SELECTOR);
+        Routine chaseSequence = new Routine(RoutineType.SEQUENCE);
         // TriggerBehavior is built on every call; its start-animation steps are added only when
         // HasStartAnim is set.
         this.TriggerBehavior = new Routine(RoutineType.ITERATOR);
-        root.Add(routine);
+        root.Add(triggerSelector);
         if (this.HasStartAnim)
         {
             // Runs while untriggered; setting TRIGGERED at its end lets the chase branch take
             // over.
-            routine.Add(this.TriggerBehavior, new ConditionTrigger(TriggerState.UNTRIGGERED));
+            triggerSelector.Add(this.TriggerBehavior, new ConditionTrigger(TriggerState.UNTRIGGERED));
             this.TriggerBehavior.Add(new SetAnimation(2.5f, this.StartAnim));
             this.TriggerBehavior.Add(new SetTriggeredState(TriggerState.TRIGGERED));
         }
-        routine.Add(routine2);
+        triggerSelector.Add(chaseSequence);
         // The chase only runs with sight of the target within MaxDistance.
-        routine2.AddCondition(new CheckLineOfSight());
-        routine2.AddCondition(new CheckDistance(-1f, (float)this.MaxDistance));
-        routine2.Add(new TurnTowards(this.target.transform, 0.5f, 360f));
-        routine2.Add(new Chase(this.target.transform, 2f, 1f).AddParallelAction(new TurnTowards(this.target.transform, 0.25f, 360f)));
+        chaseSequence.AddCondition(new CheckLineOfSight());
+        chaseSequence.AddCondition(new CheckDistance(-1f, this.MaxDistance));
+        chaseSequence.Add(new TurnTowards(this.target.transform, 0.5f, 360f));
+        chaseSequence.Add(new Chase(this.target.transform, 2f, 1f).AddParallelAction(new TurnTowards(this.target.transform, 0.25f, 360f)));
     }
 
     public AudioClip ChargeSound;

@@ -6,27 +6,25 @@ public class FlyingImp : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        Routine routine2 = new Routine(RoutineType.SELECTOR);
-        root.Add(routine2);
-        Routine routine3 = new Routine(RoutineType.PARALELL);
-        routine2.Add(routine3, new ConditionTrigger(TriggerState.UNTRIGGERED));
+        Routine actionSelector = new Routine(RoutineType.SELECTOR);
+        Routine triggerSelector = new Routine(RoutineType.SELECTOR);
+        root.Add(triggerSelector);
+        Routine trigger = new Routine(RoutineType.PARALELL);
+        triggerSelector.Add(trigger, new ConditionTrigger(TriggerState.UNTRIGGERED));
         // Becomes TRIGGERING only within ActiveDistance and in sight.
-        routine3.Add(new SetTriggeredState(TriggerState.TRIGGERING), new Condition[]
-        {
+        trigger.Add(new SetTriggeredState(TriggerState.TRIGGERING),
             new CheckDistance(-1f, this.ActiveDistance),
-            new CheckLineOfSight()
-        });
-        Routine routine4 = new Routine(RoutineType.ITERATOR);
-        routine2.Add(routine4, new ConditionTrigger(TriggerState.TRIGGERING));
-        routine4.Add(new SetAnimation(0.1f, "Fly"));
+            new CheckLineOfSight());
+        Routine triggering = new Routine(RoutineType.ITERATOR);
+        triggerSelector.Add(triggering, new ConditionTrigger(TriggerState.TRIGGERING));
+        triggering.Add(new SetAnimation(0.1f, "Fly"));
         // The height band is fixed from the current position when the tree is built: with y of 0
         // and the default values, 15 to 30.
-        routine4.Add(new MoveToHeight(base.transform.position.y + this.RelHeightMin, base.transform.position.y + this.RelHeightMax));
-        routine4.Add(new SetTriggeredState(TriggerState.TRIGGERED));
-        routine2.Add(routine);
+        triggering.Add(new MoveToHeight(transform.position.y + this.RelHeightMin, transform.position.y + this.RelHeightMax));
+        triggering.Add(new SetTriggeredState(TriggerState.TRIGGERED));
+        triggerSelector.Add(actionSelector);
         // Once triggered it only charges, with no distance or sight check.
-        routine.Add(new Charge3D(this.target.transform, 0.5f));
+        actionSelector.Add(new Charge3D(this.target.transform, 0.5f));
     }
 
     public float StrafeTime;

@@ -12,36 +12,34 @@ public class GroundlerBehavior : AIController
         base.BuildBehaviorTree(root);
         // Starts hidden and untriggered.
         this.State = TriggerState.UNTRIGGERED;
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        root.Add(routine);
+        Routine stateSelector = new Routine(RoutineType.SELECTOR);
+        root.Add(stateSelector);
         // Requires being untriggered as well as in range and in sight, so it cannot wake again
         // during the other states.
-        routine.Add(new SetTriggeredState(TriggerState.TRIGGERING), new Condition[]
-        {
+        stateSelector.Add(new SetTriggeredState(TriggerState.TRIGGERING),
             new ConditionTrigger(TriggerState.UNTRIGGERED),
             new CheckDistance(-1f, this.Range),
-            new CheckLineOfSight()
-        });
-        Routine routine2 = new Routine(RoutineType.ITERATOR);
-        routine.Add(routine2, new ConditionTrigger(TriggerState.TRIGGERING));
-        routine2.Add(new SetAnimation(0.4f, "Emerge"));
+            new CheckLineOfSight());
+        Routine triggering = new Routine(RoutineType.ITERATOR);
+        stateSelector.Add(triggering, new ConditionTrigger(TriggerState.TRIGGERING));
+        triggering.Add(new SetAnimation(0.4f, "Emerge"));
         // It is made vulnerable only after emerging, and invulnerable again after hiding.
-        routine2.Add(new SetInvulnerability(false, this.DamageSource));
-        routine2.Add(new SetTriggeredState(TriggerState.TRIGGERED));
-        Routine routine3 = new Routine(RoutineType.PARALELL);
-        routine.Add(routine3, new ConditionTrigger(TriggerState.TRIGGERED));
-        routine3.Add(new TurnTowards(Player.instance, 1.5f, 180f));
-        routine3.Add(new ShootAtTarget());
+        triggering.Add(new SetInvulnerability(false, this.DamageSource));
+        triggering.Add(new SetTriggeredState(TriggerState.TRIGGERED));
+        Routine triggered = new Routine(RoutineType.PARALELL);
+        stateSelector.Add(triggered, new ConditionTrigger(TriggerState.TRIGGERED));
+        triggered.Add(new TurnTowards(Player.instance, 1.5f, 180f));
+        triggered.Add(new ShootAtTarget());
         // It hides beyond Range plus 20 (45 by default); the gap keeps it from flickering at the
         // edge of Range.
-        routine3.Add(new SetTriggeredState(TriggerState.UNTRIGGERING), new CheckDistance(this.Range + 20f, -1f));
-        Routine composite = new Routine(RoutineType.ITERATOR);
-        routine.Add(composite, new ConditionTrigger(TriggerState.UNTRIGGERING));
+        triggered.Add(new SetTriggeredState(TriggerState.UNTRIGGERING), new CheckDistance(this.Range + 20f, -1f));
+        Routine untriggering = new Routine(RoutineType.ITERATOR);
+        stateSelector.Add(untriggering, new ConditionTrigger(TriggerState.UNTRIGGERING));
         // It waits for any attack to finish before hiding.
-        composite.Add(new WaitUntilDoneAttacking());
-        composite.Add(new SetAnimation(0.4f, "Hide"));
-        composite.Add(new SetInvulnerability(true, this.DamageSource));
-        composite.Add(new SetTriggeredState(TriggerState.UNTRIGGERED));
+        untriggering.Add(new WaitUntilDoneAttacking());
+        untriggering.Add(new SetAnimation(0.4f, "Hide"));
+        untriggering.Add(new SetInvulnerability(true, this.DamageSource));
+        untriggering.Add(new SetTriggeredState(TriggerState.UNTRIGGERED));
     }
 
     public Transform DamageSource;

@@ -8,26 +8,26 @@ public class HideAndShoot : AIController
         base.BuildBehaviorTree(root);
         // Starts untriggered; the first line of sight sets TRIGGERED and the cycle begins.
         this.State = TriggerState.UNTRIGGERED;
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        root.Add(routine);
-        Routine routine2 = new Routine(RoutineType.PARALELL);
-        Routine composite = new Routine(RoutineType.ITERATOR);
-        routine.Add(routine2, new ConditionTrigger(TriggerState.TRIGGERED));
-        routine.Add(new SetTriggeredState(TriggerState.TRIGGERED), new CheckLineOfSight());
+        Routine triggerSelector = new Routine(RoutineType.SELECTOR);
+        root.Add(triggerSelector);
+        Routine triggered = new Routine(RoutineType.PARALELL);
+        Routine hideAndShoot = new Routine(RoutineType.ITERATOR);
+        triggerSelector.Add(triggered, new ConditionTrigger(TriggerState.TRIGGERED));
+        triggerSelector.Add(new SetTriggeredState(TriggerState.TRIGGERED), new CheckLineOfSight());
         // It keeps turning toward the player even while hidden.
-        routine2.Add(new TurnTowards(Player.instance, 0.5f, 300f));
-        routine2.Add(composite);
+        triggered.Add(new TurnTowards(Player.instance, 0.5f, 300f));
+        triggered.Add(hideAndShoot);
         // It stays invulnerable for the hide and the 2-second wait, and is vulnerable only while
         // out shooting.
-        composite.Add(new SetInvulnerability(true));
-        composite.Add(new SetAnimation(0.3f, "Hide"));
-        composite.Add(new Timer(2f));
-        composite.Add(new SetInvulnerability(false));
-        composite.Add(new SetAnimation(0.3f, "PopOutShoot"));
-        composite.Add(new ShootAtTarget());
-        composite.Add(new WaitUntilDoneAttacking());
-        composite.Add(new Timer(0.5f));
-        composite.Add(new SetAnimation(0.3f, "Hide"));
+        hideAndShoot.Add(new SetInvulnerability(true));
+        hideAndShoot.Add(new SetAnimation(0.3f, "Hide"));
+        hideAndShoot.Add(new Timer(2f));
+        hideAndShoot.Add(new SetInvulnerability(false));
+        hideAndShoot.Add(new SetAnimation(0.3f, "PopOutShoot"));
+        hideAndShoot.Add(new ShootAtTarget());
+        hideAndShoot.Add(new WaitUntilDoneAttacking());
+        hideAndShoot.Add(new Timer(0.5f));
+        hideAndShoot.Add(new SetAnimation(0.3f, "Hide"));
     }
 
     public float ComeCloserDistance = 25f;

@@ -9,26 +9,26 @@ public class MothBehavior : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        root.Add(routine);
-        Routine routine2 = new Routine(RoutineType.PARALELL);
+        Routine activeSelector = new Routine(RoutineType.SELECTOR);
+        root.Add(activeSelector);
+        Routine active = new Routine(RoutineType.PARALELL);
         // Nothing runs beyond ActiveDistance.
-        routine.Add(routine2, new CheckDistance(-1f, this.ActiveDistance));
-        routine2.Add(new TurnTowards(this.target.transform, 0.5f, this.TurnSpeed));
-        Routine routine3 = new Routine(RoutineType.SELECTOR);
-        routine2.Add(routine3);
-        Routine routine4 = new Routine(RoutineType.PARALELL);
-        Routine routine5 = new Routine(RoutineType.PARALELL);
+        activeSelector.Add(active, new CheckDistance(-1f, this.ActiveDistance));
+        active.Add(new TurnTowards(this.target.transform, 0.5f, this.TurnSpeed));
+        Routine heightSelector = new Routine(RoutineType.SELECTOR);
+        active.Add(heightSelector);
+        Routine hover = new Routine(RoutineType.PARALELL);
+        Routine swoop = new Routine(RoutineType.PARALELL);
         // The two cone checks differ only in their last flag, which picks between the swoop and
         // the hover.
-        routine3.Add(routine5, new CheckInCone(this.TargetLayer, this.AngleRange, this.ComeCloserDistance, true));
-        routine3.Add(routine4, new CheckInCone(this.TargetLayer, this.AngleRange, this.ComeCloserDistance, false));
+        heightSelector.Add(swoop, new CheckInCone(this.TargetLayer, this.AngleRange, this.ComeCloserDistance, true));
+        heightSelector.Add(hover, new CheckInCone(this.TargetLayer, this.AngleRange, this.ComeCloserDistance, false));
         // Swoop: drops to 0 to 2 above the target and moves forward at full speed.
-        routine5.Add(new MoveToRelativeHeight(0f, 2f));
-        routine5.Add(new MoveDirectionAction(new Vector2(0f, 1f), 1f));
+        swoop.Add(new MoveToRelativeHeight(0f, 2f));
+        swoop.Add(new MoveDirectionAction(new Vector2(0f, 1f), 1f));
         // Hover: stays 20 to 30 above and drifts at 0.3 speed.
-        routine4.Add(new MoveToRelativeHeight(20f, 30f));
-        routine4.Add(new MoveDirectionAction(new Vector2(0f, 0.3f), 0.2f));
+        hover.Add(new MoveToRelativeHeight(20f, 30f));
+        hover.Add(new MoveDirectionAction(new Vector2(0f, 0.3f), 0.2f));
     }
 
     public LayerMask TargetLayer;

@@ -8,8 +8,8 @@ public class PacMovement : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SEQUENCE);
-        root.Add(routine);
-        routine.Add(new PacMove(Mathf.PI / 2));
+        Routine sequence = new Routine(RoutineType.SEQUENCE);
+        root.Add(sequence);
+        sequence.Add(new PacMove(Mathf.PI / 2));
     }
 }

@@ -8,9 +8,9 @@ public class SensesTest : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SEQUENCE);
-        root.Add(routine);
-        routine.Add(new Wobble(1f), new CheckInCone(this.TargetLayers, true));
+        Routine sequence = new Routine(RoutineType.SEQUENCE);
+        root.Add(sequence);
+        sequence.Add(new Wobble(1f), new CheckInCone(this.TargetLayers, true));
     }
 
     public LayerMask TargetLayers;

@@ -8,33 +8,31 @@ public class SideToSideShooter : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SELECTOR);
+        Routine actionSelector = new Routine(RoutineType.SELECTOR);
         // Line of sight gates the whole selector.
-        root.Add(routine, new CheckLineOfSight());
-        Routine routine2 = new Routine(RoutineType.PARALELL);
+        root.Add(actionSelector, new CheckLineOfSight());
+        Routine strafeAction = new Routine(RoutineType.PARALELL);
         // Chase from ComeCloserDistance out to ActiveDistance, back up inside GetFurtherDistance,
         // and strafe in between.
-        routine.Add(new Chase(this.target.transform, 0.5f), new Condition[]
-        {
+        actionSelector.Add(new Chase(this.target.transform, 0.5f),
             new CheckDistance(this.ComeCloserDistance, this.ActiveDistance),
-            new CheckLineOfSight()
-        });
-        routine.Add(new BackUp(this.target.transform, 0.5f), new CheckDistance(-1f, this.GetFurtherDistance));
-        routine.Add(routine2, new CheckDistance(this.GetFurtherDistance, this.ComeCloserDistance));
-        Routine routine3 = new Routine(RoutineType.SEQUENCE);
-        routine2.Add(new TurnTowards(this.target.transform, 0.5f, 200f));
-        routine2.Add(routine3);
-        routine2.Add(new MoveToRelativeHeight(this.RelHeightMin, this.RelHeightMax));
+            new CheckLineOfSight());
+        actionSelector.Add(new BackUp(this.target.transform, 0.5f), new CheckDistance(-1f, this.GetFurtherDistance));
+        actionSelector.Add(strafeAction, new CheckDistance(this.GetFurtherDistance, this.ComeCloserDistance));
+        Routine strafeSequence = new Routine(RoutineType.SEQUENCE);
+        strafeAction.Add(new TurnTowards(this.target.transform, 0.5f, 200f));
+        strafeAction.Add(strafeSequence);
+        strafeAction.Add(new MoveToRelativeHeight(this.RelHeightMin, this.RelHeightMax));
         // Moves right, stops and shoots, then moves left, stops and shoots, so it swings back and
         // forth.
-        routine3.Add(new MoveDirectionAction(new Vector2(0.5f, 0f), this.StrafeTime));
-        routine3.Add(new WaitUntilStopped());
-        routine3.Add(new ShootAtTarget());
-        routine3.Add(new WaitUntilDoneAttacking());
-        routine3.Add(new MoveDirectionAction(new Vector2(-0.5f, 0f), this.StrafeTime));
-        routine3.Add(new WaitUntilStopped());
-        routine3.Add(new ShootAtTarget());
-        routine3.Add(new WaitUntilDoneAttacking());
+        strafeSequence.Add(new MoveDirectionAction(new Vector2(0.5f, 0f), this.StrafeTime));
+        strafeSequence.Add(new WaitUntilStopped());
+        strafeSequence.Add(new ShootAtTarget());
+        strafeSequence.Add(new WaitUntilDoneAttacking());
+        strafeSequence.Add(new MoveDirectionAction(new Vector2(-0.5f, 0f), this.StrafeTime));
+        strafeSequence.Add(new WaitUntilStopped());
+        strafeSequence.Add(new ShootAtTarget());
+        strafeSequence.Add(new WaitUntilDoneAttacking());
     }
 
     /// <summary>

@@ -9,24 +9,24 @@ public class SimpleSoldierBehavior : AIController
     public override void BuildBehaviorTree(Routine root)
     {
         base.BuildBehaviorTree(root);
-        Routine routine = new Routine(RoutineType.SEQUENCE);
-        root.Add(routine);
+        Routine sequence = new Routine(RoutineType.SEQUENCE);
+        root.Add(sequence);
         // Both conditions gate the whole sequence.
-        routine.AddCondition(new CheckLineOfSight());
-        routine.AddCondition(new CheckDistance(-1f, (float)this.MaxDistance));
-        Routine routine2 = new Routine(RoutineType.SELECTOR);
-        routine.Add(new TurnTowards(this.target.transform, 0.5f, 360f));
+        sequence.AddCondition(new CheckLineOfSight());
+        sequence.AddCondition(new CheckDistance(-1f, this.MaxDistance));
+        Routine movementSelector = new Routine(RoutineType.SELECTOR);
+        sequence.Add(new TurnTowards(this.target.transform, 0.5f, 360f));
         // Movement is limited to MovementTime per cycle so the shot always follows.
-        routine.Add(routine2, new TimerCondition(this.MovementTime));
+        sequence.Add(movementSelector, new TimerCondition(this.MovementTime));
         // Chases beyond MoveFurtherDistance and backs up within MoveCloserDistance; with the
         // defaults (3 and 10) both ranges overlap between 3 and 10.
-        routine2.Add(new Chase(this.target.transform, 0.5f), new CheckDistance((float)this.MoveFurtherDistance, -1f));
-        routine2.Add(new BackUp(this.target.transform, 0.5f), new CheckDistance(-1f, (float)this.MoveCloserDistance));
+        movementSelector.Add(new Chase(this.target.transform, 0.5f), new CheckDistance(this.MoveFurtherDistance, -1f));
+        movementSelector.Add(new BackUp(this.target.transform, 0.5f), new CheckDistance(-1f, this.MoveCloserDistance));
         // Picks the target point before the aim ratio and the shot that use it.
-        routine.Add(new SetTargetLocation());
-        routine.Add(new SetAimRatio());
-        routine.Add(new ShootAtTargetPoint());
-        routine.Add(new WaitUntilDoneAttacking());
+        sequence.Add(new SetTargetLocation());
+        sequence.Add(new SetAimRatio());
+        sequence.Add(new ShootAtTargetPoint());
+        sequence.Add(new WaitUntilDoneAttacking());
     }
 
     public AudioClip ChargeSound;

@@ -10,41 +10,41 @@ public class Spearmen : AIController
         base.BuildBehaviorTree(root);
         // Starts untriggered; the first line of sight sets TRIGGERED.
         this.State = TriggerState.UNTRIGGERED;
-        Routine routine = new Routine(RoutineType.SELECTOR);
-        root.Add(routine);
-        Routine routine2 = new Routine(RoutineType.PARALELL);
-        Routine routine3 = new Routine(RoutineType.ITERATOR);
-        Routine routine4 = new Routine(RoutineType.PARALELL);
-        Routine routine5 = new Routine(RoutineType.SELECTOR);
-        routine.Add(routine2, new ConditionTrigger(TriggerState.TRIGGERED));
-        routine.Add(new SetTriggeredState(TriggerState.TRIGGERED), new CheckLineOfSight());
-        routine2.Add(routine3);
+        Routine triggerSelector = new Routine(RoutineType.SELECTOR);
+        root.Add(triggerSelector);
+        Routine triggered = new Routine(RoutineType.PARALELL);
+        Routine cycle = new Routine(RoutineType.ITERATOR);
+        Routine movement = new Routine(RoutineType.PARALELL);
+        Routine movementSelector = new Routine(RoutineType.SELECTOR);
+        triggerSelector.Add(triggered, new ConditionTrigger(TriggerState.TRIGGERED));
+        triggerSelector.Add(new SetTriggeredState(TriggerState.TRIGGERED), new CheckLineOfSight());
+        triggered.Add(cycle);
         // The same move step is added twice, so there are two movement steps before each attack.
-        routine3.Add(routine4);
-        routine3.Add(routine4);
-        routine4.Add(routine5);
-        routine4.Add(new TurnTowards(Player.instance, 0.5f, 300f));
+        cycle.Add(movement);
+        cycle.Add(movement);
+        movement.Add(movementSelector);
+        movement.Add(new TurnTowards(Player.instance, 0.5f, 300f));
         // Each movement step is cut off after MovementTime.
-        routine4.AddCondition(new TimerCondition(this.MovementTime));
-        routine5.Add(new Chase(Player.instance, this.MovementTime), new CheckDistance(this.ComeCloserDistance, -1f));
+        movement.AddCondition(new TimerCondition(this.MovementTime));
+        movementSelector.Add(new Chase(Player.instance, this.MovementTime), new CheckDistance(this.ComeCloserDistance, -1f));
         // Chase beyond ComeCloserDistance, back up within BackUpDistance, otherwise strafe.
-        routine5.Add(new BackUp(Player.instance, this.MovementTime), new CheckDistance(-1f, this.BackUpDistance), new TimerCondition(2f));
-        routine5.Add(new Strafe(Player.instance, this.MovementTime));
-        Routine routine6 = new Routine(RoutineType.ITERATOR);
-        routine3.Add(routine6);
-        routine6.Add(new WaitUntilStopped());
+        movementSelector.Add(new BackUp(Player.instance, this.MovementTime), new CheckDistance(-1f, this.BackUpDistance), new TimerCondition(2f));
+        movementSelector.Add(new Strafe(Player.instance, this.MovementTime));
+        Routine attack = new Routine(RoutineType.ITERATOR);
+        cycle.Add(attack);
+        attack.Add(new WaitUntilStopped());
         // The animation names are written in full here; the AttackTelegraphAnim and AttackAnim
         // fields are not read.
-        routine6.Add(new SetAnimation(0.3f, "SpearTelegraph"));
-        routine6.Add(new SetAnimation(0.01f, "SpearAttack"));
-        Routine routine7 = new Routine(RoutineType.PARALELL);
+        attack.Add(new SetAnimation(0.3f, "SpearTelegraph"));
+        attack.Add(new SetAnimation(0.01f, "SpearAttack"));
+        Routine rush = new Routine(RoutineType.PARALELL);
         // The rush drives forward at 100 for ChargeTime while turning at a low TurnRate, so the
         // target can step aside.
-        routine6.Add(routine7, new TimerCondition(this.ChargeTime));
-        routine7.Add(new DebugMessage("Charge and turn"));
-        routine7.Add(new TurnTowards(Player.instance, 1f, this.TurnRate));
-        routine7.Add(new MoveDirectionAction(new Vector2(0f, 100f), 1f));
-        routine6.Add(new SetAnimation(0.01f, "Idle"));
+        attack.Add(rush, new TimerCondition(this.ChargeTime));
+        rush.Add(new DebugMessage("Charge and turn"));
+        rush.Add(new TurnTowards(Player.instance, 1f, this.TurnRate));
+        rush.Add(new MoveDirectionAction(new Vector2(0f, 100f), 1f));
+        attack.Add(new SetAnimation(0.01f, "Idle"));
     }
 
     public float ComeCloserDistance = 25f;
