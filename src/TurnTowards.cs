@@ -16,10 +16,9 @@ public class TurnTowards : Action
     {
         if (target != null)
         {
-            float test = 0;
             // The side of the target before this tick's turn; it is compared after the turn to
             // catch overshoot.
-            test = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
+            float sideBefore = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
             if (target != null)
             {
                 // A positive dot means the target lies to the left, so yaw decreases.
@@ -39,10 +38,10 @@ public class TurnTowards : Action
                     return AIResult.SUCCESS;
                 }
 
-                float test2 = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
+                float sideAfter = Vector3.Dot(controller.transform.right, new Vector3(controller.transform.position.x, 0, controller.transform.position.z) - new Vector3(target.position.x, 0, target.position.z));
                 // A sign flip means this tick's turn swung past the target, so the character snaps
                 // onto it and finishes.
-                if ((test2 > 0 && test < 0) || (test2 < 0 && test > 0))
+                if ((sideAfter > 0 && sideBefore < 0) || (sideAfter < 0 && sideBefore > 0))
                 {
                     controller.transform.LookAt(new Vector3(target.position.x, controller.transform.position.y, target.position.z));
                     return AIResult.SUCCESS;

@@ -15,7 +15,7 @@ public class TurnTowardsDirection : Action
     protected override AIResult Run()
     {
         // Taken before the turn, so the change can be measured afterwards.
-        float test = Vector3.Dot (-controller.transform.forward, direction);
+        float alignmentBefore = Vector3.Dot (-controller.transform.forward, direction);
 
         // A dead zone of 0.01 keeps the character from jittering around the target heading.
         if (Vector3.Dot (controller.transform.right, direction) > 0.01f) {
@@ -29,7 +29,7 @@ public class TurnTowardsDirection : Action
 
         // Finishes when the alignment got worse, meaning it swung past, or is already within about
         // 18 degrees; it then snaps to face -direction.
-        if (Vector3.Dot (-controller.transform.forward, direction) < test || Vector3.Dot (-controller.transform.forward, direction) > 0.95) {
+        if (Vector3.Dot (-controller.transform.forward, direction) < alignmentBefore || Vector3.Dot (-controller.transform.forward, direction) > 0.95) {
             // We cos'd past the direction.
             controller.transform.LookAt (controller.transform.position - direction);
             return AIResult.SUCCESS;
