@@ -60,8 +60,6 @@ public class BeeGuidance : ObjectBase {
                 }
                 else
                 {
-                    Vector3 targetRotation = Quaternion.LookRotation(target.position - transform.position).eulerAngles;
-                    
                     transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(target.position - transform.position, transform.up), rotationSpeed * Time.deltaTime);
                     movement = transform.forward * Mathf.Min(MAX_SPEED, movement.magnitude + ACC * Time.deltaTime);
                     // Turn rate decays only during homing. With 180 deg/s and a decay of 180,

@@ -30,8 +30,8 @@ public class CombatActionManager : MonoBehaviour {
     private void moveTowards(GameObject target) {
         // Heads at the target but offset by 30 degrees to a random side, so approaches zigzag
         // rather than following a straight line.
-        float angle = angleToTarget(target) + (float)System.Math.PI / 6 * Utilities.RandomSign();
-        Vector2 direction = new Vector2((float)System.Math.Cos(angle), -(float)System.Math.Sin(angle));
+        float angle = angleToTarget(target) + Mathf.PI / 6 * Utilities.RandomSign();
+        Vector2 direction = new Vector2(Mathf.Cos(angle), -Mathf.Sin(angle));
 
         // The direction is scaled to length 1000 before being sent as the movement input.
         gameObject.SendMessage("setMovement", direction.normalized * 1000);
@@ -39,8 +39,8 @@ public class CombatActionManager : MonoBehaviour {
 
     private void moveAway(GameObject target) {
         // Adding pi reverses the heading, then the same random 30 degree offset is applied.
-        float angle = angleToTarget(target) + (float)System.Math.PI + (float)System.Math.PI / 6 * Utilities.RandomSign(); ;
-        Vector2 direction = new Vector2((float)System.Math.Cos(angle), -(float)System.Math.Sin(angle));
+        float angle = angleToTarget(target) + Mathf.PI + Mathf.PI / 6 * Utilities.RandomSign();
+        Vector2 direction = new Vector2(Mathf.Cos(angle), -Mathf.Sin(angle));
 
         gameObject.SendMessage("setMovement", direction.normalized * 1000);
     }
@@ -52,8 +52,8 @@ public class CombatActionManager : MonoBehaviour {
     private void shuffle(GameObject target) {
         if (ShuffleTimer <= 0) {
             // The y component is negated to match angleToTarget, which also flips y.
-            float angle = angleToTarget(target) + (float)System.Math.PI / 2 * Utilities.RandomSign() + (float)System.Math.PI / 6 * Utilities.RandomSign();
-            ShuffleDir = new Vector2((float)System.Math.Cos(angle), -(float)System.Math.Sin(angle));
+            float angle = angleToTarget(target) + Mathf.PI / 2 * Utilities.RandomSign() + Mathf.PI / 6 * Utilities.RandomSign();
+            ShuffleDir = new Vector2(Mathf.Cos(angle), -Mathf.Sin(angle));
             ShuffleTimer = 1.0f;
         } else {
             ShuffleTimer -= Time.deltaTime;
@@ -105,9 +105,6 @@ public class CombatActionManager : MonoBehaviour {
         gameObject.SendMessage("ignoreRaycast");
 
         bool hitPlayer = false;
-        int mask = 4;
-        mask = ~mask;
-
         RaycastHit2D rh = Physics2D.Raycast((Vector2) transform.position, (Vector2)(target.transform.position - transform.position));
 
         if (rh.collider != null) {

@@ -53,7 +53,7 @@ public class ConvertEnergyToAmmo : MonoBehaviour
     {
         // Charging needs all of these: energy above MinEnergy, pistol ammo in slot 0 below
         // MaxAmmo, and a pistol equipped.
-        if (p.GetButton(ChargeButton) && player.Energy.currentValue > MinEnergy && inv.Ammo[0] < MaxAmmo && ws.CurrentGun.AmmoType == AMMOTYPE.PISTOL && player.enabled == true)
+        if (p.GetButton(ChargeButton) && player.Energy.currentValue > MinEnergy && inv.Ammo[(int)AMMOTYPE.PISTOL] < MaxAmmo && ws.CurrentGun.AmmoType == AMMOTYPE.PISTOL && player.enabled == true)
         {
             //Keep Charging
             if (ChargeTimer > 0)

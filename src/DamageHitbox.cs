@@ -9,7 +9,7 @@ public class DamageHitbox:Damager {
 	public bool InSolid;
 	public float HitPause=0;
 	public bool DeactivateOnHit;
-	public Vector3 SourceOffset = new Vector3(0,0,0);
+	public Vector3 SourceOffset = Vector3.zero;
 	public float KnockbackAmt = 30;
 	// Use this for initialization
 	public void Start () {

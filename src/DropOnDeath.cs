@@ -23,7 +23,6 @@ public class DropOnDeath : MonoBehaviour {
         // A null roll means nothing drops.
         if (choice != null)
         {
-            Vector3 pos = transform.position;
             // The drop appears one unit along the object's up axis, so it does not start inside
             // the object's pivot.
             Instantiate(choice, transform.position + transform.up, Quaternion.identity);

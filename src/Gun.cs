@@ -68,13 +68,6 @@ public class Gun : WeaponBase {
 
     public override void Attack(Vector3 direction, int AttackIndex)
     {
-        float ProjectileDamage = CurrentGun.Attack.ShotPatterns[0].ProjectileDamage;
-        float ProjectileSpeed = CurrentGun.Attack.ShotPatterns[0].ProjectileSpeed;
-        Vector2 Inaccuracy = CurrentGun.Attack.ShotPatterns[0].Inaccuracy;
-
-        Vector3 direction1;
-        GameObject o;
-        Vector3 direction2 =  Quaternion.LookRotation(direction).eulerAngles;
         // direction is scaled to projectile speed, but attackDirection keeps only the unit
         // direction.
         direction = direction.normalized * CurrentGun.Attack.ShotPatterns[0].ProjectileSpeed;
@@ -98,10 +91,6 @@ public class Gun : WeaponBase {
 
     public override void Attack(Transform target, int AttackIndex)
     {
-        float ProjectileDamage = CurrentGun.Attack.ShotPatterns[0].ProjectileDamage;
-        float ProjectileSpeed = CurrentGun.Attack.ShotPatterns[0].ProjectileSpeed;
-        Vector2 Inaccuracy = CurrentGun.Attack.ShotPatterns[0].Inaccuracy;
-
         // Target and aim flag are set even when firing is refused.
         this.target = target;
         attackTowardsTarget = true;
@@ -118,9 +107,6 @@ public class Gun : WeaponBase {
                 SetCurrentAttack(CurrentGun.SecondaryAttack);
             }
         }
-            Vector3 direction1;
-            GameObject o;
-       
     }
 
     public void Release(int AttackIndex)

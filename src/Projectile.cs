@@ -118,7 +118,7 @@ public class Projectile : Damager {
 					// Each fragment flies back at a third of the speed, jittered by up to a sixth
 					// of each axis.
 					for (int i = 0; i < RicochetteAmt; i++){
-						Projectile p = (Instantiate(Richochette,wall.point,Quaternion.identity) as Transform).GetComponent<Projectile>();
+						Projectile p = Instantiate(Richochette,wall.point,Quaternion.identity).GetComponent<Projectile>();
 						p.setTrajectory(-Trajectory/3+new Vector3(Random.Range(-Trajectory.x/6,Trajectory.x/6),Random.Range(-Trajectory.y/6,Trajectory.y/6),Random.Range(-Trajectory.z/6,Trajectory.z/6)));
 					}
 				}
@@ -175,7 +175,7 @@ public class Projectile : Damager {
 			particles.transform.parent=null;
 			particles.Stop();
 			Temporary t = particles.gameObject.AddComponent<Temporary>();
-			t.time = 1;;
+			t.time = 1;
 		}
 	}
 	

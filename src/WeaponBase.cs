@@ -400,7 +400,6 @@ public class WeaponBase : MonoBehaviour {
 	{
 		Vector2 randomAngle = Random.insideUnitCircle;
 		Vector3 upAxis = Quaternion.Euler (0, 90, 0) * direction;
-		Vector3 rightAxis = Quaternion.Euler (0, 90, 0) * direction;
 
 		Vector3 newDirection = Quaternion.AngleAxis (randomAngle.y * SpreadCone.y, upAxis) * direction;
 		upAxis = Quaternion.AngleAxis (90, upAxis) * direction;

@@ -157,7 +157,6 @@ public class WeaponSwitcher : Gun {
 	}
 	public override void Attack (Vector3 direction, int AttackIndex)
 	{
-		Vector3 rot = Quaternion.LookRotation (direction).eulerAngles;
 		attackDirection = direction.normalized;
 		attackTowardsTarget = false;
 		// Ammo is used before SetCurrentAttack, which can still ignore the attack if one is in
