@@ -29,47 +29,47 @@ public class ComboSystem : WeaponBase
         {
             // Each shot pattern has its own volley timer. Any pattern running out of volleys ends
             // the whole attack.
-            foreach (ShotPattern ShotPattern in CurrentAttack.ShotPatterns)
+            foreach (ShotPattern pattern in CurrentAttack.ShotPatterns)
             {
-                if (ShotPattern.VolleyTimer <= 0)
+                if (pattern.VolleyTimer <= 0)
                 {
                     if (gameObject.GetComponentInChildren<Animator>() != null)
                     {
 
                         gameObject.GetComponentInChildren<Animator>().Play(CurrentAttack.AttackAnimation);
                     }
-                    foreach (Transform p in ShotPattern.Source)
+                    foreach (Transform p in pattern.Source)
                     {
                         // Aim priority is the source's forward, then the character's forward, then
                         // the stored attackDirection.
-                        if (ShotPattern.RestrictDirectionSource)
+                        if (pattern.RestrictDirectionSource)
                         {
-                            Fire(p, p.forward, ShotPattern);
+                            Fire(p, p.forward, pattern);
                         }
-                        else if (ShotPattern.RestrictDirectionCharacter)
+                        else if (pattern.RestrictDirectionCharacter)
                         {
-                            Fire(p, transform.forward, ShotPattern);
+                            Fire(p, transform.forward, pattern);
                         }
                         else
                         {
-                            Fire(p, attackDirection,ShotPattern);
+                            Fire(p, attackDirection,pattern);
                         }
                     }
-                    ShotPattern.VolleyCounter--;
+                    pattern.VolleyCounter--;
 
-                    if (ShotPattern.VolleyCounter <= 0)
+                    if (pattern.VolleyCounter <= 0)
                     {
                         InAttack = false;
                         CurrentAttack.AttackTimer = CurrentAttack.AttackRate;
                     }
                     else
                     {
-                        ShotPattern.VolleyTimer = ShotPattern.VolleyRate;
+                        pattern.VolleyTimer = pattern.VolleyRate;
                     }
                 }
                 else
                 {
-                    ShotPattern.VolleyTimer -= Time.deltaTime;
+                    pattern.VolleyTimer -= Time.deltaTime;
                 }
             }
         }
@@ -78,11 +78,11 @@ public class ComboSystem : WeaponBase
             // ComboTimer counts up only during the cooldown, for CheckCombo to read.
             CurrentAttack.AttackTimer -= Time.deltaTime;
             CurrentAttack.ComboTimer += Time.deltaTime;
-            AttackInfo s = CheckCombo(CurrentAttack);
-            if(s != null)
+            AttackInfo comboAttack = CheckCombo(CurrentAttack);
+            if(comboAttack != null)
             {
                 CurrentAttack.AttackTimer = 0;
-                CurrentAttack = s;
+                CurrentAttack = comboAttack;
                 Attack(transform.forward);
             }
 
@@ -134,7 +134,7 @@ public class ComboSystem : WeaponBase
             {
                 InAttack = true;
             }
-            foreach (ShotPattern g in CurrentAttack.ShotPatterns) { g.VolleyCounter = g.VolleyAmt; g.VolleyTimer = g.Delay; }
+            foreach (ShotPattern pattern in CurrentAttack.ShotPatterns) { pattern.VolleyCounter = pattern.VolleyAmt; pattern.VolleyTimer = pattern.Delay; }
         }
     }
 
@@ -156,7 +156,7 @@ public class ComboSystem : WeaponBase
                 InAttack = true;
             }
             CurrentAttack.ComboTimer = 0;
-            foreach (ShotPattern g in CurrentAttack.ShotPatterns) { g.VolleyCounter = g.VolleyAmt; g.VolleyTimer = g.Delay; }
+            foreach (ShotPattern pattern in CurrentAttack.ShotPatterns) { pattern.VolleyCounter = pattern.VolleyAmt; pattern.VolleyTimer = pattern.Delay; }
         }
     }
 

@@ -49,12 +49,12 @@ public class DamageBeam:Damager {
 					Physics.Raycast(locationSource.transform.position,locationSource.transform.forward,out hit, Range, damageLayers.value);
 					Physics.Raycast(locationSource.transform.position,locationSource.transform.forward,out wall, Range, destroyLayers.value);
 				}
-				LineRenderer PlayerLine = GetComponent<LineRenderer>();
-				PlayerLine.SetPosition(0,locationSource.transform.position);
+				LineRenderer line = GetComponent<LineRenderer>();
+				line.SetPosition(0,locationSource.transform.position);
 				bool done = false;
 				if (hit.collider!=null){
 					if (wall.collider==null||hit.distance<wall.distance){
-						PlayerLine.SetPosition (1,hit.point);
+						line.SetPosition (1,hit.point);
 						endSphere.position = hit.point;
 						// No damage during the telegraph, and the beam never hurts its own Source.
 						if (TelegraphTime<=0 && hit.collider.gameObject != Source){
@@ -80,23 +80,23 @@ public class DamageBeam:Damager {
 							}
 							Instantiate(ParticleEffect,wall.point,Quaternion.identity);
 						}
-						PlayerLine.SetPosition (1,wall.point);
+						line.SetPosition (1,wall.point);
 						endSphere.position = wall.point;
 					}else{
 						
-						PlayerLine.SetPosition (1,locationSource.transform.position+(UseTrajectory?Trajectory.normalized:locationSource.forward)*(Range));
+						line.SetPosition (1,locationSource.transform.position+(UseTrajectory?Trajectory.normalized:locationSource.forward)*(Range));
 						endSphere.position = locationSource.transform.position+(UseTrajectory?Trajectory.normalized:locationSource.forward)*(Range);
 					}
 				}
 				startSphere.position=locationSource.position;
 				// While telegraphing the beam is drawn at a tenth of its width as a warning.
 				if (TelegraphTime>0){
-					PlayerLine.startWidth=LineWidth*.1f;
-					PlayerLine.endWidth=LineWidth*.1f;
+					line.startWidth=LineWidth*.1f;
+					line.endWidth=LineWidth*.1f;
 					TelegraphTime-=Time.deltaTime;
 				}else{
-					PlayerLine.startWidth=LineWidth;
-					PlayerLine.endWidth=LineWidth;
+					line.startWidth=LineWidth;
+					line.endWidth=LineWidth;
 				}
 			}
 		}else if (GameManager.Paused()){

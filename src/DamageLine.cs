@@ -15,12 +15,12 @@ public class DamageLine:Damager {
 		Physics.Raycast(transform.position,Trajectory.normalized,out hit, 10, damageLayers.value);
 		RaycastHit wall= new RaycastHit();
 		Physics.Raycast(transform.position,Trajectory.normalized,out wall, 10, destroyLayers.value);
-			LineRenderer PlayerLine = GetComponent<LineRenderer>();
-			PlayerLine.SetPosition(0,transform.position);
+			LineRenderer line = GetComponent<LineRenderer>();
+			line.SetPosition(0,transform.position);
 			bool done = false;
 			if (hit.collider!=null){
 				if (wall.collider==null||hit.distance<wall.distance){
-					PlayerLine.SetPosition (1,hit.point);
+					line.SetPosition (1,hit.point);
 					if (hit.collider.gameObject != Source){
 						hit.collider.gameObject.SendMessage("TakeDamage",this);
 					}
@@ -38,12 +38,12 @@ public class DamageLine:Damager {
 					if (HitAnimation!=null){
 						Instantiate(HitAnimation,wall.point,transform.rotation);
 					}
-					PlayerLine.SetPosition (1,wall.point);
+					line.SetPosition (1,wall.point);
 					
 				}else{
 					
 					// With no hit, the drawn length is Lifetime, not the 10 unit cast range.
-					PlayerLine.SetPosition (1,transform.position+Trajectory.normalized*Lifetime);
+					line.SetPosition (1,transform.position+Trajectory.normalized*Lifetime);
 
 				}
 			}

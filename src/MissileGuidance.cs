@@ -18,9 +18,9 @@ public class MissileGuidance: ObjectBase {
 	// Update is called once per frame
 	public override void Update () {
 		// The child hitbox Lifetime drives the warning pulse in its last second.
-		DamageHitbox D = GetComponentInChildren<DamageHitbox>();
-		if (D!=null&&D.Lifetime<1){
-			float scale = (1+Mathf.Sin(D.Lifetime*30*(1-D.Lifetime))*.4f);
+		DamageHitbox hitbox = GetComponentInChildren<DamageHitbox>();
+		if (hitbox!=null&&hitbox.Lifetime<1){
+			float scale = (1+Mathf.Sin(hitbox.Lifetime*30*(1-hitbox.Lifetime))*.4f);
 			this.VisualObject.localScale = new Vector3(scale,1,scale);
 		}
 		if (target!=null){

@@ -47,9 +47,9 @@ public class Projectile : Damager {
 			Trajectory +=new Vector3(0,Gravity*Time.deltaTime,0);
 		}
 		if (Acceleration!=0){
-			float temp =Trajectory.magnitude;
-			temp = Mathf.Max(0,temp+Acceleration*Time.deltaTime);
-			Trajectory = Trajectory.normalized*temp;
+			float speed =Trajectory.magnitude;
+			speed = Mathf.Max(0,speed+Acceleration*Time.deltaTime);
+			Trajectory = Trajectory.normalized*speed;
 		}
 		
 		RaycastHit hit = new RaycastHit();
@@ -57,15 +57,15 @@ public class Projectile : Damager {
 		// do not tunnel.
 		Physics.SphereCast(transform.position,Thickness,Trajectory,out hit, Trajectory.magnitude*Time.deltaTime,damageLayers.value);
 		
-			RaycastHit wall= new RaycastHit();
-			Physics.Raycast(transform.position,Trajectory.normalized,out wall, Trajectory.magnitude*Time.deltaTime, InvulnerableLayers.value);
-			RaycastHit wall2= new RaycastHit();
-			Physics.Raycast(transform.position,Trajectory.normalized,out wall2, Trajectory.magnitude*Time.deltaTime, destroyLayers.value);
+			RaycastHit invulnerableWall= new RaycastHit();
+			Physics.Raycast(transform.position,Trajectory.normalized,out invulnerableWall, Trajectory.magnitude*Time.deltaTime, InvulnerableLayers.value);
+			RaycastHit destroyWall= new RaycastHit();
+			Physics.Raycast(transform.position,Trajectory.normalized,out destroyWall, Trajectory.magnitude*Time.deltaTime, destroyLayers.value);
 			bool hitHandled = false;
 			if (hit.collider!=null){
 				// A target counts only if it is nearer than both destroy and invulnerable walls.
-				if (wall2.collider==null||hit.distance<wall2.distance){
-					if (wall.collider==null||hit.distance<wall.distance){
+				if (destroyWall.collider==null||hit.distance<destroyWall.distance){
+					if (invulnerableWall.collider==null||hit.distance<invulnerableWall.distance){
 						if (hit.collider.gameObject != Source){
 							hit.collider.gameObject.BroadcastMessage("TakeDamage",this);
 							if (HitEffect!=null){
@@ -93,16 +93,16 @@ public class Projectile : Damager {
 				}
 			}
 			if (!hitHandled){
-			if (wall2.collider!=null){
+			if (destroyWall.collider!=null){
 				if (particles!=null){
 					particles.transform.parent=null;
 				}
 				if (destroyAnimation!=null){
-					Instantiate(destroyAnimation,wall2.point,transform.rotation);
+					Instantiate(destroyAnimation,destroyWall.point,transform.rotation);
 				}
 				
 				if (BounceAmt>0&&transform.position.z>Player.instance.transform.position.z){
-						Trajectory =Trajectory + wall2.normal*Vector3.Dot(-wall2.normal,Trajectory)*2;
+						Trajectory =Trajectory + destroyWall.normal*Vector3.Dot(-destroyWall.normal,Trajectory)*2;
 						if (ExplosionSize>0){
 								Transform trans =Instantiate(explosion,transform.position,Quaternion.identity);
 								trans.localScale=new Vector3(ExplosionSize,ExplosionSize,ExplosionSize)*10;
@@ -112,13 +112,13 @@ public class Projectile : Damager {
 					DisconnectParticles();
 					Destroy(gameObject);
 					}
-			}else if (wall.collider!=null){
+			}else if (invulnerableWall.collider!=null){
 				if (Richochette!=null){
 
 					// Each fragment flies back at a third of the speed, jittered by up to a sixth
 					// of each axis.
 					for (int i = 0; i < RicochetteAmt; i++){
-						Projectile p = Instantiate(Richochette,wall.point,Quaternion.identity).GetComponent<Projectile>();
+						Projectile p = Instantiate(Richochette,invulnerableWall.point,Quaternion.identity).GetComponent<Projectile>();
 						p.setTrajectory(-Trajectory/3+new Vector3(Random.Range(-Trajectory.x/6,Trajectory.x/6),Random.Range(-Trajectory.y/6,Trajectory.y/6),Random.Range(-Trajectory.z/6,Trajectory.z/6)));
 					}
 				}

@@ -84,8 +84,8 @@ public class WeaponBase : MonoBehaviour {
 				bool inAttackVolley = false;
 				// The attack lasts until every shot pattern has fired all its volleys; each one
 				// counts down VolleyTimer between shots.
-				foreach (ShotPattern g in CurrentAttack.ShotPatterns) {
-					if (g.VolleyCounter > 0 && g.VolleyTimer <= 0) {
+				foreach (ShotPattern pattern in CurrentAttack.ShotPatterns) {
+					if (pattern.VolleyCounter > 0 && pattern.VolleyTimer <= 0) {
 						if (gameObject.GetComponentInChildren<Animator> () != null && CurrentAttack.AttackAnimation != string.Empty && CurrentAttack.AnimOnEachShot) {
 							gameObject.GetComponentInChildren<Animator> ().Play (CurrentAttack.AttackAnimation);
 						}
@@ -95,34 +95,34 @@ public class WeaponBase : MonoBehaviour {
 						if (CurrentAttack.soundEffect != null && GetComponent<AudioSource> ()) {
 							GetComponent<AudioSource> ().PlayOneShot (CurrentAttack.soundEffect);
 						}
-						foreach (Transform spawn in g.Source) {
-							if (g.RestrictDirectionSource) {
-								Fire (spawn, spawn.forward, g);
-							} else if (g.RestrictDirectionCharacter) {
-								Fire (spawn, transform.forward, g);
+						foreach (Transform spawn in pattern.Source) {
+							if (pattern.RestrictDirectionSource) {
+								Fire (spawn, spawn.forward, pattern);
+							} else if (pattern.RestrictDirectionCharacter) {
+								Fire (spawn, transform.forward, pattern);
 							} else if (attackTowardsTarget && target != null) {
 								Vector3 targetLocation = GetCenter (target);
 								Vector3 sourceLocation = GetCenter (spawn);
-								Fire (spawn, (targetLocation - sourceLocation).normalized, g);
+								Fire (spawn, (targetLocation - sourceLocation).normalized, pattern);
 							} else if (attackTowardsLocation) {
 								Vector3 sourceLocation = GetCenter (spawn);
-								Fire (spawn, (TargetLocation - sourceLocation).normalized, g);
+								Fire (spawn, (TargetLocation - sourceLocation).normalized, pattern);
 							} else {
-								Fire (spawn, attackDirection, g);
+								Fire (spawn, attackDirection, pattern);
 							}
 						}
 						// After the final volley the timer is not reset, so this pattern no longer
 						// keeps the attack alive.
-						g.VolleyCounter--;
-						if (g.VolleyCounter > 0) {
+						pattern.VolleyCounter--;
+						if (pattern.VolleyCounter > 0) {
 							inAttackVolley = true;
-							g.VolleyTimer = g.VolleyRate;
+							pattern.VolleyTimer = pattern.VolleyRate;
 						}
 					} else {
-						if (g.VolleyCounter > 0) {
+						if (pattern.VolleyCounter > 0) {
 							inAttackVolley = true;
 						}
-						g.VolleyTimer -= Time.deltaTime;
+						pattern.VolleyTimer -= Time.deltaTime;
 					}
 				}
 
@@ -269,9 +269,9 @@ public class WeaponBase : MonoBehaviour {
 			// Volley counters are reset after the attack may already have started, so the first
 			// volley is processed on the next Update.
 			CooldownTimer = CurrentAttack.CoolDown;
-			foreach (ShotPattern g in CurrentAttack.ShotPatterns) {
-				g.VolleyCounter = g.VolleyAmt;
-				g.VolleyTimer = g.Delay;
+			foreach (ShotPattern pattern in CurrentAttack.ShotPatterns) {
+				pattern.VolleyCounter = pattern.VolleyAmt;
+				pattern.VolleyTimer = pattern.Delay;
 			}
 		}
 	}
