@@ -992,7 +992,6 @@ public class Character : ObjectBase
             // The force's magnitude scales the speed cap, so a half-pressed stick gives half of
             // max speed.
             float max = GetCurrentMaxSpeed()*force.magnitude;
-            float currentMov = WalkMovement.magnitude;
             // The cap is never lower than the current speed, so acceleration never slows a
             // character that is already faster, for instance after a knock; it just stops adding
             // speed.
@@ -1407,7 +1406,6 @@ public class Character : ObjectBase
     public Vector3 DetermineShootingDirection(Vector3 source)
     {
         Vector3 bulletDir = transform.forward;
-        WeaponBase wb = gameObject.GetComponent<WeaponBase>();
 
         Transform currentTarget;
         // Hard lock-on takes priority over soft auto-target, then the camera aim, then forward.

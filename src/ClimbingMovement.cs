@@ -16,8 +16,6 @@ public class ClimbingMovement : MovementBase {
 	}
 	
 	public override void HandleMovement(){
-		Vector3 distToCam = (cam.transform.position - transform.position).normalized;
-		
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		

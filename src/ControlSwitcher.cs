@@ -100,7 +100,7 @@ public class ControlSwitcher : MonoBehaviour {
 			if(OnLadder){
 				// Leaving while attached steps the player one unit back along the trigger's
 				// forward so they are not left inside the ladder or wall.
-				transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z) - Other.transform.forward;
+				transform.position = transform.position - Other.transform.forward;
 			}
 			OnLadder = false;
 			gameObject.GetComponent<Character>().climbing = false;
@@ -108,7 +108,7 @@ public class ControlSwitcher : MonoBehaviour {
 
 		if(Other.tag == "Climbable"){
 			if(Climbing){
-				transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z) - Other.transform.forward;
+				transform.position = transform.position - Other.transform.forward;
 			}
 			Climbing = false;
 			gameObject.GetComponent<Character>().climbing = false;

@@ -17,7 +17,6 @@ public class FirstPersonCamera : CameraBase
     {
         base.Update();
         // Needs a parent, and the camera stays at the parent origin.
-        Character target = transform.parent.gameObject.GetComponent<Character>();
         transform.localPosition = new Vector3(0, 0, 0);
         Vector3 euler = transform.eulerAngles;
 

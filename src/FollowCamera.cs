@@ -43,8 +43,6 @@ public class FollowCamera : CameraBase {
         
         transform.eulerAngles = euler;
 
-        Character target = Target.gameObject.GetComponent<Character>();
-
         transform.position = Target.position - transform.forward * FollowDistance;
         CameraCenter = transform.position;
         transform.LookAt(Target);

@@ -18,10 +18,8 @@ public class FreeMovementControls : MovementBase {
 		// Base handling runs first here, so jumping, interacting and dashing are processed before
 		// this movement.
 		base.HandleMovement();
-		CameraBase camBase = cam.GetComponent<CameraBase>() as CameraBase;
+		CameraBase camBase = cam.GetComponent<CameraBase>();
 
-		Vector3 distToCam = (camBase.CameraCenter - transform.position).normalized;
-		
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		

@@ -17,8 +17,6 @@ public class FreeMovementForceBased : MovementBase {
 		base.HandleMovement();
 		CameraBase camBase = Camera.main.gameObject.GetComponent<CameraBase>();
 
-		Vector3 distToCam = (transform.position - camBase.CameraCenter).normalized;
-		
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		

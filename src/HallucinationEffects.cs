@@ -61,7 +61,7 @@ public class HallucinationEffects : FeedbackEffects {
 			if (VisualObject != fe.VisualObject) {
                 if (HideMain)
                 {
-                    MainModel.gameObject.SetActive(false);
+                    MainModel.SetActive(false);
                 }
 
 				VisualObject.gameObject.SetActive (true);

@@ -17,8 +17,6 @@ public class LadderMovement : MovementBase {
 	
 // Update is called once per frame
 	public override void HandleMovement () {
-		Vector3 distToCam = (cam.transform.position - transform.position).normalized;
-		
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 

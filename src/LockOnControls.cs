@@ -16,8 +16,6 @@ public class LockOnControls : MovementBase {
 	public override void HandleMovement(){
 		
 		target = gameObject.GetComponent<LockOnTarget>().currentTarget;
-		CameraBase camBase = cam.GetComponent<CameraBase>() as CameraBase;
-		Vector3 distToCam = (camBase.CameraCenter - transform.position).normalized;
 
 		// Facing the target is skipped only during an action that wants to face the dash
 		// direction.

@@ -154,7 +154,6 @@ public class MultiCamera : CameraBase
     public void BehindTheShoulder()
     {
         Character targetScript = Target.GetComponent<Character>();
-        Quaternion oldR = transform.rotation;
         Vector3 oldP = transform.position;
 
         //Calculate player rotation axis
@@ -189,10 +188,6 @@ public class MultiCamera : CameraBase
 
         transform.position = GetCenter(Target) + transform.forward * -FollowDistance;
 
-        Quaternion newR = transform.rotation;
-
-        transform.rotation = newR;
-
         /////////////
         
         CameraCenter = transform.position;
@@ -220,8 +215,6 @@ public class MultiCamera : CameraBase
     public void FirstPerson()
     {
         Character targetScript = Target.GetComponent<Character>();
-        Quaternion oldR = transform.rotation;
-        Vector3 oldP = transform.position;
 
         float SavedX = transform.eulerAngles.x; //The saved X rotation - to avoid mouselook interpreting the rotation weirdly.
 
@@ -266,7 +259,7 @@ public class MultiCamera : CameraBase
 
        //If it's just starting up, set it at the player
        if (StartFollow)
-            transform.position = OldLocation - (transform.forward * FollowDistance); ;
+            transform.position = OldLocation - (transform.forward * FollowDistance);
 
         StartFollow = false;
         OldLocation = Target.transform.position;
@@ -360,7 +353,6 @@ public class MultiCamera : CameraBase
     //LockOn Camera
     public void LockOn()
     {
-        Character targetScript = Target.GetComponent<Character>();
         LockOnTarget targetLockOn = Target.GetComponent<LockOnTarget>();
         Quaternion oldR = transform.rotation;
         Vector3 oldP = transform.position;
@@ -392,15 +384,13 @@ public class MultiCamera : CameraBase
         {
             // Aims one third of the way from the player to the locked target, so both stay in
             // view.
-            transform.LookAt(GetCenter(Target) + ((GetCenter(targetLockOn.currentTarget.gameObject.transform) - GetCenter(Target)) * 0.33f));
+            transform.LookAt(GetCenter(Target) + ((GetCenter(targetLockOn.currentTarget) - GetCenter(Target)) * 0.33f));
         }
 
         Quaternion newR = transform.rotation;
 
         transform.rotation = Quaternion.Slerp(oldR, newR, AngleDampening * AngleTimer * Time.deltaTime);
 
-        RaycastHit hit = new RaycastHit();
-        RaycastHit hit2 = new RaycastHit();
         // Here AngleTimer also scales position damping, so right after ResetDamping the camera
         // barely moves.
         transform.position = Vector3.Lerp(oldP, transform.position, MovementDampening * AngleTimer * Time.deltaTime);

@@ -97,7 +97,6 @@ public class RunNGunCamera : CameraBase
 
         Vector3 eye = transform.eulerAngles;
 
-        float rotationYaw = Input.GetAxis(horizontalAxis) * sweepSpeed * Time.deltaTime;     //The horizontal axis mouselook rotation
         float rotationPitch = Input.GetAxis(verticalAxis) * sweepSpeed * Time.deltaTime;     //The vertical axis mouselook rotation 
 
         if (eye.x > 180)
@@ -140,8 +139,6 @@ public class RunNGunCamera : CameraBase
     public void Follow()
     {
 
-        Quaternion oldR = transform.rotation;
-
         //Calculate player rotation axis
         transform.position = CameraCenter;
         float SavedX = transform.eulerAngles.x; //The saved X rotation - to avoid mouselook interpreting the rotation weirdly.
@@ -176,8 +173,6 @@ public class RunNGunCamera : CameraBase
         CameraCenter = transform.position;
         transform.LookAt(Target);
 
-        Quaternion newR = transform.rotation;
-
         float zoomDivided = 1;
         // Moving away from the camera scales the pull-back by MovementDistanceMod. If
         // MOVE_MAX_SPEED is zero, these divisions produce infinity or NaN.
@@ -190,7 +185,7 @@ public class RunNGunCamera : CameraBase
             zoomDivided = (1 + ((-movementDirection) / targetScript.MOVE_MAX_SPEED));
         }
 
-        transform.position = transform.position += (transform.right * offset.x + transform.up * offset.y + transform.forward * zoomDivided);       //This is just for aesthetics.
+        transform.position += (transform.right * offset.x + transform.up * offset.y + transform.forward * zoomDivided);       //This is just for aesthetics.
 
         if (SnapInFrontOfObjects)
         {
@@ -216,7 +211,6 @@ public class RunNGunCamera : CameraBase
 
         Vector3 eye = transform.eulerAngles;
 
-        float rotationYaw = Input.GetAxis(horizontalAxis) * sweepSpeed * Time.deltaTime;     //The horizontal axis mouselook rotation
         float rotationPitch = Input.GetAxis(verticalAxis) * sweepSpeed * Time.deltaTime;     //The vertical axis mouselook rotation 
 
         if (eye.x > 180)

@@ -14,7 +14,7 @@ public class RunNGunControls : MovementBase{
 
 	public override void OnEnable () {
 		//reset to middle
-		CameraBase camBase = Camera.main.GetComponent<CameraBase>() as CameraBase;
+		CameraBase camBase = Camera.main.GetComponent<CameraBase>();
 		camBase.CenterCamera();
 		
 		base.OnEnable();
@@ -24,10 +24,6 @@ public class RunNGunControls : MovementBase{
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		
-		//translate our movement relative to our current point of view
-		CameraBase camBase = cam.gameObject.GetComponent<CameraBase>();
-		Vector3 distToCam = (camBase.CameraCenter - transform.position).normalized;
-
 		//turn left and right
 		float x = checkTurn();
 		// Turn speed builds by ROT_ACC per frame and is capped by how far the stick is pushed, so

@@ -14,7 +14,7 @@ public class ShooterControls : MovementBase{
 
 	public override void OnEnable () {
 		//reset to middle
-		CameraBase camBase = Camera.main.GetComponent<CameraBase>() as CameraBase;
+		CameraBase camBase = Camera.main.GetComponent<CameraBase>();
 		// Recentering the camera on enable keeps the shooter view behind the player when the mode
 		// starts.
 		camBase.CenterCamera();
@@ -27,10 +27,6 @@ public class ShooterControls : MovementBase{
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		
-		//translate our movement relative to our current point of view
-		CameraBase camBase = cam.gameObject.GetComponent<CameraBase>();
-		Vector3 distToCam = (camBase.CameraCenter - transform.position).normalized;
-
 		//turn left and right
 		float x = checkTurn();
 		controller.rotationSpeed = Mathf.Clamp(controller.rotationSpeed + controller.ROT_ACC * x,

@@ -29,8 +29,6 @@ public class SideView : CameraBase
     public override void Update()
     {
         base.Update();
-        Character targetScript = Target.GetComponent<Character>();
-
         //Determine if we should rotate at all.
         if (followPlayerRotation)
         {
