@@ -643,16 +643,15 @@ public class Character : ObjectBase
             //dash is over: look back to normal, add friction, and look towards the end
             gameObject.layer = oldLayer;
 
-            // This local hides the DashForce field; after the timer runs out, the dash's own speed
-            // wears down by friction.
-            float DashForce = DashVector.magnitude;
+            // After the timer runs out, the dash's own speed wears down by friction.
+            float dashSpeed = DashVector.magnitude;
 
             if (!DashGravity)
                 hasGravity = true;
 
-            DashForce -= DashFriction * Time.deltaTime;
+            dashSpeed -= DashFriction * Time.deltaTime;
 
-            if (DashForce > 0)
+            if (dashSpeed > 0)
             {
                 if (isGrounded)
                 {
@@ -660,11 +659,11 @@ public class Character : ObjectBase
                         Instantiate(SlideEffect, transform.position, Quaternion.identity);
                     // On the ground the friction is taken off a second time, so a dash slides to a
                     // stop twice as fast there as in the air.
-                    DashForce -= DashFriction * Time.deltaTime;
+                    dashSpeed -= DashFriction * Time.deltaTime;
                 }
 
 
-                DashVector = DashVector.normalized * DashForce;
+                DashVector = DashVector.normalized * dashSpeed;
                 DashVector = diff * DashVector;
             }
             else
@@ -988,14 +987,14 @@ public class Character : ObjectBase
 
         if(!InAction)
         {
-            Vector3 force2 = force.normalized * GetCurrentAcceleration();
+            Vector3 acceleration = force.normalized * GetCurrentAcceleration();
             // The force's magnitude scales the speed cap, so a half-pressed stick gives half of
             // max speed.
             float max = GetCurrentMaxSpeed()*force.magnitude;
             // The cap is never lower than the current speed, so acceleration never slows a
             // character that is already faster, for instance after a knock; it just stops adding
             // speed.
-            WalkMovement = Vector3.ClampMagnitude(WalkMovement + force2 * Time.deltaTime, Mathf.Max(max, WalkMovement.magnitude));
+            WalkMovement = Vector3.ClampMagnitude(WalkMovement + acceleration * Time.deltaTime, Mathf.Max(max, WalkMovement.magnitude));
         }
     }
 
@@ -1224,10 +1223,10 @@ public class Character : ObjectBase
         Collider[] col = Physics.OverlapSphere(transform.position, maxDistance, 512);
 
         currentTarget = null;
-        foreach (Collider g in col) {
-            if (Vector3.Dot((g.transform.position - transform.position).normalized, transform.forward.normalized) > 0.9)
+        foreach (Collider candidate in col) {
+            if (Vector3.Dot((candidate.transform.position - transform.position).normalized, transform.forward.normalized) > 0.9)
             {
-                currentTarget = g.transform;
+                currentTarget = candidate.transform;
             }
         }
     }
@@ -1346,10 +1345,10 @@ public class Character : ObjectBase
 
                 //this assumes the death effect has a "SetSource" method, which most new effects will include.
                 //this gives the effect a snapshot of whatever was killed, to get information such as the color of damage sparks
-                Transform temp = Instantiate<Transform>(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
+                Transform deathEffect = Instantiate<Transform>(DeathEffect, transform.position + GetCenterOffset(), Quaternion.identity);
                 // Goes to all children of the spawned effect; receivers are not required, so
                 // effects without SetSource are skipped.
-                temp.gameObject.BroadcastMessage("SetSource", this.transform);
+                deathEffect.gameObject.BroadcastMessage("SetSource", this.transform);
 
                 //immediately halt all AIs (the ai controllers so stuff like character animation works)
                 GetComponent<AIController>().enabled = false; //this is called only during boss characters at the moment
@@ -1407,27 +1406,27 @@ public class Character : ObjectBase
     {
         Vector3 bulletDir = transform.forward;
 
-        Transform currentTarget;
+        Transform target;
         // Hard lock-on takes priority over soft auto-target, then the camera aim, then forward.
         // Both targeting components have to be on the object. The character's yaw turns toward the
         // target, with pitch cleared.
         if (AttackTowardsHardTarget && gameObject.GetComponent<LockOnTarget>().targetting)
         {
-            currentTarget = gameObject.GetComponent<LockOnTarget>().currentTarget;
+            target = gameObject.GetComponent<LockOnTarget>().currentTarget;
 
-            transform.LookAt(currentTarget);
+            transform.LookAt(target);
             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
 
-            bulletDir = currentTarget.position - source;
+            bulletDir = target.position - source;
         }
         else if(AttackTowardsSoftTarget && gameObject.GetComponent<AutoTarget>().targetting)
         {
-            currentTarget = gameObject.GetComponent<AutoTarget>().currentTarget;
+            target = gameObject.GetComponent<AutoTarget>().currentTarget;
 
-            transform.LookAt(currentTarget);
+            transform.LookAt(target);
             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
 
-            bulletDir = currentTarget.position - source;
+            bulletDir = target.position - source;
         }
         else if(attackTowardsCamera)
         {

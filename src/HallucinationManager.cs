@@ -5,10 +5,10 @@ public class HallucinationManager : MonoBehaviour {
 
 	void Awake()
 	{
-		DFogColor = RenderSettings.fogColor;
-		DFogDensity = RenderSettings.fogDensity;
-		DFOV = Camera.main.fieldOfView;
-		DSkybox = RenderSettings.skybox;
+		DefaultFogColor = RenderSettings.fogColor;
+		DefaultFogDensity = RenderSettings.fogDensity;
+		DefaultFOV = Camera.main.fieldOfView;
+		DefaultSkybox = RenderSettings.skybox;
 		HallucinationObjects.Clear ();
 	}
 
@@ -30,10 +30,10 @@ public class HallucinationManager : MonoBehaviour {
 	public Color ColorChange;
 	public Material SkyboxChange;
 
-	private static Color DFogColor;
-	private static float DFogDensity;
-	private static float DFOV;
-	private static Material DSkybox;
+	private static Color DefaultFogColor;
+	private static float DefaultFogDensity;
+	private static float DefaultFOV;
+	private static Material DefaultSkybox;
 
 	private float DensityCounter;
 	private float FOVCounter;
@@ -62,14 +62,14 @@ public class HallucinationManager : MonoBehaviour {
 			if (DensityCounter > 1f)
 				DensityCounter -= 2f;
 			
-			RenderSettings.fogDensity = DFogDensity * FogDensityMult + Mathf.Sin (DensityCounter * Mathf.PI) * FogDensityOscMag;
+			RenderSettings.fogDensity = DefaultFogDensity * FogDensityMult + Mathf.Sin (DensityCounter * Mathf.PI) * FogDensityOscMag;
 		}
 
 		FOVCounter+=Time.deltaTime*FOVOscRate;
 
 		if (FOVCounter > 1f)
 			FOVCounter -= 2f;
-		Camera.main.fieldOfView = DFOV * FOVMult + Mathf.Sin (FOVCounter * Mathf.PI)*FOVOscmag;
+		Camera.main.fieldOfView = DefaultFOV * FOVMult + Mathf.Sin (FOVCounter * Mathf.PI)*FOVOscmag;
 
 		RenderSettings.skybox = SkyboxChange;
 
@@ -99,10 +99,10 @@ public class HallucinationManager : MonoBehaviour {
 
 	public static void ResetEffects()
 	{
-		RenderSettings.fogColor = DFogColor;
-		RenderSettings.fogDensity = DFogDensity;
-		Camera.main.fieldOfView = DFOV;
-		RenderSettings.skybox = DSkybox;
+		RenderSettings.fogColor = DefaultFogColor;
+		RenderSettings.fogDensity = DefaultFogDensity;
+		Camera.main.fieldOfView = DefaultFOV;
+		RenderSettings.skybox = DefaultSkybox;
 
 	}
 

@@ -16,7 +16,7 @@ public class Player : Character {
     public Meter SubweaponAmmo;
     public int CurrentSubweapon;
     
-    bool JustDahsed;
+    bool JustDashed;
 
     public AudioClip HungerSound;
     public float HungerSoundRate;
@@ -317,12 +317,12 @@ public class Player : Character {
         base.land();
         // A dash that ended in the air while hungry causes a longer-delayed tiredness freeze on
         // landing.
-        if(JustDahsed && IsHungry())
+        if(JustDashed && IsHungry())
         {
             SetAnimation("Tired");
             Freeze(1);
             WalkMovement = default(Vector3);
-            JustDahsed = false;
+            JustDashed = false;
         }
     }
     public override void EndDash()
@@ -338,7 +338,7 @@ public class Player : Character {
             }
             else
             {
-                JustDahsed = true;
+                JustDashed = true;
             }
         }
     }

@@ -25,12 +25,12 @@ public class RunNGunControls : MovementBase{
 		moveDirection = new Vector3();
 		
 		//turn left and right
-		float x = checkTurn();
+		float turn = checkTurn();
 		// Turn speed builds by ROT_ACC per frame and is capped by how far the stick is pushed, so
 		// releasing it drops the cap to zero.
-		controller.rotationSpeed = Mathf.Clamp(controller.rotationSpeed + controller.ROT_ACC * x,
-		                                       -controller.ROT_MAX_SPEED * Mathf.Abs(x),
-		                                       controller.ROT_MAX_SPEED * Mathf.Abs(x));
+		controller.rotationSpeed = Mathf.Clamp(controller.rotationSpeed + controller.ROT_ACC * turn,
+		                                       -controller.ROT_MAX_SPEED * Mathf.Abs(turn),
+		                                       controller.ROT_MAX_SPEED * Mathf.Abs(turn));
 		//forward and backward
 		moveDirection += checkForward() * transform.forward; 
 		moveDirection += checkLateral() * transform.right;

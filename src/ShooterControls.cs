@@ -28,10 +28,10 @@ public class ShooterControls : MovementBase{
 		moveDirection = new Vector3();
 		
 		//turn left and right
-		float x = checkTurn();
-		controller.rotationSpeed = Mathf.Clamp(controller.rotationSpeed + controller.ROT_ACC * x,
-		                                       -controller.ROT_MAX_SPEED * Mathf.Abs(x),
-		                                       controller.ROT_MAX_SPEED * Mathf.Abs(x));
+		float turn = checkTurn();
+		controller.rotationSpeed = Mathf.Clamp(controller.rotationSpeed + controller.ROT_ACC * turn,
+		                                       -controller.ROT_MAX_SPEED * Mathf.Abs(turn),
+		                                       controller.ROT_MAX_SPEED * Mathf.Abs(turn));
 		//forward and backward
 		moveDirection += checkForward() * transform.forward; 
 		moveDirection += checkLateral() * transform.right;
