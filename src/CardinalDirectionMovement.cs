@@ -21,8 +21,8 @@ public class CardinalDirectionMovement : MovementBase{
 		Vector3 moveDirection;
 		moveDirection = new Vector3();
 		//translate our movement relative to our current point of view
-		moveDirection += checkForward() * new Vector3 (0,0, 1);
-		moveDirection += checkLateral() * new Vector3(1, 0, 0);
+		moveDirection += checkForward() * Vector3.forward;
+		moveDirection += checkLateral() * Vector3.right;
 
 		// Force uses the normalized direction so diagonals are not faster than straight input.
 		controller.AddForce(moveDirection.normalized);

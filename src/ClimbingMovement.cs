@@ -51,7 +51,7 @@ public class ClimbingMovement : MovementBase {
 	/// </summary>
 	public void OnDisable(){
 		controller.hasGravity = true;
-		controller.SetMovement(new Vector3(0,0,0));
+		controller.SetMovement(Vector3.zero);
 		controller.SetVerticalSpeed(0);
 	}
 

@@ -121,7 +121,7 @@ public class FeedbackEffects : MonoBehaviour {
         }
         else
         {
-            VisualObject.transform.localScale = new Vector3(1, 1, 1);
+            VisualObject.transform.localScale = Vector3.one;
         }
     }
     public void UpdateShake()

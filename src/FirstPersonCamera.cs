@@ -17,7 +17,7 @@ public class FirstPersonCamera : CameraBase
     {
         base.Update();
         // Needs a parent, and the camera stays at the parent origin.
-        transform.localPosition = new Vector3(0, 0, 0);
+        transform.localPosition = Vector3.zero;
         Vector3 euler = transform.eulerAngles;
 
         float rotateY = Input.GetAxis(horizontalAxis) * sweepSpeed * Time.deltaTime;

@@ -96,7 +96,7 @@ public class HallucinationEffects : FeedbackEffects {
 
 			fe.enabled = true;
 
-			VisualObject.localEulerAngles = new Vector3(0,0,0);
+			VisualObject.localEulerAngles = Vector3.zero;
 			if (VisualObject != fe.VisualObject) {
 
                 if (HideMain) {

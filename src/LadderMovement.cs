@@ -28,7 +28,7 @@ public class LadderMovement : MovementBase {
 		controller.transform.LookAt(new Vector3(Ladder.transform.position.x, controller.transform.position.y, Ladder.transform.position.z));
 		
 		//only allow vertical motion
-		moveDirection += checkForward() * new Vector3(0, 1, 0);
+		moveDirection += checkForward() * Vector3.up;
 
 		//set the forward speed
 		controller.SetVerticalSpeed(checkForward() * -controller.MOVE_MAX_SPEED * LadderMovementModifier);
@@ -53,7 +53,7 @@ public class LadderMovement : MovementBase {
 	/// </summary>
 	public void OnDisable(){
 		controller.hasGravity = true;
-		controller.SetMovement(new Vector3(0,0,0));
+		controller.SetMovement(Vector3.zero);
 		controller.SetVerticalSpeed(0);
 	}
 	

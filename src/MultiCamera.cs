@@ -267,7 +267,7 @@ public class MultiCamera : CameraBase
         float SavedX = transform.eulerAngles.x; 
         //Look at the player
         if (Follow_restrictMovement)
-            transform.LookAt(Target, new Vector3(0, 1, 0));     //Look at the target.
+            transform.LookAt(Target, Vector3.up);     //Look at the target.
 
         Vector3 eye = new Vector3(SavedX, transform.eulerAngles.y, transform.eulerAngles.z);
         transform.eulerAngles = eye;
@@ -367,14 +367,14 @@ public class MultiCamera : CameraBase
         if (targetLockOn.currentTarget != null)
         {
             //Position the camera between the target and the player, with the height stuff.
-            transform.position = GetCenter(Target) + (GetCenter(targetLockOn.currentTarget) - GetCenter(Target)).normalized * -FollowDistance + (new Vector3(0, 1, 0) * Height);
+            transform.position = GetCenter(Target) + (GetCenter(targetLockOn.currentTarget) - GetCenter(Target)).normalized * -FollowDistance + (Vector3.up * Height);
         }
         
         //Change the center
         CameraCenter = transform.position;
 
         //Only happens if the camera is at a negative vertical Y position.
-        float yDifference = Mathf.Min(Vector3.Dot(transform.position - GetCenter(Target), new Vector3(0, 1, 0)), 0);
+        float yDifference = Mathf.Min(Vector3.Dot(transform.position - GetCenter(Target), Vector3.up), 0);
 
         //Offset it a bit        
         offset = LockOnOffset;

@@ -189,7 +189,7 @@ public class Player : Character {
                     transform.position = new Vector3(hit.gameObject.transform.position.x, transform.position.y, transform.position.z);
                 }
 
-                WalkMovement = new Vector3(0, 0, 0);
+                WalkMovement = Vector3.zero;
                 // The controller is turned off before parenting so it does not fight the block for
                 // the player's position.
                 transform.GetComponent<CharacterController>().enabled = false;

@@ -18,7 +18,7 @@ public class SideScrollerControls : MovementBase {
 		moveDirection = new Vector3();
 		
 		//forward and backward
-		moveDirection += checkLateral() * new Vector3(1,0,0); 
+		moveDirection += checkLateral() * Vector3.right; 
 		
 		//translate towards that point
 		controller.AddForce(moveDirection);
