@@ -28,8 +28,8 @@ public class ElevatorOperation : InteractiveObject {
     public override void Start()
     {
         // These are the closed door positions, captured once; every door lerp starts from them.
-        LeftDoorStart = LeftDoor.transform.position;
-        RightDoorStart = RightDoor.transform.position;
+        LeftDoorStart = LeftDoor.position;
+        RightDoorStart = RightDoor.position;
 
         base.Start();
     }
@@ -56,8 +56,8 @@ public class ElevatorOperation : InteractiveObject {
                     doorTimer -= Time.deltaTime;
                     // With t = 1 - doorTimer*2, doorTimer 0.5 gives 0, 0.25 gives 0.5 and 0 gives
                     // 1. Lerp clamps t once doorTimer goes negative.
-                    LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 6, 1 - doorTimer * 2);
-                    RightDoor.transform.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 6 , 1 - doorTimer * 2);
+                    LeftDoor.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 6, 1 - doorTimer * 2);
+                    RightDoor.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 6 , 1 - doorTimer * 2);
 
                     if (doorTimer <= 0)
                     {
@@ -75,8 +75,8 @@ public class ElevatorOperation : InteractiveObject {
                     doorTimer -= Time.deltaTime;
                     // Here t = doorTimer*2 falls from 1 to 0, bringing the doors from 6 units out
                     // back to their start.
-                    LeftDoor.transform.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 6, doorTimer * 2);
-                    RightDoor.transform.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 6, doorTimer * 2);
+                    LeftDoor.position = Vector3.Lerp(LeftDoorStart, LeftDoorStart + LeftDoor.right * 6, doorTimer * 2);
+                    RightDoor.position = Vector3.Lerp(RightDoorStart, RightDoorStart - RightDoor.right * 6, doorTimer * 2);
 
                     if (doorTimer <= 0)
                     {

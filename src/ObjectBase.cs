@@ -155,8 +155,7 @@ using UnityEngine;
 
 		public virtual float GetDamageReductionRate()
 		{
-			float out_ = 1f;
-			return out_;
+			return 1f;
 		}
 
 		/// <summary>

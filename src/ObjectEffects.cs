@@ -35,18 +35,18 @@ public class ObjectEffects : MonoBehaviour {
 	void Update () {
 		
 		if (WobbleMagnitude > 0) {
-			VisualObject.transform.localScale = new Vector3 (1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Cos (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude);
+			VisualObject.localScale = new Vector3 (1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Cos (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude);
 			WobbleMagnitude -= Time.deltaTime * WobbleDecay;
 		} else {
-			VisualObject.transform.localScale = new Vector3 (1, 1, 1);
+			VisualObject.localScale = new Vector3 (1, 1, 1);
 		}
 
         if (ShakeMagnitude > 0) {
 
-            VisualObject.transform.localPosition = new Vector3(Random.value * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2);
+            VisualObject.localPosition = new Vector3(Random.value * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2);
 			ShakeMagnitude -= Time.deltaTime * ShakeDecay;
 		} else {
-			VisualObject.transform.localPosition = new Vector3(0, 0, 0);
+			VisualObject.localPosition = new Vector3(0, 0, 0);
 		}
 
         
@@ -56,7 +56,7 @@ public class ObjectEffects : MonoBehaviour {
         //Snap entity to a pixel grid (to prevent texture flickering when sprites have different bounds)
         if (GConsts.PixelSnap > 0) {
 
-            VisualObject.transform.position = new Vector3(Mathf.Round(transform.position.x / GConsts.PixelSnap) * GConsts.PixelSnap, Mathf.Round(transform.position.y / GConsts.PixelSnap) * GConsts.PixelSnap, Mathf.Round(transform.position.z / GConsts.PixelSnap) * GConsts.PixelSnap );
+            VisualObject.position = new Vector3(Mathf.Round(transform.position.x / GConsts.PixelSnap) * GConsts.PixelSnap, Mathf.Round(transform.position.y / GConsts.PixelSnap) * GConsts.PixelSnap, Mathf.Round(transform.position.z / GConsts.PixelSnap) * GConsts.PixelSnap );
 
         }
     }

@@ -65,7 +65,7 @@ public class PushBlock : MonoBehaviour
                         pushSound.Play();
                     }
 
-                    VisualObject.transform.localPosition = new Vector3(Random.Range(-ShakeMag, ShakeMag), 0, Random.Range(-ShakeMag, ShakeMag));
+                    VisualObject.localPosition = new Vector3(Random.Range(-ShakeMag, ShakeMag), 0, Random.Range(-ShakeMag, ShakeMag));
                 }
 
             }
@@ -84,7 +84,7 @@ public class PushBlock : MonoBehaviour
                     }
                     PushEffect.Play();
 
-                    VisualObject.transform.localPosition = new Vector3(Random.Range(-ShakeMag, ShakeMag), 0, Random.Range(-ShakeMag, ShakeMag));
+                    VisualObject.localPosition = new Vector3(Random.Range(-ShakeMag, ShakeMag), 0, Random.Range(-ShakeMag, ShakeMag));
                 }
                 else if (p.GetAxis(Vertical) < 0 && !CanBack)
                 {
@@ -104,14 +104,14 @@ public class PushBlock : MonoBehaviour
                 player.GetComponentInChildren<Animator>().Play("PushIdle");
                 PushEffect.Stop();
 
-                VisualObject.transform.localPosition = new Vector3(0, 0, 0);
+                VisualObject.localPosition = new Vector3(0, 0, 0);
             }
 
             // EndGrab above may have cleared player, so it is checked again before placing.
             if (player != null)
             {
                 // Pins the player at the same local spot each step so they move with the block.
-                player.transform.localPosition = PlayerRelativePosition;
+                player.localPosition = PlayerRelativePosition;
             }
 
             if (player != null && p.GetButtonDown(LetGo))
@@ -125,7 +125,7 @@ public class PushBlock : MonoBehaviour
     {
         // Undoes the grab: controller back on, unparented, block kinematic, controls returned.
         player.GetComponent<CharacterController>().enabled = true;
-        player.transform.SetParent(null);
+        player.SetParent(null);
 
         GetComponent<Rigidbody>().isKinematic = true;
         GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.Discrete;

@@ -13,7 +13,6 @@ public class ScaleOverTime : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		float old = transform.localScale.magnitude;
 		transform.localScale = transform.localScale + ScaleRate * Time.deltaTime;
 
 	

@@ -32,23 +32,23 @@ public class SpawnManager : MonoBehaviour {
 	{
 		switch (direction) {
 						case CARDINALDIRECTIONS.NORTH:
-			Instantiate(character, NorthSpawner.transform.position, Quaternion.identity);
-			Instantiate(effect, NorthSpawner.transform.position, Quaternion.identity);
+			Instantiate(character, NorthSpawner.position, Quaternion.identity);
+			Instantiate(effect, NorthSpawner.position, Quaternion.identity);
 								break;
 						case CARDINALDIRECTIONS.WEST:
-			Instantiate(character, WestSpawner.transform.position, Quaternion.identity);
-			Instantiate(effect, WestSpawner.transform.position, Quaternion.identity);
+			Instantiate(character, WestSpawner.position, Quaternion.identity);
+			Instantiate(effect, WestSpawner.position, Quaternion.identity);
 								break;
 						case CARDINALDIRECTIONS.SOUTH:
-			Instantiate(character, SouthSpawner.transform.position, Quaternion.identity);
-			Instantiate(effect, SouthSpawner.transform.position, Quaternion.identity);
+			Instantiate(character, SouthSpawner.position, Quaternion.identity);
+			Instantiate(effect, SouthSpawner.position, Quaternion.identity);
 								break;
 						case CARDINALDIRECTIONS.EAST:
-			Instantiate(character, EastSpawner.transform.position, Quaternion.identity);
-			Instantiate(effect, EastSpawner.transform.position, Quaternion.identity);
+			Instantiate(character, EastSpawner.position, Quaternion.identity);
+			Instantiate(effect, EastSpawner.position, Quaternion.identity);
 			break;
 		case CARDINALDIRECTIONS.CENTER:
-			Instantiate(character, CenterSpawner.transform.position, Quaternion.identity);
+			Instantiate(character, CenterSpawner.position, Quaternion.identity);
 			break;
 		}
 

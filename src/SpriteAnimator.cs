@@ -120,7 +120,6 @@ public class SpriteAnimator : MonoBehaviour
     public void GenerateSprites(Palette palette)
     { 
         Vector2 size = new Vector2();
-        int i = 0;
 
         if (spriteSource != null)
         {
@@ -159,7 +158,6 @@ public class SpriteAnimator : MonoBehaviour
             icon.SetPixels(tex.GetPixels((int)size.x - 32, (int)size.y - 32, 32, 32));
             icon.Apply();
 
-            i = 0;
             // Cells are added row by row from the top, left to right; a 128x64 sheet of 32 px
             // cells gives 0-3 for the top row and 4-7 for the next.
             for (int y = 1; y <= size.y / frameSize.y; y++)
@@ -171,7 +169,6 @@ public class SpriteAnimator : MonoBehaviour
                     Sprite sprite = Sprite.Create(tex, new Rect(x * frameSize.x, size.y - y * frameSize.y, frameSize.x, frameSize.y), new Vector2(0.5f, 0.5f), 10);
 
                     image.Add(sprite);
-                    i++;
                 }
             }
         }
@@ -189,7 +186,6 @@ public class SpriteAnimator : MonoBehaviour
     {
         Vector2 size = new Vector2();
 
-        int i = 0;
         int y;
         int x;
         Texture2D tex;
@@ -209,13 +205,11 @@ public class SpriteAnimator : MonoBehaviour
             icon.SetPixels(tex.GetPixels((int)size.x - 32, (int)size.y - 32, 32, 32));
             icon.Apply();
 
-            i = 0;
             for (y = 1; y <= size.y / frameSize.y; y++)
             {
                 for (x = 0; x < size.x / frameSize.x; x++)
                 {
                     image.Add(Sprite.Create(tex, new Rect(x * frameSize.x, size.y - y * frameSize.y, frameSize.x, frameSize.y), new Vector2(0.5f, 0.5f), 10));
-                    i++;
                 }
             }
         }
