@@ -16,7 +16,7 @@ public class BossGate : InteractiveObject {
 	{
 		base.Start ();
 
-				if (GetPersistantOjbect () == 0) {
+				if (GetPersistantObject () == 0) {
 						gameObject.GetComponent<Collider> ().enabled = false;
 						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
 						opened = true;

@@ -12,7 +12,7 @@ public class Door : InteractiveObject
         base.Start();
 
         // A door already opened in an earlier visit starts open, with no collider or renderer.
-        if (GetPersistantOjbect() == FLAGSTATE.ON)
+        if (GetPersistantObject() == FLAGSTATE.ON)
         {
             GetComponent<Collider>().enabled = false;
             GetComponent<Renderer>().enabled = false;
@@ -27,7 +27,7 @@ public class Door : InteractiveObject
         GetComponent<Renderer>().enabled = false;
         GetComponentInChildren<Animator>().Play("OpenIn");
         // Persisting the open state is what lets Start skip straight to the open look next time.
-        SetPersistantOjbect(true);
+        SetPersistantObject(true);
     }
 }
 

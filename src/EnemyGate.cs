@@ -16,7 +16,7 @@ public class EnemyGate : InteractiveObject
         base.Start();
 
         // Once opened, the component removes itself so the enemy check stops running.
-        if (GetPersistantOjbect() == FLAGSTATE.ON)
+        if (GetPersistantObject() == FLAGSTATE.ON)
         {
             GetComponent<Collider>().enabled = false;
 
@@ -43,7 +43,7 @@ public class EnemyGate : InteractiveObject
             GetComponentInChildren<Animator>().Play(OpenAnimation);
             GetComponent<AudioSource>().PlayOneShot(OpenSound);
 
-            SetPersistantOjbect(true);
+            SetPersistantObject(true);
 
             // Destroying the component ensures the sound and flag are set only once.
             Destroy(this);

@@ -147,9 +147,9 @@ public class FlagDoor : InteractiveObject
     {
         bool ActiveState = true;
 
-        foreach (GlobalFlag G in ActivateFlags)
+        foreach (GlobalFlag flag in ActivateFlags)
         {
-            if (GameManager.GetGlobalFlag(G) == false)
+            if (GameManager.GetGlobalFlag(flag) == false)
             {
                 ActiveState = false;
             }
@@ -157,9 +157,9 @@ public class FlagDoor : InteractiveObject
 
         if (ActiveState == true)
         {
-            foreach (GlobalFlag G in DeactivateFlags)
+            foreach (GlobalFlag flag in DeactivateFlags)
             {
-                if (GameManager.GetGlobalFlag(G) == true)
+                if (GameManager.GetGlobalFlag(flag) == true)
                 {
                     ActiveState = false;
                 }

@@ -60,7 +60,7 @@ public class InteractiveObject : ObjectBase
         OnInteract();
     }
 
-    public void SetPersistantOjbect(bool state)
+    public void SetPersistantObject(bool state)
     {
         if (gameObject.GetComponent<PersistantObject>() != null)
         {
@@ -69,7 +69,7 @@ public class InteractiveObject : ObjectBase
         }
     }
 
-    public FLAGSTATE GetPersistantOjbect()
+    public FLAGSTATE GetPersistantObject()
     {
         if (gameObject.GetComponent<PersistantObject>() != null)
         {

@@ -23,7 +23,7 @@ public class KeyDoor : InteractiveObject
     {
         base.Start();
 
-        if (GetPersistantOjbect() == FLAGSTATE.ON)
+        if (GetPersistantObject() == FLAGSTATE.ON)
         {
             GetComponent<Collider>().enabled = false;
             GetComponentInChildren<Animator>().Play(OpenAnimation);
@@ -46,7 +46,7 @@ public class KeyDoor : InteractiveObject
                 // doors too.
                 character.keys[KeyIndex] -= keyCount;
             }
-            SetPersistantOjbect(true);
+            SetPersistantObject(true);
 
             GetComponentInChildren<Animator>().Play(OpenAnimation);
         }

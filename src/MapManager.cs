@@ -19,9 +19,9 @@ public class MapManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (currentVO != null)
+        if (currentVisualObject != null)
         {
-            currentVO.localScale = new Vector3(1, 1, 1);
+            currentVisualObject.localScale = new Vector3(1, 1, 1);
         }
 
         foreach(MapNode3D n in nodes)
@@ -43,7 +43,7 @@ public class MapManager : MonoBehaviour
     }
 
     float PulseIndex;
-    Transform currentVO;
+    Transform currentVisualObject;
     // Update is called once per frame
     void Update()
     {
@@ -54,10 +54,10 @@ public class MapManager : MonoBehaviour
             PulseIndex -= Mathf.PI * 2;
         }
 
-        if (currentVO != null)
+        if (currentVisualObject != null)
         {
             // With amount .1 the current node scales between 0.9 and 1.1 at rate 6 rad per second.
-            currentVO.localScale = new Vector3(1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt, 1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt, 1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt);
+            currentVisualObject.localScale = new Vector3(1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt, 1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt, 1 + Mathf.Sin(PulseIndex) * CurrentRoomPulseAmt);
         }
 
     }
@@ -87,7 +87,7 @@ public class MapManager : MonoBehaviour
                     n.VisualObject.GetComponent<Renderer>().material.color = CurrentColor;
                     // If several nodes are CURRENT, the last one in the array is the one that
                     // pulses.
-                    currentVO = n.VisualObject;
+                    currentVisualObject = n.VisualObject;
 
                     break;
             }

@@ -162,20 +162,20 @@ using UnityEngine;
 		/// Returns the first entry whose type matches; later duplicates are ignored. With no match,
 		/// every damage type is treated as NORMALDAMAGE.
 		/// </summary>
-		public DamageReaction FindDamageReaction(DamageTypes t)
+		public DamageReaction FindDamageReaction(DamageTypes type)
 		{
-			DamageReaction out_ = new DamageReaction();
-			out_.reaction = DamageReactionType.NORMALDAMAGE;
-			out_.type = t;
-			foreach (var i in DamageReactions)
+			DamageReaction result = new DamageReaction();
+			result.reaction = DamageReactionType.NORMALDAMAGE;
+			result.type = type;
+			foreach (var entry in DamageReactions)
 			{
-				if (i.type == t)
+				if (entry.type == type)
 				{
-					out_ = i;
-					return out_;
+					result = entry;
+					return result;
 				}
 			}
-			return out_;
+			return result;
 		}
 
 		public virtual void TakeDamage(float dmg)

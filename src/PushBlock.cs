@@ -136,9 +136,9 @@ public class PushBlock : MonoBehaviour
         PushEffect.Stop();
     }
 
-    public void SetPlayerPosition(Vector3 p)
+    public void SetPlayerPosition(Vector3 position)
     {
-        PlayerRelativePosition = p;
+        PlayerRelativePosition = position;
     }
 
     public void StopMovement()

@@ -24,10 +24,10 @@ public class Spawner : MonoBehaviour {
             if (timer <= 0)
             {
                 timer = Rate;
-                Transform a = Instantiate(Enemy, transform.position, Quaternion.identity);
+                Transform spawned = Instantiate(Enemy, transform.position, Quaternion.identity);
                 // The Enemy prefab needs a SetMovementPercentage(Vector3) receiver.
-                a.SendMessage("SetMovementPercentage", transform.forward * SpeedPercentage);
-                a.LookAt(transform.position + transform.forward);
+                spawned.SendMessage("SetMovementPercentage", transform.forward * SpeedPercentage);
+                spawned.LookAt(transform.position + transform.forward);
                 Count--;
             }
         }
