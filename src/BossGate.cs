@@ -16,7 +16,7 @@ public class BossGate : InteractiveObject {
 	{
 		base.Start ();
 
-				if (GetPersistantObject () == 0) {
+				if (GetPersistantObject () == FLAGSTATE.ON) {
 						gameObject.GetComponent<Collider> ().enabled = false;
 						gameObject.GetComponentInChildren<Animator> ().Play (OpenAnimation);
 						opened = true;

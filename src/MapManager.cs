@@ -21,7 +21,7 @@ public class MapManager : MonoBehaviour
     {
         if (currentVisualObject != null)
         {
-            currentVisualObject.localScale = new Vector3(1, 1, 1);
+            currentVisualObject.localScale = Vector3.one;
         }
 
         foreach(MapNode3D n in nodes)

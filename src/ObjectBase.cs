@@ -249,7 +249,7 @@ using UnityEngine;
 
 		public virtual Vector3 GetCenterOffset()
 		{
-			return new Vector3();
+			return Vector3.zero;
 		}
 
 	

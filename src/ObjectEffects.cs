@@ -38,7 +38,7 @@ public class ObjectEffects : MonoBehaviour {
 			VisualObject.localScale = new Vector3 (1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Cos (WobbleMagnitude * WobbleRate)) * WobbleMagnitude, 1 + (Mathf.Sin (WobbleMagnitude * WobbleRate)) * WobbleMagnitude);
 			WobbleMagnitude -= Time.deltaTime * WobbleDecay;
 		} else {
-			VisualObject.localScale = new Vector3 (1, 1, 1);
+			VisualObject.localScale = Vector3.one;
 		}
 
         if (ShakeMagnitude > 0) {
@@ -46,7 +46,7 @@ public class ObjectEffects : MonoBehaviour {
             VisualObject.localPosition = new Vector3(Random.value * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2, (Random.value) * ShakeMagnitude - ShakeMagnitude / 2);
 			ShakeMagnitude -= Time.deltaTime * ShakeDecay;
 		} else {
-			VisualObject.localPosition = new Vector3(0, 0, 0);
+			VisualObject.localPosition = Vector3.zero;
 		}
 
         

@@ -100,11 +100,11 @@ public class PushBlock : MonoBehaviour
             }
             else
             {
-                GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+                GetComponent<Rigidbody>().velocity = Vector3.zero;
                 player.GetComponentInChildren<Animator>().Play("PushIdle");
                 PushEffect.Stop();
 
-                VisualObject.localPosition = new Vector3(0, 0, 0);
+                VisualObject.localPosition = Vector3.zero;
             }
 
             // EndGrab above may have cleared player, so it is checked again before placing.
