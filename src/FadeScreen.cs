@@ -17,8 +17,8 @@ public class FadeScreen : MonoBehaviour
         // Reparents under the first Canvas found, then stretches its anchors to the canvas edges.
         transform.SetParent(FindObjectOfType<Canvas>().transform);
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        rt.anchorMin = new Vector2(0, 0);
-        rt.anchorMax = new Vector2(1, 1);
+        rt.anchorMin = Vector2.zero;
+        rt.anchorMax = Vector2.one;
         // With anchors at 0 and 1, a zero sizeDelta makes the rect exactly fill the canvas.
         rt.sizeDelta = Vector2.zero;
     }

@@ -21,8 +21,8 @@ public class FadeToBlack : MonoBehaviour
 
         transform.SetParent(FindObjectOfType<Canvas>().transform);
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        rt.anchorMin = new Vector2(0, 0);
-        rt.anchorMax = new Vector2(1, 1);
+        rt.anchorMin = Vector2.zero;
+        rt.anchorMax = Vector2.one;
         rt.sizeDelta = Vector2.zero;
     }
 

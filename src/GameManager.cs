@@ -347,8 +347,6 @@ public class GameManager : MonoBehaviour {
 
 		saveFile.flags = flags;
 
-		Player p = Player.instance.GetComponent<Player>();
-
 		//item id list
 
 		saveFile.keys = Player.instance.GetComponent<Character> ().keys;
@@ -376,7 +374,7 @@ public class GameManager : MonoBehaviour {
 			//save popup
 			if (_instance.SaveIndicator != null) {
 				
-				GameObject go = (GameObject)Instantiate (_instance.SaveIndicator);
+				GameObject go = Instantiate (_instance.SaveIndicator);
 				go.transform.parent = GameObject.FindObjectOfType<Canvas> ().transform;
 
 			}

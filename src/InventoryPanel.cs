@@ -36,7 +36,7 @@ public class InventoryPanel : MonoBehaviour
         {
             // Whole columns times whole rows, e.g. a 300 by 150 rect with a 72 pitch gives 4 times
             // 2, so 8 buttons.
-            amt = (int)(Mathf.FloorToInt(r.rect.width / InventoryGridSize) * Mathf.FloorToInt(r.rect.height / InventoryGridSize));
+            amt = Mathf.FloorToInt(r.rect.width / InventoryGridSize) * Mathf.FloorToInt(r.rect.height / InventoryGridSize);
         }
             
 
@@ -50,7 +50,7 @@ public class InventoryPanel : MonoBehaviour
                 // its position in ItemList.
                 trans.SendMessage("SetInventory", inventory);
                 trans.SendMessage("SetIndex", i);
-                trans.localScale = new Vector3(1f, 1f, 1f);
+                trans.localScale = Vector3.one;
                 mn.ButtonList.Add(trans.GetComponent<Button>());
                 if (infoPanel != null)
                 {

@@ -21,7 +21,7 @@ public class SnapImageToGrid : MonoBehaviour {
 		if(gridSize > 0)
 		{
 			 // With grid 0.5, an x of 1.3 snaps to 1.5.
-			 image.transform.position = new Vector3(Mathf.Round(transform.position.x / gridSize) * gridSize,
+			 image.position = new Vector3(Mathf.Round(transform.position.x / gridSize) * gridSize,
 				Mathf.Round(transform.position.y / gridSize) * gridSize,
 				Mathf.Round(transform.position.z / gridSize) * gridSize);
 		}
