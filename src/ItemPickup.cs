@@ -21,9 +21,9 @@ public class ItemPickup : InteractiveObject
         // Unique items the player already holds remove themselves when the level loads.
         if(ItemInfo.HasProperty(ItemPropertyType.UNIQUE))
         {
-            foreach(ItemInstance I in i.ItemList)
+            foreach(ItemInstance item in i.ItemList)
             {
-                if(I != null && I.Item.Name == ItemInfo.Name)
+                if(item != null && item.Item.Name == ItemInfo.Name)
                 {
                     Destroy(gameObject);
                 }
@@ -51,9 +51,9 @@ public class ItemPickup : InteractiveObject
         base.OnInteract(character);
 
 
-       Inventory i = character.GetComponent<Inventory>();
+       Inventory inventory = character.GetComponent<Inventory>();
 
-        if (!i.IsFull())
+        if (!inventory.IsFull())
         {
             character.GetComponent<Inventory>().AddItem(ItemInfo);
 

@@ -30,12 +30,12 @@ public class LevelSelect : MonoBehaviour
 
         gd = GameManager.LoadGameData();
 
-        for (int I = 0; I < buttons.Length; I++)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            if(I + GameManager.StartLevel > GameManager.LevelsUnlocked)
+            if(i + GameManager.StartLevel > GameManager.LevelsUnlocked)
             {
-                buttons[I].interactable = false;
-                buttons[I].gameObject.GetComponentInChildren<Text>().enabled = false;
+                buttons[i].interactable = false;
+                buttons[i].gameObject.GetComponentInChildren<Text>().enabled = false;
             }
         }
     }

@@ -85,17 +85,17 @@ public class LoadingScreen : MonoBehaviour {
     IEnumerator LoadNewScene()
     {
         
-        AsyncOperation asynk;
+        AsyncOperation operation;
         // A level index of -1 means load by scene name instead.
         if (GameManager.LevelToLoadInt != -1)
         {
-            asynk = Application.LoadLevelAsync(GameManager.LevelToLoadInt);
+            operation = Application.LoadLevelAsync(GameManager.LevelToLoadInt);
         }
         else
         {
-            asynk = Application.LoadLevelAsync(GameManager.LevelToLoadString);
+            operation = Application.LoadLevelAsync(GameManager.LevelToLoadString);
         }
-        asynk.allowSceneActivation = true;
-        yield return asynk;
+        operation.allowSceneActivation = true;
+        yield return operation;
     }
 }

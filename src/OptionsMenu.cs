@@ -30,9 +30,9 @@ public class OptionsMenu : MonoBehaviour {
     {
         resolutions = Screen.resolutions;
         p = ReInput.players.GetPlayer(0);
-        foreach(Resolution i in resolutions)
+        foreach(Resolution resolution in resolutions)
         {
-            dd.options.Add(new Dropdown.OptionData(i.ToString()));
+            dd.options.Add(new Dropdown.OptionData(resolution.ToString()));
         }
         // Preselects the entry matching the current size; with no match the dropdown keeps its
         // default.

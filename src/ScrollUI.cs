@@ -7,17 +7,17 @@ using UnityEngine.UI;
 public class ScrollUI : MonoBehaviour
 {
     public Vector2 Scroll;
-    Image r;
+    Image image;
 
     // Use this for initialization
     void Start()
     {
-        r = GetComponent<Image>();
+        image = GetComponent<Image>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        r.material.mainTextureOffset += Scroll * Time.deltaTime;
+        image.material.mainTextureOffset += Scroll * Time.deltaTime;
     }
 }
